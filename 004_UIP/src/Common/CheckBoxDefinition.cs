@@ -1,0 +1,24 @@
+using System;
+using UIP.Configuration;
+
+namespace UIP.Common
+{
+    [Serializable]
+    public class CheckBoxDefinition : ControlDefinition
+    {
+        public CheckBoxDefinition()
+        {
+        }
+
+        /// <summary>
+        /// The margin is kept as the raw string from the XML.
+        /// </summary>
+        [ConfigXMLField("margin")]
+        public string Margin
+        {
+            get;
+            set;
+        }
+    }
+
+}

@@ -1,0 +1,12 @@
+using System;
+using UIP.Configuration;
+namespace UIP.Common
+{
+    [Serializable]
+    public class DataPointDefinition : ControlDefinition
+    {
+        public DataPointDefinition() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using UIP.Configuration;
+namespace UIP.Common
+{
+    [Serializable]
+    public class EnumDataItemDefinition : FDADataItemDefinition
+    {
+        public EnumDataItemDefinition()
+            : base()
+        {
+        }
+    }
+}

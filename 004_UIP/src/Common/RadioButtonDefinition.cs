@@ -1,0 +1,47 @@
+using System;
+using UIP.Configuration;
+
+namespace UIP.Common
+{
+    /// <summary>
+    /// Radio button that may carry an image; its margins are raw strings from the XML.
+    /// </summary>
+    [Serializable]
+    public class RadioButtonDefinition : ControlDefinition
+    {
+        public RadioButtonDefinition()
+        {
+        }
+
+        /// <summary>
+        /// ImageSource starts null until "imageSource" or code supplies one.
+        /// </summary>
+        string _ImageSource = null;
+        [ConfigXMLField("imageSource")]
+        public string ImageSource
+        {
+            get
+            {
+                return _ImageSource;
+            }
+            set
+            {
+                _ImageSource = value;
+            }
+        }
+
+        [ConfigXMLField("imageMargin")]
+        public string ImageMargin
+        {
+            get;
+            set;
+        }
+
+        [ConfigXMLField("radiobuttonMargin")]
+        public string RadiobuttonMargin
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+namespace UIP.Common
+{
+
+    /// <summary>
+    /// TableColumnDefinition
+    /// </summary>
+    [System.Serializable]
+    public class TableColumnDefinition : ControlDefinition
+    {
+        /// <summary>
+        /// The Style
+        /// </summary>
+        [Configuration.ConfigXMLField("style")]
+        public string Style
+        {
+            // Style and WidthType are free strings held as written; both start null unless
+            // assigned.
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// The WidthType
+        /// </summary>
+        [Configuration.ConfigXMLField("widthType")]
+        public string WidthType
+        {
+            get;
+            set;
+        }
+    }
+}

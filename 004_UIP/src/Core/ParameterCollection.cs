@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+namespace UIP.Core
+{
+    public class ParameterCollection : Dictionary<IParameter, String>, IDisposable
+    {
+        public void Dispose()
+        {
+            Dispose(true);
+            System.GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Disposing only empties the dictionary; the parameter keys themselves are not disposed.
+        /// </summary>
+        private void Dispose(bool disposing)
+        {
+            if(disposing)
+                this.Clear();
+        }
+
+        
+    }
+}

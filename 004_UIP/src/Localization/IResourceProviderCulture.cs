@@ -1,0 +1,10 @@
+namespace UIP.Localization
+{
+	public interface IResourceProviderCulture
+	{
+		/// <summary>
+		/// Sets the UI culture used for resource lookups.
+		/// </summary>
+		void SetCurrentUICulture (string culture);
+	}
+}

@@ -1,0 +1,82 @@
+namespace UIP.UI
+{
+    /// <summary>
+    /// Button states a wizard page can request through IWizard.SetButtonState. Each value's summary
+    /// lists which of AutoNext, Previous, Next, Cancel and Finish it enables or disables.
+    /// </summary>
+    public enum MethodPageButtonState
+    {
+        /// <summary>
+        /// Enabled AutoNext | Disabled Previous,Cancel | Disable Nexexcept next
+        /// </summary>
+        None,
+        /// <summary>
+        /// Enabled AutoNext | Disabled Previous,Cancel | Disable Nexexcept next
+        /// </summary>
+        Initial,
+        /// <summary>
+        /// Enable Cancel | Disable AutoNext,Previous,Next
+        /// </summary>
+        InProgress,
+        /// <summary>
+        /// Enable Previous,Cancel | Disable AutoNext,Next
+        /// </summary>
+        Intermediate,
+        /// <summary>
+        /// Enable Next,Previous,Cancel | Disable AutoNext
+        /// </summary>
+        ForwardIntermediate,
+        /// <summary>
+        /// Enable Finish | Disable Cancel,AutoNext,Previous,Next
+        /// </summary>
+        MethodComplete,
+        /// <summary>
+        /// Disable AutoNext,Cancel
+        /// </summary>
+        CancelDisable,
+        /// <summary>
+        /// Disable all buttons
+        /// </summary>
+        DisableAll
+    }
+
+    /// <summary>
+    /// Wizard host contract. Pages and method paths are addressed by name strings, so every caller
+    /// must use the same names the wizard was built with.
+    /// </summary>
+    public interface IWizard
+    {
+        bool IsMethodAborted { get; set; }
+
+        bool IsCustomMethodAbort { get; set; }
+
+        void AddMethodPath(string name);
+
+        void RemoveCurrentMethodPath();
+
+        void RemoveMethodPath(string name);
+
+        void AddLast(string name);
+
+        /// <summary>
+        /// Inserts the page named name directly after the page named after, so the page named after
+        /// must already be present.
+        /// </summary>
+        void AddPageAfter(string after, string name);
+
+        void RemovePage(string name);
+
+        void RemoveAllPages();
+
+        void SetButtonState(MethodPageButtonState state);
+
+        void AddDynamicPath(string methodPath);
+
+        void RemoveDynamicPath();
+
+        /// <summary>
+        /// The title defaults to an empty string when omitted.
+        /// </summary>
+        void UpdateMethodEvent(bool isEnable, string title = "");
+    }
+}

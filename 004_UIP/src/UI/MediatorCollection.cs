@@ -1,0 +1,52 @@
+using System;
+using System.Collections.ObjectModel;
+using UIP.Common.Attributes;
+
+namespace UIP.UI
+{
+    public class MediatorCollection : KeyedCollection<string, IWidgetMediator>, IDisposable
+    {
+
+        /// <summary>
+        /// Each mediator is keyed by its Name, so adding a second mediator with an existing name
+        /// throws ArgumentException.
+        /// </summary>
+        protected override string GetKeyForItem(IWidgetMediator item)
+        {
+            return item.Name;
+        }
+
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        private void Dispose(bool disposable)
+        {
+
+            if (disposable)
+            {
+                var owDisposable = GetEnumerator();
+                while (owDisposable.MoveNext())
+                {
+                    var item = owDisposable.Current;
+                    if (item != null)
+                    {
+                        item.Dispose();
+                        item = null;
+                    }
+                }
+
+                // Emptying the collection after disposal means a repeated Dispose finds nothing
+                // left to dispose.
+                Clear();
+            }
+
+        }
+    }
+
+
+
+}

@@ -1,0 +1,162 @@
+using System;
+using Fdi;
+using Fdi.DeviceAccess;
+
+namespace UIP.FDI
+{
+    /// <summary>
+    /// Wraps the asynchronous begin/end pairs of device access so that callers get a single
+    /// callback with either a result or an exception.
+    /// </summary>
+    public class FDIWriteHelper
+    {
+        private readonly IDeviceAccess _DeviceAccess;
+
+        public FDIWriteHelper(IDeviceAccess deviceAccess)
+        {
+            _DeviceAccess = deviceAccess;
+        }
+
+        /// <summary>
+        /// The lock is taken before the write and released after it, and the callback fires only
+        /// after the release completes when the write succeeds.
+        /// </summary>
+        public void StartWrite(FdiList<WriteSpecifier> writeSpecifiers, Action<WriteResponse> writeResponseCallback)
+        {
+            // An empty node specifier is used for both taking and releasing the lock, so both
+            // calls must use this same instance.
+            NodeSpecifier lockNodeSpecifier = new NodeSpecifier(String.Empty, true);
+            WriteResponse writeResponse = new WriteResponse();
+            try
+            {
+                _DeviceAccess.AccessControl.BeginInitLock(lockNodeSpecifier, "", (arInitLock) =>
+               {
+                   // An exception thrown here is not caught by the outer try, because this code
+                   // runs later inside the callback.
+                   _DeviceAccess.AccessControl.EndInitLock(arInitLock);
+                   _DeviceAccess.DeviceModel.BeginWrite(writeSpecifiers, false, (arWrite) =>
+                    {
+                        try
+                        {
+                            writeResponse.WriteResults = _DeviceAccess.DeviceModel.EndWrite(arWrite);
+                            // When EndWrite throws, this release is skipped and the lock stays
+                            // held.
+                            _DeviceAccess.AccessControl.BeginExitLock(lockNodeSpecifier, (arExitLock) =>
+                            {
+                                _DeviceAccess.AccessControl.EndExitLock(arExitLock);
+                                // WriteResults is set only on the success path, so on failure only
+                                // Exception holds a value.
+                                writeResponseCallback(writeResponse);
+                            }, "BeginExitLock");
+                        }
+                        catch (Exception ex)
+                        {
+                            writeResponse.Exception = ex;
+                            writeResponseCallback(writeResponse);
+                            Log.Debug("StartWrite :: Exception occurred while writing. ", writeResponse.Exception);
+                        }
+
+                    }, "BeginWrite");
+               }, "BeginInitLock");
+            }
+            catch (Exception ex)
+            {
+                writeResponse.Exception = ex;
+                writeResponseCallback(writeResponse);
+            }
+        }
+
+        /// <summary>
+        /// Sends a raw HART command inside an access lock and a direct-access session, and reports
+        /// the reply text or the first error.
+        /// </summary>
+        public void StartTransfer(HartFrame hartFrame, Action<TransferResponse> transferResponseCallback)
+        {
+            TransferResponse transferResponse = new TransferResponse();
+            NodeSpecifier lockNodeSpecifier = new NodeSpecifier(String.Empty, true);
+            // The request bytes become unbroken hex, for example bytes 0x01 and 0xAB become
+            // "01AB". A null Data throws here, before any lock is taken.
+            string sendData = String.Format("<sendData xmlns=\"http://HCF/2012/FDI/PROFILE/HART\" COMMAND=\"{0}\" REQUEST=\"{1}\"></sendData>", hartFrame.Command, BitConverter.ToString(hartFrame.Data).Replace("-", string.Empty));
+            try
+            {
+                _DeviceAccess.AccessControl.BeginInitLock(lockNodeSpecifier, "", (arInitLock) =>
+               {
+                   try
+                   {
+                       _DeviceAccess.AccessControl.EndInitLock(arInitLock);
+                       // Direct access is opened only after the lock has been granted, and each
+                       // stage starts from the callback of the one before.
+                       _DeviceAccess.DirectAccess.BeginInitDirectAccess("", (directInitLock) =>
+                       {
+                           try
+                           {
+                               _DeviceAccess.DirectAccess.EndInitDirectAccess(directInitLock);
+                               try
+                               {
+                                   _DeviceAccess.DirectAccess.BeginTransfer(sendData, (arWrite) =>
+                                   {
+                                       try
+                                       {
+                                           // The reply is stored before the session is closed, so
+                                           // it survives even if the exit fails.
+                                           transferResponse.TransferData = _DeviceAccess.DirectAccess.EndTransfer(arWrite);
+                                           try
+                                           {
+                                               // If closing the session fails, the callback still
+                                               // runs, carrying both the reply data and the
+                                               // exception.
+                                               _DeviceAccess.DirectAccess.BeginExitDirectAccess(false, (arExitLock) =>
+                                               {
+                                                   try
+                                                   {
+                                                       _DeviceAccess.DirectAccess.EndExitDirectAccess(arExitLock);
+                                                   }
+                                                   catch (Exception ex)
+                                                   {
+                                                       transferResponse.Exception = ex;
+                                                   }
+                                                   transferResponseCallback(transferResponse);
+                                               }, "BeginExitDirectAccess");
+                                           }
+                                           catch (Exception ex)
+                                           {
+                                               transferResponse.Exception = ex;
+                                               transferResponseCallback(transferResponse);
+                                           }
+                                       }
+                                       catch (Exception ex)
+                                       {
+                                           transferResponse.Exception = ex;
+                                           transferResponseCallback(transferResponse);
+                                       }
+                                   }
+                                   , "BeginTransfer");
+                               }
+                               catch (Exception ex)
+                               {
+                                   transferResponse.Exception = ex;
+                                   transferResponseCallback(transferResponse);
+                               }
+                           }
+                           catch (Exception ex)
+                           {
+                               transferResponse.Exception = ex;
+                               transferResponseCallback(transferResponse);
+                           }
+                       }, "BeginInitDirectAccess");
+                   }
+                   catch (Exception ex)
+                   {
+                       transferResponse.Exception = ex;
+                       transferResponseCallback(transferResponse);
+                   }
+               }, "BeginInitLock");
+            }
+            catch (Exception ex)
+            {
+                transferResponse.Exception = ex;
+                transferResponseCallback(transferResponse);
+            }
+        }
+    }
+}
