@@ -1,4 +1,3 @@
-using Fdi;
 using UIP.Configuration;
 using UIP.Data;
 using UIP.Localization;
@@ -17,11 +16,10 @@ using UIP.Common;
 using System.Collections;
 using UIP.UI;
 using UIP.Feature;
-using UIP.Common.DataAccess;
 
 namespace UIP.Client
 {
-	public class ClientFDADevice : Device
+	public class ClientFDADevice : Device, IDevice
 	{
 
 		#region  Members
@@ -874,6 +872,13 @@ namespace UIP.Client
 			return Read(context, item, out value, out diagnosticInfo);
 		}
 
+
+		public ItemValueResultCollection ReadSync(OperationContext context, ItemCollection itemsToRead, out DiagnosticInfoCollection diagnosticInfoCollection)
+		{
+			ItemValueResultCollection valueResultCollection;
+			Read(context, itemsToRead, out valueResultCollection, out diagnosticInfoCollection);
+			return valueResultCollection;
+		}
 
 		public FDAStatusCode Read(OperationContext context, ItemCollection itemsToRead, out ItemValueResultCollection valueResultCollection, out DiagnosticInfoCollection diagnosticInfoCollection)
 		{

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using InversionOfControl;
 using UIP.Common;
 using UIP.Configuration;
 using UIP.Data;

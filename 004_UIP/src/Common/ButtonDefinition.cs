@@ -21,7 +21,7 @@ namespace UIP.Common
         /// </summary>
         string _ActionType;
         [ConfigXMLField("action")]
-        public string Action
+        public override string Action
         {
             get
             {

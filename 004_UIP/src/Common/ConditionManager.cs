@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using UIP.Configuration;
 using UIP.Data;
 using UIP.Network;
-using NLog;
 
 namespace UIP.Common
 {

@@ -4,8 +4,67 @@ namespace UIP.Common
 {
     using System;
 
+    /// <summary>
+    /// Base of every control element of the UI configuration. Each member is filled from the XML
+    /// attribute named in its ConfigXMLField.
+    /// </summary>
+    [Serializable]
+    public class ControlDefinition : ElementDefinition
+    {
+        /// <summary>
+        /// -1 marks a width or position that the configuration did not set.
+        /// </summary>
+        protected int _Width = -1;
+        protected int _left = -1;
+        protected int _top = -1;
+
+        [ConfigXMLField("width")]
+        public int Width
+        {
+            get { return _Width; }
+            set { _Width = value; }
+        }
+
+        [ConfigXMLField("left")]
+        public int Left
+        {
+            get { return _left; }
+            set { _left = value; }
+        }
+
+        [ConfigXMLField("top")]
+        public int Top
+        {
+            get { return _top; }
+            set { _top = value; }
+        }
+
+        [ConfigXMLField("enableIf")]
+        public string EnableIf { get; set; }
+
+        [ConfigXMLField("visibleIf")]
+        public string VisibleIf { get; set; }
+
+        [ConfigXMLField("action")]
+        public virtual string Action { get; set; }
+
+        [ConfigXMLField("defaultValue")]
+        public string DefaultValue { get; set; }
+
+        [ConfigXMLField("showUnit")]
+        public bool ShowUnit { get; set; }
+
+        [ConfigXMLField("navigationEvent")]
+        public bool NavigationEvent { get; set; }
+    }
+
     [Serializable]
     public  class ControlContainerDefinition : ControlDefinition
+    {
+    }
+
+    [Serializable]
+    public class LayoutDefinition : ControlContainerDefinition
     {
     }
 

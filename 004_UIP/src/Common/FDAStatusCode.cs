@@ -108,6 +108,9 @@ namespace UIP.Common
         /// Bad uses a fixed nonzero code, so IsError holds for it.
         /// </summary>
         public static FDAStatusCode Bad { get { return new FDAStatusCode(0x13EC); } }
+        public static FDAStatusCode GenericBadInvalidValue { get { return new FDAStatusCode(FDAStatusCodes.Bad); } }
+        public static FDAStatusCode BadNotAvailable { get { return new FDAStatusCode(FDAStatusCodes.BadNotAvailable); } }
+        public static FDAStatusCode BadNotWritable { get { return new FDAStatusCode(FDAStatusCodes.BadNotWritable); } }
         #endregion
 
         #region Static Methods

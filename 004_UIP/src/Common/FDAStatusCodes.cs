@@ -8,7 +8,7 @@ namespace UIP.Common
     public static class FDAStatusCodes
     {
         /// <summary>
-        /// Zero means success; every failure code lies in 5100-5112.
+        /// Zero means success; every failure code lies in 5100-5114.
         /// </summary>
         public const int Good = 0;
         /// <summary>
@@ -45,5 +45,13 @@ namespace UIP.Common
         /// An exception was caught while handling the operation.
         /// </summary>
         public const int BadExceptionOccured = 5112;
+        /// <summary>
+        /// The data source is not running, so the request was not served.
+        /// </summary>
+        public const int Bad_OutOfService = 5113;
+        /// <summary>
+        /// No value is available for the item.
+        /// </summary>
+        public const int BadNotAvailable = 5114;
     }
 }

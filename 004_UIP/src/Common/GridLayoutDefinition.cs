@@ -3,10 +3,10 @@ using System;
 namespace UIP.Common
 {
     /// <summary>
-    /// Grid layout container with no fields beyond ContainerDefinition.
+    /// Grid layout container with no fields beyond ControlContainerDefinition.
     /// </summary>
     [Serializable]
-    public class GridLayoutDefinition : ContainerDefinition
+    public class GridLayoutDefinition : ControlContainerDefinition
     {
         public GridLayoutDefinition()
         {

@@ -3,7 +3,7 @@ using System;
 namespace UIP.Common
 {
     [Serializable]
-    public class GroupBoxLayoutDefinition:ContainerDefinition
+    public class GroupBoxLayoutDefinition:ControlContainerDefinition
     {
         /// <summary>
         /// Default group box of 1000 by 200 at the top left corner.

@@ -21,7 +21,7 @@ namespace UIP.Common
         public string Launcher { get; set; }
 
         [ConfigXMLField("action")]
-        public string Action { get; set; }
+        public override string Action { get; set; }
 
     }
 }

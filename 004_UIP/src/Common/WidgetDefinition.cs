@@ -8,7 +8,7 @@ namespace UIP.Common
     /// XML reader can overwrite them through the ConfigXMLField mappings.
     /// </summary>
     [Serializable]
-    public class WidgetDefinition : ContainerDefinition
+    public class WidgetDefinition : ControlContainerDefinition
     {
         /// <summary>
         /// Async reads and writes, saving, subscribing, search and the header start on. Printing,

@@ -1,5 +1,5 @@
 using System;
-using UIP.InversionOfControl;
+using InversionOfControl;
 using UIP.Util;
 
 namespace UIP.Configuration

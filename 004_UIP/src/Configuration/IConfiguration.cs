@@ -1,4 +1,3 @@
-using C5;
 
 namespace UIP.Configuration
 {

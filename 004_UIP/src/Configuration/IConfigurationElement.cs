@@ -1,6 +1,5 @@
 using System;
 
-using C5;
 
 namespace UIP.Configuration
 {

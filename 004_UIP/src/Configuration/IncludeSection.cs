@@ -1,4 +1,3 @@
-using UIP.InversionOfControl;
 using UIP.Util;
 
 namespace UIP.Configuration

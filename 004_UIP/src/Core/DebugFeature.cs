@@ -13,7 +13,7 @@ namespace UIP.Core
 		/// <summary>
 		/// Any name, even null or empty, reports the feature disabled.
 		/// </summary>
-		public bool IsFeatureEnabled(string name)
+		public override bool IsFeatureEnabled(string name)
 		{
 			return false;
 		}

@@ -1,5 +1,3 @@
-using System.Windows;
-using System.Windows.Controls;
 using System.Xml.Serialization;
 
 using UIP.Client;

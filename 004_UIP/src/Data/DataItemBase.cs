@@ -2,7 +2,6 @@ using System.ComponentModel;
 using UIP.Client;
 using UIP.Common;
 using UIP.Core;
-using UIP.Core.Extensions;
 using UIP.Localization;
 using UIP.Network;
 

@@ -14,7 +14,7 @@ namespace UIP.DeviceUI
     /// <summary>
     /// This class serves as a base class for all UIP DeviceUI widget mediators
     /// </summary>
-    public class WidgetMediatorBase 
+    public class WidgetMediatorBase : IWidgetMediator
     {
         #region Fields
         /// <summary>

@@ -18,7 +18,7 @@ namespace UIP.Feature
     /// 
     /// </remarks>    
     /// </summary>
-    public abstract class FeatureBase 
+    public abstract class FeatureBase : IFeature
     {
         #region Member Variables
 
@@ -110,6 +110,8 @@ namespace UIP.Feature
         /// <summary>
         /// Indicates that this feature is closing
         /// </summary>
+        public abstract bool IsFeatureEnabled(string name);
+
         public virtual void Close()
         {
             // Close drops the device and value but keeps the feature set and event subscribers.

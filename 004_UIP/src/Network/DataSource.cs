@@ -11,7 +11,6 @@ using System.Diagnostics;
 using UIP.Common;
 using UIP.Client;
 using UIP.Core;
-using Microsoft.Practices.Unity;
 #endregion
 
 namespace UIP.Network
@@ -141,7 +140,7 @@ namespace UIP.Network
                 {
                     if (!results.Contains(item.Name))
                     {
-                        results.Add(new ItemValueResult(item.Name, FDAStatus.Bad_OutOfService));
+                        results.Add(new ItemValueResult(item.Name, FDAStatusCodes.Bad_OutOfService));
                         diagnostics.Add(new DiagnosticInfo());
                     }
                 }
@@ -189,7 +188,7 @@ namespace UIP.Network
                 {
                     if (!results.Contains(itemValue.Name))
                     {
-                        results.Add(new ItemResult(new Item(itemValue.Name), FDAStatus.Bad_OutOfService));
+                        results.Add(new ItemResult(new Item(itemValue.Name), FDAStatusCodes.Bad_OutOfService));
                         diagnostics.Add(new DiagnosticInfo());
                     }
                 }

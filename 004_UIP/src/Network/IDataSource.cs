@@ -1,5 +1,4 @@
 using System;
-using C5;
 
 using UIP.Client;
 using UIP.Common;

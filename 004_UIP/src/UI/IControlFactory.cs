@@ -1,4 +1,3 @@
-using System.Windows;
 using UIP.Common;
 using UIP.Network;
 using UIP.Localization;

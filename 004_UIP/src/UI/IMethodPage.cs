@@ -1,4 +1,3 @@
-using System.Windows;
 using UIP.Common;
 
 namespace UIP.UI

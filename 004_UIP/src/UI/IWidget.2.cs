@@ -6,8 +6,6 @@ using UIP.Common;
 using UIP.Data;
 using UIP.Localization;
 using UIP.Network;
-using UIP.UI.Controls;
-using UIP.UI.Widgets;
 
 namespace UIP.UI
 {

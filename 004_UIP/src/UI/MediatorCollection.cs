@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using UIP.Common.Attributes;
 
 namespace UIP.UI
 {

@@ -1,7 +1,5 @@
 using System;
-using System.Windows.Controls;
-using UIP.Adapter.Device;
-using UIP.Common.Attributes;
+using Button = System.Windows.Controls.Button;
 using UIP.Client;
 using UIP.Common;
 using UIP.Data;

@@ -1,13 +1,13 @@
 using System;
 using System.ComponentModel;
-using LANVAVIA.Client;
-using LANVAVIA.Common;
-using LANVAVIA.Core;
-using LANVAVIA.Localization;
-using LANVAVIA.Network;
-using LANVAVIA.Util;
+using UIP.Client;
+using UIP.Common;
+using UIP.Core;
+using UIP.Localization;
+using UIP.Network;
+using UIP.Util;
 
-namespace LANVAVIA.Data
+namespace UIP.Data
 {
     /// <summary>
     /// Bridges a device setting and the operator screen. Value holds the user's entry, DeviceValue

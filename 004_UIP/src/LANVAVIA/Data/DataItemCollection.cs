@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System;
 
-namespace LANVAVIA.Data
+namespace UIP.Data
 {
     /// <summary>
     /// Keyed by Name. Adding a second item with the same name throws ArgumentException.

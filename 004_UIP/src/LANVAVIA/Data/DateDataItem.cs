@@ -1,9 +1,9 @@
 using System;
-using LANVAVIA.Common;
-using LANVAVIA.Network;
-using LANVAVIA.Localization;
+using UIP.Common;
+using UIP.Network;
+using UIP.Localization;
 
-namespace LANVAVIA.Data
+namespace UIP.Data
 {
     /// <summary>
     /// Data item whose raw value is either a DateTime or a number of seconds counted from 1 January
@@ -85,4 +85,4 @@ namespace LANVAVIA.Data
         }
                           
     } //public class DateDataItem : DataItem
-} //namespace LANVAVIA.Data
+} //namespace UIP.Data

@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
-using LANVAVIA.Client;
-using LANVAVIA.Common;
-using LANVAVIA.Network;
-using LANVAVIA.Localization;
-using LANVAVIA.Util;
+using UIP.Client;
+using UIP.Common;
+using UIP.Network;
+using UIP.Localization;
+using UIP.Util;
 using System.ComponentModel;
 using System.Linq;
 using System.Globalization;
 
-namespace LANVAVIA.Data
+namespace UIP.Data
 {
     /// <summary>
     /// Summary description for EnumDataItem.
@@ -468,7 +468,7 @@ namespace LANVAVIA.Data
         {
             if (_EnumerationDefinition != null)
             {
-                foreach (var itemDefinition in _EnumerationDefinition.Children)
+                foreach (EnumItemDefinition itemDefinition in _EnumerationDefinition.Children)
                 {
                     if ((string.IsNullOrEmpty(itemDefinition.IncludeIf) || _Device.IsFeatureSetMatch(itemDefinition.IncludeIf)))
                     {

@@ -1,9 +1,8 @@
 using System.Collections.ObjectModel;
-using LANVAVIA.Event;
 using System.Linq;
 using System;
 
-namespace LANVAVIA.Data
+namespace UIP.Data
 {
     public class ItemCollection : KeyedCollection<string, Item>, IDisposable
     {        

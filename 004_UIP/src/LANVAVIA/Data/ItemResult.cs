@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Text;
-using LANVAVIA.Common;
+using UIP.Common;
 
-namespace LANVAVIA.Data
+namespace UIP.Data
 {
     /// <summary>
     /// Summary description for ItemResult.

@@ -1,4 +1,4 @@
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
     /// <summary>
     /// Ties a client group and an access type to the frame used for that exchange.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
     /// <summary>
     /// Groups client-side items.

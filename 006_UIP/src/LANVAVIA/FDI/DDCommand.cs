@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Fdi.DeviceAccess;
 using Fdi.PushPull.Dtm;
-using LANVAVIA.DataAccess;
-using LANVAVIA.Network;
-using LANVAVIA.Data;
-using LANVAVIA.Common;
-using LANVAVIA.Log;
-using LANVAVIA.Util;
+using UIP.DataAccess;
+using UIP.Network;
+using UIP.Data;
+using UIP.Common;
+using UIP.Util;
 
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
     /// <summary>
     /// Turns configured item names into device parameter requests, sends them through the channel
@@ -35,7 +34,7 @@ namespace LANVAVIA.FDI
         /// <summary>
         /// Reads the specified item.
         /// </summary>
-        public FDAStatusCode Read(LANVAVIA.Common.OperationContext context, LANVAVIA.Data.ItemCollection itemsToRead, out LANVAVIA.Data.ItemValueResultCollection results, out LANVAVIA.Common.DiagnosticInfoCollection diagnosticInfoCollection)
+        public FDAStatusCode Read(UIP.Common.OperationContext context, UIP.Data.ItemCollection itemsToRead, out UIP.Data.ItemValueResultCollection results, out UIP.Common.DiagnosticInfoCollection diagnosticInfoCollection)
         {
             Guard.ArgumentNotNull(context, "context");
             Guard.CollectionNotNullOrEmpty(itemsToRead, "itemsToRead");
@@ -65,7 +64,7 @@ namespace LANVAVIA.FDI
                 {
                     // Items without a definition are logged and dropped, so they get no entry in
                     // the results at all.
-                    Log.Log.Info("DDItem definition is missed for " + item.Name);
+                    Log.Info("DDItem definition is missed for " + item.Name);
                 }
             }
 
@@ -90,7 +89,7 @@ namespace LANVAVIA.FDI
             return status;
         }
 
-        public FDAStatusCode Write(LANVAVIA.Common.OperationContext context, LANVAVIA.Data.ItemValueCollection itemsToWrite, out LANVAVIA.Data.ItemResultCollection results, out LANVAVIA.Common.DiagnosticInfoCollection diagnosticInfoCollection)
+        public FDAStatusCode Write(UIP.Common.OperationContext context, UIP.Data.ItemValueCollection itemsToWrite, out UIP.Data.ItemResultCollection results, out UIP.Common.DiagnosticInfoCollection diagnosticInfoCollection)
         {
             Guard.ArgumentNotNull(context, "context");
             Guard.CollectionNotNullOrEmpty(itemsToWrite, "itemsToWrite");
@@ -146,7 +145,7 @@ namespace LANVAVIA.FDI
             request.Data = writeData;
             if (request.Context == null)
             {
-                request.Context = new LANVAVIA.Common.OperationContext();
+                request.Context = new UIP.Common.OperationContext();
                 request.Context.Priority = (short)Priority.Default;
             }
 

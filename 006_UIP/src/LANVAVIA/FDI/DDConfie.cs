@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using LANVAVIA.Configuration;
+using UIP.Configuration;
 
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
     /// <summary>
     /// Configuration entry that maps an item name to a device parameter path, read from the VarName

@@ -1,17 +1,17 @@
 using System.Collections.Generic;
-using LANVAVIA.Configuration;
-using LANVAVIA.Core;
-using LANVAVIA.Common;
+using UIP.Configuration;
+using UIP.Core;
+using UIP.Common;
 using System;
 using System.Linq;
 using System.Xml;
-using LANVAVIA.Util;
-namespace LANVAVIA.FDI
+using UIP.Util;
+namespace UIP.FDI
 {
     /// <summary>
     /// Represents the hart configuration and provides Apis to read and write configuration xml
     /// </summary>
-    public class DDConfiguration : LANVAVIA.Configuration.Configuration
+    public class DDConfiguration : UIP.Configuration.Configuration
     {
         private FDIDataSource _DataSource;
         public string ConfigurationPath { get; set; }

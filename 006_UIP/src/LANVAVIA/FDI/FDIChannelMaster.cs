@@ -3,8 +3,8 @@ using System.Linq;
 using Fdi;
 using Fdi.DeviceAccess;
 using Fdi.DataTypes;
-using LANVAVIA.DataAccess;
-using LANVAVIA.Network;
+using UIP.DataAccess;
+using UIP.Network;
 using System.Threading;
 using Fdi.PushPull.Dtm;
 using System.IO;
@@ -12,11 +12,10 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Interop;
-using LANVAVIA.Common;
-using LANVAVIA.Log;
-using LANVAVIA.Util;
+using UIP.Common;
+using UIP.Util;
 
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
     /// <summary>
     /// Owns a worker thread that takes queued channel queries and dispatches them to device-access
@@ -102,7 +101,7 @@ namespace LANVAVIA.FDI
                         }
                         queryResult.Response.StatusCode.Message = status.Message = response.Exception.Message;
                         queryResult.IsCompleted = true;
-                        Log.Log.Debug("Read exception occurred in ReadItems" + response.Exception.Message);
+                        Log.Debug("Read exception occurred in ReadItems" + response.Exception.Message);
                         return;
                     }
 
@@ -132,7 +131,7 @@ namespace LANVAVIA.FDI
                                 // user if FDAStatusCode is a reference type.
                                 status.Code = GetErrorCode(readResponse.ReadResults[i].StatusCode);
                                 status.Message = GetErrorMessage(readResponse.ReadResults[i].StatusCode);
-                                Log.Log.Error(string.Format("{0} item failed to read, Status code is {1}", item.Name, item.StatusCode));
+                                Log.Error(string.Format("{0} item failed to read, Status code is {1}", item.Name, item.StatusCode));
                             }
                             i++;
                         }
@@ -184,7 +183,7 @@ namespace LANVAVIA.FDI
                         }
                         queryResult.Response.StatusCode.Message = status.Message = response.Exception.Message;
                         queryResult.IsCompleted = true;
-                        Log.Log.Debug("Write exception occurred WriteItems " + response.Exception.Message);
+                        Log.Debug("Write exception occurred WriteItems " + response.Exception.Message);
                         return;
                     }
 
@@ -203,7 +202,7 @@ namespace LANVAVIA.FDI
                         {
                             status.Code = GetErrorCode(writeResponse.WriteResults[i].ResultCode);
                             status.Message = GetErrorMessage(writeResponse.WriteResults[i].ResultCode);
-                            Log.Log.Error(string.Format("{0} item failed to write, Status code is {1}", item.Name, item.StatusCode));
+                            Log.Error(string.Format("{0} item failed to write, Status code is {1}", item.Name, item.StatusCode));
                             break;
                         }
                         i++;
@@ -315,7 +314,7 @@ namespace LANVAVIA.FDI
             PreProcessRequest(query);
             if (!IsValidRequest(query))
             {
-                Log.Log.Error("Invalid HartIP request.");
+                Log.Error("Invalid HartIP request.");
                 throw new ArgumentException("Checksum failed", "query.Data");
             }
             AsyncQueryResult asyncResult = new AsyncQueryResult();
@@ -412,12 +411,12 @@ namespace LANVAVIA.FDI
 
             if (_DeviceAccess == null)
             {
-                Log.Log.Debug(string.Format("DeviceAccess null"));
+                Log.Debug(string.Format("DeviceAccess null"));
                 return new ChannelResponse() { StatusCode = (FDAStatusCode)StatusCode.Exception };
             }
             else if (channelQuery == null)
             {
-                Log.Log.Debug(string.Format("ExecuteQuerySync Query is null"));
+                Log.Debug(string.Format("ExecuteQuerySync Query is null"));
                 return new ChannelResponse() { StatusCode = (FDAStatusCode)StatusCode.Exception };
             }
 
@@ -442,7 +441,7 @@ namespace LANVAVIA.FDI
                     if (timer.IsExpired)
                     {
                         DelayedResponse = true;
-                        Log.Log.Error("Timer expired while waiting, response delayed error!");
+                        Log.Error("Timer expired while waiting, response delayed error!");
                     }
                 }
                 // A short sleep stops the loop from spinning at full CPU when no messages are
@@ -474,7 +473,7 @@ namespace LANVAVIA.FDI
                             queryResult.Response.Data = null;
                             queryResult.Response.StatusCode = status;
                             queryResult.IsCompleted = true;
-                            Log.Log.Debug("Exception occurred ReadDataBytes " + response.Exception.Message);
+                            Log.Debug("Exception occurred ReadDataBytes " + response.Exception.Message);
                         }
                         else
                         {
@@ -488,7 +487,7 @@ namespace LANVAVIA.FDI
             }
             catch (Exception ex)
             {
-                Log.Log.Debug("ReadDataBytes:: Exception occurred", ex);
+                Log.Debug("ReadDataBytes:: Exception occurred", ex);
             }
             return queryResult;
 

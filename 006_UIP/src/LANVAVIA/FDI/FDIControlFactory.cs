@@ -1,9 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
-using LANVAVIA.Configuration;
-using LANVAVIA.Controls;
+using UIP.Configuration;
+using UIP.Controls;
 
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
     /// <summary>
     /// Maps element definitions to data templates held in the resources of ResourceElement.

@@ -1,7 +1,7 @@
 using System;
 using Fdi.DeviceAccess;
 
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
     public class FDIReadHelper
     {

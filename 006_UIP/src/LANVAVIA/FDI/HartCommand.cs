@@ -1,13 +1,13 @@
 using System;
 using System.Linq;
-using LANVAVIA.Core;
-using LANVAVIA.Configuration;
-using LANVAVIA.Common;
-using LANVAVIA.Network;
-using LANVAVIA.Data;
-using LANVAVIA.Util;
+using UIP.Core;
+using UIP.Configuration;
+using UIP.Common;
+using UIP.Network;
+using UIP.Data;
+using UIP.Util;
 
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
     /// <summary>
     /// Represents the Hart Protocol Command , Provides the functionality to read or write the data from the hart device.

@@ -1,9 +1,9 @@
 using System;
-using LANVAVIA.Util;
+using UIP.Util;
 
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
-    public class HartFrame : Core.LANVAVIABase
+    public class HartFrame : Core.UIPBase
     {
         #region Declarations
 

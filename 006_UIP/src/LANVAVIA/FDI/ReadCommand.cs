@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
-using LANVAVIA.Common;
-using LANVAVIA.Core;
-using LANVAVIA.Data;
-using LANVAVIA.Network;
-using LANVAVIA.Util;
-using LANVAVIA.Configuration;
+using UIP.Common;
+using UIP.Core;
+using UIP.Data;
+using UIP.Network;
+using UIP.Util;
+using UIP.Configuration;
 
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
     public class ReadCommand : HartCommand
     {

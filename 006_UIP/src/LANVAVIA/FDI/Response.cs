@@ -1,7 +1,7 @@
 using System;
 using Fdi.DeviceAccess;
 
-namespace LANVAVIA.FDI
+namespace UIP.FDI
 {
     /// <summary>
     /// Results of one asynchronous read, passed to the StartRead callback.

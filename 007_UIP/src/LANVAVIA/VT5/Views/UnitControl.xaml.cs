@@ -3,13 +3,13 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using LANVAVIA.Common;
-using LANVAVIA.Controls;
-using LANVAVIA.Data;
+using UIP.Common;
+using UIP.Controls;
+using UIP.Data;
 using System.CodeDom.Compiler;
 using MvCalcs;
 
-namespace LANVAVIA.VT5.Views
+namespace UIP.VT5.Views
 {
     /// <summary>
     /// single panel control
