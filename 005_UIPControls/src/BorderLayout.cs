@@ -86,10 +86,10 @@ namespace UIP.Controls {
 
         private void BuildLayout(BorderLayoutDefinition layout) {
             // The frame holds a single element, so only the first child definition is used.
-            ControlDefinition UI = layout.Children[0] as ControlDefinition;
-
-            IControl child = Device.ControlFactory.CreateControl(Controller, (IContainerControl)this, UI);
             if (layout.GetElementCount() > 0) {
+                ControlDefinition UI = layout.Children[0] as ControlDefinition;
+
+                IControl child = Device.ControlFactory.CreateControl(Controller, (IContainerControl)this, UI);
                 this.Child = child as UIElement;
             }
         }

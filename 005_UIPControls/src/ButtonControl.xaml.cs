@@ -176,8 +176,8 @@ namespace UIP.Controls
         }
 
         /// <summary>
-        /// Handlers added here are removed when disposing; the LanguageChanged subscription made in
-        /// Initialize is left in place.
+        /// Handlers added here are removed when disposing; the base removes the LanguageChanged
+        /// subscription made in Initialize.
         /// </summary>
         protected override void Dispose(bool disposable)
         {

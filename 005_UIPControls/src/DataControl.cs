@@ -284,11 +284,12 @@ namespace UIP.Controls
 
         /// <summary>
         /// Copies the current DataItem into the converter, so it must run after SetDataItem to see
-        /// the bound item.
+        /// the bound item. Initialize runs before the control is in a tree, so only application
+        /// resources can supply the converter; without one TextConveter stays null.
         /// </summary>
         protected void InitializeConverter()
         {
-            this.TextConveter = this.FindResource("TextConveter") as DataValueConveter;
+            this.TextConveter = this.TryFindResource("TextConveter") as DataValueConveter;
             if (this.TextConveter != null)
             {
                 this.TextConveter.Control = this;

@@ -9,6 +9,8 @@ using UIP.Common;
 using UIP.Network;
 using System.Windows.Input;
 using System.Windows.Automation;
+using ColumnDefinition = System.Windows.Controls.ColumnDefinition;
+using RowDefinition = System.Windows.Controls.RowDefinition;
 
 namespace UIP.Controls
 {

@@ -130,12 +130,14 @@ namespace UIP.Controls
                 SetLabelText(Device.ResourceProvider.GetString(layout.Label));
 
             // get displayed control
-            ControlDefinition controlDefinition = layout.Children[0] as ControlDefinition;
-
-            IControl control = Device.ControlFactory.CreateControl(Controller, this, controlDefinition);
-
             if (layout.GetElementCount() > 0)
+            {
+                ControlDefinition controlDefinition = layout.Children[0] as ControlDefinition;
+
+                IControl control = Device.ControlFactory.CreateControl(Controller, this, controlDefinition);
+
                 Content = control;
+            }
         }
         public void AddControl(ControlDefinition controlDefinition)
         {

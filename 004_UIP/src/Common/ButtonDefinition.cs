@@ -51,7 +51,7 @@ namespace UIP.Common
 
         string _HorizontalAlignment;
         [ConfigXMLField("horizontalAlignment")]
-        public string HorizontalAlignment
+        public override string HorizontalAlignment
         {
             get
             {
@@ -65,7 +65,7 @@ namespace UIP.Common
 
         int _minwidth;
         [ConfigXMLField("minwidth")]
-        public int MinWidth
+        public override int MinWidth
         {
             get
             {

@@ -14,7 +14,14 @@ namespace UIP.Common
         /// The margin is kept as the raw string from the XML.
         /// </summary>
         [ConfigXMLField("margin")]
-        public string Margin
+        public override string Margin
+        {
+            get;
+            set;
+        }
+
+        [ConfigXMLField("actionType")]
+        public string ActionType
         {
             get;
             set;

@@ -17,6 +17,15 @@ namespace UIP.Common
         protected int _Width = -1;
         protected int _left = -1;
         protected int _top = -1;
+        private int _MinWidth = -1;
+
+        /// <summary>
+        /// A control is enabled and visible, and spans one grid column, unless configured
+        /// otherwise.
+        /// </summary>
+        private bool _Enabled = true;
+        private bool _Visible = true;
+        private int _Span = 1;
 
         [ConfigXMLField("width")]
         public int Width
@@ -56,6 +65,110 @@ namespace UIP.Common
 
         [ConfigXMLField("navigationEvent")]
         public bool NavigationEvent { get; set; }
+
+        [ConfigXMLField("enabled")]
+        public bool Enabled
+        {
+            get { return _Enabled; }
+            set { _Enabled = value; }
+        }
+
+        [ConfigXMLField("visible")]
+        public bool Visible
+        {
+            get { return _Visible; }
+            set { _Visible = value; }
+        }
+
+        [ConfigXMLField("minWidth")]
+        public virtual int MinWidth
+        {
+            get { return _MinWidth; }
+            set { _MinWidth = value; }
+        }
+
+        /// <summary>
+        /// "left,top,right,bottom", as the controls split it.
+        /// </summary>
+        [ConfigXMLField("margin")]
+        public virtual string Margin { get; set; }
+
+        [ConfigXMLField("horizontalAlignment")]
+        public virtual string HorizontalAlignment { get; set; }
+
+        [ConfigXMLField("verticalAlignment")]
+        public string VerticalAlignment { get; set; }
+
+        [ConfigXMLField("textAlignment")]
+        public string TextAlignment { get; set; }
+
+        /// <summary>
+        /// Any text BrushConverter accepts, such as "Red" or "#FF0000".
+        /// </summary>
+        [ConfigXMLField("background")]
+        public string Background { get; set; }
+
+        [ConfigXMLField("bold")]
+        public bool Bold { get; set; }
+
+        /// <summary>
+        /// Names of the data items the control shows: its value, its unit and its label.
+        /// </summary>
+        [ConfigXMLField("dataItem")]
+        public string DataItem { get; set; }
+
+        [ConfigXMLField("unitItem")]
+        public string UnitItem { get; set; }
+
+        [ConfigXMLField("labelItem")]
+        public string LabelItem { get; set; }
+
+        /// <summary>
+        /// Resource key put before the label, joined by Delimiter.
+        /// </summary>
+        [ConfigXMLField("prefixLabel")]
+        public string PrefixLabel { get; set; }
+
+        [ConfigXMLField("delimiter")]
+        public string Delimiter { get; set; }
+
+        /// <summary>
+        /// Number of four-space indents before the label.
+        /// </summary>
+        [ConfigXMLField("tabIndent")]
+        public int TabIndent { get; set; }
+
+        /// <summary>
+        /// Grid placement: Prepend empty columns, the control over Span columns, then Append empty
+        /// columns; IsLast ends the row.
+        /// </summary>
+        [ConfigXMLField("span")]
+        public int Span
+        {
+            get { return _Span; }
+            set { _Span = value; }
+        }
+
+        [ConfigXMLField("prepend")]
+        public int Prepend { get; set; }
+
+        [ConfigXMLField("append")]
+        public int Append { get; set; }
+
+        [ConfigXMLField("isLast")]
+        public bool IsLast { get; set; }
+
+        [ConfigXMLField("scroll")]
+        public bool Scroll { get; set; }
+
+        [ConfigXMLField("isDynamic")]
+        public bool IsDynamic { get; set; }
+
+        /// <summary>
+        /// The user's choice is written to the device at once.
+        /// </summary>
+        [ConfigXMLField("autoWrite")]
+        public bool AutoWrite { get; set; }
     }
 
     [Serializable]
@@ -185,5 +298,34 @@ namespace UIP.Common
             // matching on TypeOf sees that value.
             TypeOf = "GroupLayout";
         }
+    }
+
+    /// <summary>
+    /// A group box or expander around the layout's children, headed by the translated Label.
+    /// </summary>
+    [Serializable]
+    public class GroupLayoutDefinition : LayoutDefinition
+    {
+    }
+
+    /// <summary>
+    /// Children placed left to right in ColumnCount columns; a child's IsLast ends the row.
+    /// </summary>
+    [Serializable]
+    public class GridDefinition : LayoutDefinition
+    {
+        [ConfigXMLField("columnCount")]
+        public int ColumnCount { get; set; }
+    }
+
+    /// <summary>
+    /// Children stacked in one direction: "horizontal" (any case) or, for any other value,
+    /// vertical.
+    /// </summary>
+    [Serializable]
+    public class StackLayoutDefinition : LayoutDefinition
+    {
+        [ConfigXMLField("orientation")]
+        public string Orientation { get; set; }
     }
 }

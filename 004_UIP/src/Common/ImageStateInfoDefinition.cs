@@ -19,7 +19,7 @@ namespace UIP.Common
         public string Description { get; set; }
 
         [ConfigXMLField("margin")]
-        public string Margin
+        public override string Margin
         {
             get
             {

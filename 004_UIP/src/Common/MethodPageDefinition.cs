@@ -32,6 +32,12 @@ namespace UIP.Common
                 return GetElement("Mediators") as WidgetMediatorsDefinition;
             }
         }
+        /// <summary>
+        /// The page shown again after the method completes or is cancelled.
+        /// </summary>
+        [ConfigXMLField("isFirst")]
+        public bool IsFirst { get; set; }
+
         public MethodPageDefinition()
             : base()
         {

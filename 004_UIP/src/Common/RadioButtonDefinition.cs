@@ -43,5 +43,25 @@ namespace UIP.Common
             get;
             set;
         }
+
+        /// <summary>
+        /// Buttons with the same group name exclude each other.
+        /// </summary>
+        [ConfigXMLField("groupName")]
+        public string GroupName
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Resource key of the tooltip shown while the button is disabled.
+        /// </summary>
+        [ConfigXMLField("toolTip")]
+        public string ToolTip
+        {
+            get;
+            set;
+        }
     }
 }

@@ -29,5 +29,15 @@ namespace UIP.Common
             get;
             set;
         }
+
+        /// <summary>
+        /// The column's header control is built but not shown.
+        /// </summary>
+        [Configuration.ConfigXMLField("noTitle")]
+        public bool NoTitle
+        {
+            get;
+            set;
+        }
     }
 }

@@ -37,7 +37,31 @@ namespace UIP.UI
         /// <summary>
         /// Disable all buttons
         /// </summary>
-        DisableAll
+        DisableAll,
+        /// <summary>
+        /// Enable Next | Disable Previous,Home | Hide Finish,Cancel
+        /// </summary>
+        Enable,
+        /// <summary>
+        /// Enable Previous,Next,Home | Hide Finish
+        /// </summary>
+        EnableNextHome,
+        /// <summary>
+        /// Enable Next,Cancel | Hide Previous,Finish
+        /// </summary>
+        EnableNextCancel,
+        /// <summary>
+        /// Enable Finish | Disable Previous,Next | Hide Home
+        /// </summary>
+        EnableNextFinish,
+        /// <summary>
+        /// Disable Cancel, leaving the other buttons as they are
+        /// </summary>
+        CancelButtonState,
+        /// <summary>
+        /// Disable Previous,Next,Home, leaving the other buttons as they are
+        /// </summary>
+        DisableButtonState
     }
 
     /// <summary>
