@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace UIP.Core
@@ -14,5 +15,19 @@ namespace UIP.Core
     /// </summary>
     public class ResponseParameterCollection : List<IParameter>
     {
+    }
+
+    /// <summary>
+    /// Maps each parameter (by reference) to the name of the command that carries it.
+    /// </summary>
+    public class ParameterCollection : Dictionary<IParameter, String>, IDisposable
+    {
+        /// <summary>
+        /// Disposing only empties the map.
+        /// </summary>
+        public void Dispose()
+        {
+            Clear();
+        }
     }
 }

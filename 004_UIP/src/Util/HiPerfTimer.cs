@@ -1,5 +1,5 @@
-using System.Runtime.InteropServices;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Threading;
 
 namespace UIP.Util
@@ -10,20 +10,27 @@ namespace UIP.Util
 	public class HiPerfTimer
 	{
 		/// <summary>
-		/// Call to the QueryPerformanceCounter Win32 API.
+		/// The performance counter, read through Stopwatch: on Windows that is the Win32
+		/// QueryPerformanceCounter, and it also works where Kernel32 does not exist.
 		/// </summary>
 		/// <param name="lpPerformanceCount">Returns the performance counter value </param>
-		/// <returns>Returns False it failed or the hardware doesnot support the QueryPerformanceCounter </returns>
-		[DllImport("Kernel32.dll")]
-		private static extern bool QueryPerformanceCounter(out long lpPerformanceCount);
+		/// <returns>Always true</returns>
+		private static bool QueryPerformanceCounter(out long lpPerformanceCount)
+		{
+			lpPerformanceCount = Stopwatch.GetTimestamp();
+			return true;
+		}
 
 		/// <summary>
-		///  Call to the QueryPerformanceFrequency Win32 API.
+		///  The performance counter's frequency (Win32 QueryPerformanceFrequency on Windows).
 		/// </summary>
 		/// <param name="lpFrequency">Returns the performance frequency value</param>
-		/// <returns>It Returns false it failed or the hardware doesnot support the QueryPerformanceCounter</returns>
-		[DllImport("Kernel32.dll")]
-		private static extern bool QueryPerformanceFrequency(out long lpFrequency);
+		/// <returns>Always true</returns>
+		private static bool QueryPerformanceFrequency(out long lpFrequency)
+		{
+			lpFrequency = Stopwatch.Frequency;
+			return true;
+		}
 
 		private long _StartTime; // Time at the start of the timer.
 		private long _ExpiryTime; // Expiry Time of the timer.

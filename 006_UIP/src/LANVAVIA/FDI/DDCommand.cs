@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fdi.DeviceAccess;
-using Fdi.PushPull.Dtm;
-using UIP.DataAccess;
 using UIP.Network;
 using UIP.Data;
 using UIP.Common;
@@ -136,6 +134,11 @@ namespace UIP.FDI
         /// </summary>
         public FDAStatusCode ExecuteCommand(ref ClientGroup clientGroup, AccessType accessType)
         {
+            // No DD item to send: the channel master's worker would throw on the empty group.
+            if (clientGroup.ItemCollection.Count == 0)
+            {
+                return FDAStatusCode.Good;
+            }
             FDAStatusCode status = FDAStatusCode.Bad;
             ClientChannelData writeData = new ClientChannelData();
             writeData.ClientGroup = clientGroup;
@@ -146,7 +149,7 @@ namespace UIP.FDI
             if (request.Context == null)
             {
                 request.Context = new UIP.Common.OperationContext();
-                request.Context.Priority = (short)Priority.Default;
+                request.Context.Priority = (short)DiagnosticPriority.Normal;
             }
 
             _ChannelMaster.ExecuteQuerySync(request);
@@ -155,7 +158,7 @@ namespace UIP.FDI
             // unchanged.
             if (asyncResultWrite == null || asyncResultWrite.Response == null || asyncResultWrite.Response.StatusCode == null)
             {
-                _DataSource.SetCommunicationStatus((int)FdiCommunicationStatusCode.CommunicationError);
+                _DataSource.SetCommunicationStatus((int)CommunicationStatusCode.CommunicationError);
                 return status;
             }
             else
@@ -163,7 +166,7 @@ namespace UIP.FDI
                 status = new FDAStatusCode(asyncResultWrite.Response.StatusCode.Code, asyncResultWrite.Response.StatusCode.Message);
                 if (status == (uint)StatusCode.NoDeviceFound)
                 {
-                    _DataSource.SetCommunicationStatus((int)FdiCommunicationStatusCode.CommunicationError);
+                    _DataSource.SetCommunicationStatus((int)CommunicationStatusCode.CommunicationError);
                     return status;
                 }
                 // The group is replaced only when response data is present.

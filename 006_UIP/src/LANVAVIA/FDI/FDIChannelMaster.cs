@@ -3,10 +3,8 @@ using System.Linq;
 using Fdi;
 using Fdi.DeviceAccess;
 using Fdi.DataTypes;
-using UIP.DataAccess;
 using UIP.Network;
 using System.Threading;
-using Fdi.PushPull.Dtm;
 using System.IO;
 using System.Xml;
 using System.Xml.Linq;
@@ -404,7 +402,7 @@ namespace UIP.FDI
 
         /// <summary>
         /// Blocks the caller until the query completes or the master stops, pumping window messages
-        /// so a UI thread keeps responding while it waits.
+        /// (on Windows) so a UI thread keeps responding while it waits.
         /// </summary>
         public override IChannelResponse ExecuteQuerySync(IChannelQuery channelQuery)
         {
@@ -412,12 +410,12 @@ namespace UIP.FDI
             if (_DeviceAccess == null)
             {
                 Log.Debug(string.Format("DeviceAccess null"));
-                return new ChannelResponse() { StatusCode = (FDAStatusCode)StatusCode.Exception };
+                return new ChannelResponse() { StatusCode = (FDAStatusCode)(int)StatusCode.Exception };
             }
             else if (channelQuery == null)
             {
                 Log.Debug(string.Format("ExecuteQuerySync Query is null"));
-                return new ChannelResponse() { StatusCode = (FDAStatusCode)StatusCode.Exception };
+                return new ChannelResponse() { StatusCode = (FDAStatusCode)(int)StatusCode.Exception };
             }
 
             AsyncQueryResult asyncResult = ExecuteQuery(channelQuery) as AsyncQueryResult;
@@ -427,22 +425,15 @@ namespace UIP.FDI
             // itself goes on.
             timer.Start(300000); //300 seconds
 
-            MSG msg = new MSG();
             // The loop checks channelQuery.AsyncResult, which Run replaces with the operation's
             // own result, not the local asyncResult created by ExecuteQuery.
             while (!channelQuery.AsyncResult.IsCompleted && !_StopMaster)
             {
-                while (PeekMessage(ref msg, 0, 0, 0, PeekMessageOption.PM_REMOVE))
+                // The pump needs user32 and WPF's MSG, so it runs only on Windows; elsewhere the
+                // loop just waits.
+                if (OperatingSystem.IsWindows())
                 {
-                    TranslateMessage(ref msg);
-                    DispatchMessage(ref msg);
-                    if (channelQuery.AsyncResult.IsCompleted || _StopMaster)
-                        break;
-                    if (timer.IsExpired)
-                    {
-                        DelayedResponse = true;
-                        Log.Error("Timer expired while waiting, response delayed error!");
-                    }
+                    PumpMessages(channelQuery, timer);
                 }
                 // A short sleep stops the loop from spinning at full CPU when no messages are
                 // queued.
@@ -451,6 +442,23 @@ namespace UIP.FDI
             DelayedResponse = false;
 
             return asyncResult.Response;
+        }
+
+        private void PumpMessages(IChannelQuery channelQuery, HiPerfTimer timer)
+        {
+            MSG msg = new MSG();
+            while (PeekMessage(ref msg, 0, 0, 0, PeekMessageOption.PM_REMOVE))
+            {
+                TranslateMessage(ref msg);
+                DispatchMessage(ref msg);
+                if (channelQuery.AsyncResult.IsCompleted || _StopMaster)
+                    break;
+                if (timer.IsExpired)
+                {
+                    DelayedResponse = true;
+                    Log.Error("Timer expired while waiting, response delayed error!");
+                }
+            }
         }
 
         public IAsyncResult ReadDataBytes(HartFrame hartFrame)

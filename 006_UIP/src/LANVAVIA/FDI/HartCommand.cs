@@ -369,19 +369,24 @@ namespace UIP.FDI
                 }
             }
             int counter = 0; 
+            int offset = 0;
+            position = -1;
             frame.Data = new byte[length];
             frame.Command = _CommandNumber;
-            // This loop advances the offset for every parameter, including those sharing a
-            // position, so the write offset can run past the length counted above and Array.Copy
-            // would throw.
             foreach (Core.Parameter parameter in Requests)
             {
                 if (parameter != null)
                 {
                     // Each parameter's Pack result must be at least Length bytes long, and
-                    // parameters are written in collection order, not by Position.
-                    Array.Copy(parameter.Pack(), 0, frame.Data, counter, parameter.Length);
-                    counter += parameter.Length;
+                    // parameters are written in collection order, not by Position. As counted
+                    // above, consecutive parameters sharing a Position go to the same bytes.
+                    if (parameter.Position != position)
+                    {
+                        offset = counter;
+                        counter += parameter.Length;
+                        position = parameter.Position;
+                    }
+                    Array.Copy(parameter.Pack(), 0, frame.Data, offset, parameter.Length);
                 }
             }
             return frame;

@@ -6,8 +6,6 @@ using UIP.Controls;
 using UIP.Network;
 using Fdi.Frame;
 using Fdi.DeviceAccess;
-using Fdi.DeviceModel;
-using Fdi.NetDevice;
 
 namespace UIP.FDI
 {

@@ -1,6 +1,5 @@
 using Fdi.Frame;
 using Fdi.DeviceAccess;
-using Fdi.DeviceModel;
 using UIP.Common;
 using UIP.Network;
 using UIP.Controls;

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using UIP.Configuration;
 using UIP.Common;
 using UIP.Util;
-using UIP.Extensions;
 using UIP.Network;
 namespace UIP.FDI
 {
@@ -108,7 +107,6 @@ namespace UIP.FDI
                     {
                         noOfReadValues++;
                         values[index] = value;
-                        values[index].StatusCode = readError;
                     }
                 }
             }
@@ -202,7 +200,6 @@ namespace UIP.FDI
                             {
                                 noOfReadValues++;
                                 values[index] = value;
-                                values[index].StatusCode = readError;
                             }
                         }
 
@@ -387,10 +384,6 @@ namespace UIP.FDI
                             }
                         
                     }
-            }
-            foreach (UIP.Data.ItemResult itemResult in results)
-            {
-                itemResult.StatusCode = (UIP.Common.FDAStatusCode)writeError.Code;
             }
             return writeError;
         }

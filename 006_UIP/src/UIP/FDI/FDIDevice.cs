@@ -7,12 +7,10 @@ using UIP.Common;
 using UIP.Configuration;
 using UIP.Data;
 using UIP.Client;
-using UIP.Extensions;
 
 
 using UIP.Util;
 
-using Fdi.ItsSupport;
 using Fdi.DeviceAccess;
 
 namespace UIP.FDI

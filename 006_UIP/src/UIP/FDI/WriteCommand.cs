@@ -3,16 +3,9 @@ using System.Linq;
 using System.Text;
 using UIP.Core;
 using UIP.Data;
-using UIP.DD;
 using UIP.Network;
 using UIP.Common;
 using UIP.Configuration;
-using Fdi.Dd;
-using Fdi.Communication;
-using Fdi.Dd.Method;
-using Fdi.Dd.Variable;
-using Fdi.Dd.Menu;
-using Fdi.Xmlhelper;
 using Microsoft.Win32;
 
 namespace UIP.FDI

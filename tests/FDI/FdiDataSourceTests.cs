@@ -1,0 +1,160 @@
+using System;
+using System.IO;
+using System.Linq;
+using Fdi.StandIn;
+using UIP.Common;
+using UIP.Data;
+using UIP.FDI;
+using Xunit;
+using FloatValue = Fdi.DataTypes.FloatValue;
+using FdiStatus = Fdi.DeviceAccess.StatusCode;
+
+namespace UIP.Tests.FDI
+{
+    /// <summary>
+    /// FDIDataSource over FDIChannelMaster over the stand-in device, joined as
+    /// ApplicationViewModel.InitializeDataSource joins them, with tests/Data/FDI/DDConfiguration.xml.
+    /// </summary>
+    public class FdiDataSourceTests
+    {
+        private static readonly string ComputeTypePath = StandInDeviceAccess.ParameterPath("compute_type");
+
+        private sealed class FdiStack : IDisposable
+        {
+            public readonly StandInDeviceAccess Device = new StandInDeviceAccess();
+            public readonly FDIDataSource DataSource;
+
+            public FdiStack()
+            {
+                FDIChannelMaster channel = new FDIChannelMaster(Device, true);
+                NamedProperties properties = new NamedProperties();
+                properties["CONNECTION_TYPE"] = "UIP.FDI.Hart";
+                DataSource = new FDIDataSource(properties, null);
+                DataSource.DDConfigurationPath = Path.Combine(AppContext.BaseDirectory, "Data", "FDI", "DDConfiguration.xml");
+                DataSource.Initialize(channel);
+            }
+
+            public FDAStatusCode Read(out ItemValueResult[] values, params string[] names)
+            {
+                ItemCollection items = new ItemCollection();
+                items.AddItems(names);
+                DiagnosticInfo[] diagnostics;
+                return DataSource.Read(new OperationContext(), items, out values, out diagnostics);
+            }
+
+            public void Dispose()
+            {
+                // Stop ends the data source's worker thread (and the channel's); Dispose does not.
+                DataSource.Stop();
+                DataSource.Dispose();
+            }
+        }
+
+        private static ItemValueCollection Values(params (string Name, object Value)[] values)
+        {
+            ItemValueCollection items = new ItemValueCollection();
+            foreach ((string name, object value) in values)
+            {
+                items.Add(new ItemValue(name, value));
+            }
+            return items;
+        }
+
+        [Fact]
+        public void DDItemIsReadAndWrittenThroughTheDeviceModel()
+        {
+            using (FdiStack fdi = new FdiStack())
+            {
+                fdi.Device.SetValue(ComputeTypePath, new FloatValue(2f));
+                ItemValueResult[] values;
+                Assert.True(FDAStatusCode.IsGood(fdi.Read(out values, "ChooseComputeType")));
+                Assert.Equal(2f, values[0].Value);
+
+                ItemResult[] results = new ItemResult[1];
+                DiagnosticInfo[] diagnostics = new DiagnosticInfo[1];
+                fdi.DataSource.Write(new OperationContext(), Values(("ChooseComputeType", 3.5f)), ref results, ref diagnostics);
+
+                Assert.True(FDAStatusCode.IsGood(results[0].StatusCode));
+                Assert.Equal(3.5f, fdi.Device.GetValue(ComputeTypePath).Value);
+            }
+        }
+
+        [Fact]
+        public void ItemOfAHartCommandIsWrittenByPositionAndReadBack()
+        {
+            using (FdiStack fdi = new FdiStack())
+            {
+                ItemResult[] results = new ItemResult[2];
+                DiagnosticInfo[] diagnostics = new DiagnosticInfo[2];
+                FDAStatusCode status = fdi.DataSource.WriteRawData(new OperationContext(),
+                    Values(("TableIndex", 2), ("flowTempGasTable_0", 15.5f)), ref results, ref diagnostics);
+
+                Assert.True(FDAStatusCode.IsGood(status));
+                // Index, the byte TableMode and TableUnit share, then the float big-endian.
+                Assert.Equal(new byte[] { 2, 0, 0x41, 0x78, 0, 0 }, fdi.Device.GetTransfers(150).Last().Request);
+
+                ItemValueResult[] values;
+                Assert.True(FDAStatusCode.IsGood(fdi.Read(out values, "flowTempGasTable_0", "TableIndex")));
+                Assert.Equal(15.5f, values[0].Value);
+                Assert.Equal((byte)2, values[1].Value);
+            }
+        }
+
+        [Fact]
+        public void UnknownItemIsReportedNotAvailable()
+        {
+            using (FdiStack fdi = new FdiStack())
+            {
+                ItemValueResult[] values;
+                fdi.Read(out values, "NoSuchItem");
+
+                Assert.Equal(FDAStatusCodes.BadNotAvailable, values[0].StatusCode.Code);
+                Assert.Empty(fdi.Device.GetTransfers());
+            }
+        }
+
+        [Fact]
+        public void NoDeviceFoundIsReportedAsACommunicationError()
+        {
+            using (FdiStack fdi = new FdiStack())
+            {
+                fdi.Device.SetStatus(ComputeTypePath, FdiStatus.NoDeviceFound);
+                ItemValueResult[] values;
+                FDAStatusCode status = fdi.Read(out values, "ChooseComputeType");
+
+                Assert.Equal((int)FdiStatus.NoDeviceFound, status.Code);
+                Assert.Equal(CommunicationStatusCode.CommunicationError, fdi.DataSource.GetCommunicationStatus());
+            }
+        }
+
+        [Fact]
+        public void AFailedReadDoesNotMarkTheOtherItems()
+        {
+            using (FdiStack fdi = new FdiStack())
+            {
+                // reference_condition was never set, so the device answers BadNodeIdUnknown.
+                fdi.Device.SetValue(ComputeTypePath, new FloatValue(2f));
+                ItemValueResult[] values;
+                FDAStatusCode status = fdi.Read(out values, "ChooseComputeType", "ReferenceCondition");
+
+                Assert.True(FDAStatusCode.IsError(status));
+                Assert.True(FDAStatusCode.IsGood(values[0].StatusCode));
+                Assert.Equal((int)FdiStatus.BadNodeIdUnknown, values[1].StatusCode.Code);
+            }
+        }
+
+        [Fact]
+        public void AnItemTheWriteDidNotSendIsNotReportedWritten()
+        {
+            using (FdiStack fdi = new FdiStack())
+            {
+                ItemResultCollection results;
+                DiagnosticInfoCollection diagnostics;
+                fdi.DataSource.Write(new OperationContext(), Values(("ChooseComputeType", 1f), ("NoSuchItem", 1f)), out results, out diagnostics);
+
+                Assert.True(FDAStatusCode.IsGood(results["ChooseComputeType"].StatusCode));
+                Assert.Equal(FDAStatusCodes.BadNotWritable, results["NoSuchItem"].StatusCode.Code);
+            }
+        }
+    }
+}
