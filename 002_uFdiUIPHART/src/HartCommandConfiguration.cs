@@ -133,7 +133,7 @@ namespace uFdiUIP.HART
                 // HartCommandDefinition, this configuration, logger) in this order. Otherwise
                 // CreateInstance throws, and the exception is caught below.
                 object to = Activator.CreateInstance(cmdType, new object[] { _DataSource, cmdDefinition, this, _Log });
-                if (to == null && !(to is HartCommand))
+                if (to == null || !(to is HartCommand))
                 {
                     _Log.Error(string.Format("HartCommandConfiguration::GetCommand:Created command instance of command {0} is not a HartCommmand", commandName), LogType.FILE);
                     return null;
@@ -195,7 +195,7 @@ namespace uFdiUIP.HART
             try
             {
                 object to = Activator.CreateInstance(cmdType, new object[] { _DataSource, cmdDefinition, this, _Log });
-                if (to == null && !(to is HartCommand))
+                if (to == null || !(to is HartCommand))
                 {
                     _Log.Error(string.Format("HartCommandConfiguration::GetCommand:Created command instance of command {0} is not a HartCommmand", commandNumber), LogType.FILE);
                     return null;
@@ -237,6 +237,7 @@ namespace uFdiUIP.HART
                 return null;
             }
             string cmdNameByItem = string.Empty;
+            _PriorityMap.Clear();
             // The loop iterates over a snapshot of the keys. Its order follows the dictionary's
             // enumeration, so the first matching command depends on the insertion order from
             // Initialize.

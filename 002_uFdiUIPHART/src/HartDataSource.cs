@@ -84,7 +84,7 @@ namespace uFdiUIP.HART
             if (null == readRequest || null == readRequest.ReadSpecifiers)
             {
                 _Logger.Error("HartDataSource::Read:Failed to process the read request, input argument is null or invalid", LogType.FileOnly);
-                (readRequest?.AsyncResult as DpiAsyncOperation<DpiList<ReadResult>>).Complete(null);
+                (readRequest?.AsyncResult as DpiAsyncOperation<DpiList<ReadResult>>)?.Complete(null);
                 return;
             }
 
@@ -187,9 +187,9 @@ namespace uFdiUIP.HART
                         DpiList<Parameter> responses;
                         string complInfo = string.Empty;
                         string errorCode = string.Empty;
-                        // Unpack returns the error code before the completion info here. Write
-                        // passes the last two out arguments in the other order, so their meaning
-                        // differs between the two paths.
+                        // Unpack returns the error code before the completion info. Write names
+                        // its two locals the other way round but passes them on in the same
+                        // order, so both paths report alike.
                         StatusCode returnStatusCode = command.Unpack(webServiceResponse, out responses, out errorCode, out complInfo);
                         if (returnStatusCode != StatusCodes.Good)
                         {
@@ -201,15 +201,13 @@ namespace uFdiUIP.HART
                         {
                             _Logger.Error(string.Format("HartDataSource::Read:Command {0} execution fail, Invalid Transaction Response Received, Data Conversion failed", command), LogType.FileOnly);
                             UpdateReadResultsWithStatus(Utility.GetStatusCode(StatusCodes.BadUnknownResponse), string.Empty, "Invalid Transaction Response Received", ref readResults, itemList);
-                            // Passing null responses updates status on every result, not only the
-                            // items of this command, and stores device status again.
+                            // With null responses no result changes; only the device status is stored.
                             UpdateReadResults(Utility.GetStatusCode(StatusCodes.BadNoData), transResponse, responses, ref readResults);
                             continue;
                         }
 
-                        // UpdateReadResults sets the status of every result in the request, not
-                        // just this command's items, so a later command's outcome overwrites an
-                        // earlier one.
+                        // Only the results of items in this reply change, so an item no command
+                        // carries keeps its Bad default and an earlier command's failure stays.
                         UpdateReadResults(StatusCodes.Good, transResponse, responses, ref readResults);
 
                         // The whole result list is written to the cache after each successful
@@ -229,7 +227,7 @@ namespace uFdiUIP.HART
             if (null == writeRequest || null == writeRequest.WriteSpecifiers)
             {
                 _Logger.Error("HartDataSource::Write:Failed to process the write request, input argument is null or invalid", LogType.FileOnly);
-                (writeRequest?.AsyncResult as DpiAsyncOperation<DpiList<WriteResult>>).Complete(null);
+                (writeRequest?.AsyncResult as DpiAsyncOperation<DpiList<WriteResult>>)?.Complete(null);
                 return;
             }
 
@@ -239,14 +237,16 @@ namespace uFdiUIP.HART
             try
             {
 
-                // GetWriteCommandMap scales each write value in place, so the values in the
-                // caller's specifiers are changed before packing.
                 Dictionary<string, List<string>> commandMap = GetWriteCommandMap(writeRequest.WriteSpecifiers);
                 if (null == commandMap)
                 {
                     _Logger.Error("HartDataSource::Write:Failed to get command information for request items, unable to process the request", LogType.FileOnly);
                     return;
                 }
+
+                // The device gets each value scaled the inverse way of a read; the caller's
+                // specifiers keep the values as given.
+                DpiList<WriteSpecifier> deviceSpecifiers = new DpiList<WriteSpecifier>(writeRequest.WriteSpecifiers.Select(W => null == W ? null : new WriteSpecifier(W.Name, DataValue.GetDataValue(W.Value.DataType, CalculateScalingFactor(W.Name, W.Value.Value, true)))));
 
                 DpiList<WriteResult> writeResult = new DpiList<WriteResult>();
                 foreach (string commandName in commandMap.Keys)
@@ -278,7 +278,7 @@ namespace uFdiUIP.HART
                             continue;
                         }
 
-                        transRequest.CommunicationData = command.Pack(confElementPacket, writeRequest.WriteSpecifiers);
+                        transRequest.CommunicationData = command.Pack(confElementPacket, deviceSpecifiers);
                         if (null == transRequest.CommunicationData)
                         {
                             continue;
@@ -340,13 +340,13 @@ namespace uFdiUIP.HART
                             continue;
                         }
 
-                        // The cache takes the requested (already scaled) values, not values echoed
-                        // back by the device.
-                        UpdateCacheValues(writeRequest.WriteSpecifiers);
+                        // The cache takes this command's requested values as given, not values
+                        // echoed back by the device.
+                        UpdateCacheValues(new DpiList<WriteSpecifier>(writeRequest.WriteSpecifiers.Where(W => null != W && itemList.Contains(W.Name))));
 
                         // Device status is read from the response Status without a null check, so
                         // a reply without status throws here.
-                        UpdateWriteResults(StatusCodes.Good, transResponse, ref writeResults);
+                        UpdateWriteResults(StatusCodes.Good, transResponse, ref writeResults, itemList);
                     }
                 }
             }
@@ -404,7 +404,6 @@ namespace uFdiUIP.HART
                 return new DpiList<WriteResult>();
             }
 
-            // Write scales the values of itemsToWrite in place, so the caller's list changes.
             Write(writeRequest);
 
             return dpiAsyncOperation.Result;
@@ -541,10 +540,9 @@ namespace uFdiUIP.HART
                                                               return true;
                                                           };
 
-            // BeginInvoke runs the check on a thread-pool thread and its result is never
-            // collected, so a failing check is silent and the timer thread returns at once.
-            // Delegate BeginInvoke works on .NET Framework but throws on .NET Core.
-            sendChangeCounterRequestDelegate.BeginInvoke(null, null);
+            // The check runs on a thread-pool thread and its result is never collected, so a
+            // failing check is silent and the timer thread returns at once.
+            System.Threading.Tasks.Task.Run(sendChangeCounterRequestDelegate);
         }
 
         /// <summary>
@@ -621,7 +619,7 @@ namespace uFdiUIP.HART
         }
 
         /// <summary>
-        /// Sets the status on every result in the list, then applies scaling to values found in the
+        /// Sets the status, and the value scaled as read, of each result whose item is found in the
         /// responses by name. Device status is cached from the response, which must carry a Status
         /// or this throws after the loop.
         /// </summary>
@@ -629,6 +627,12 @@ namespace uFdiUIP.HART
         {
             foreach (ReadResult readResult in readResults)
             {
+                Parameter response = responses?.Find(R => R.Name.Equals(readResult.Name));
+                if (null == response)
+                {
+                    continue;
+                }
+
                 readResult.StatusCode = statusCode;
 
                 if (null != transResponse && null != transResponse.Status)
@@ -641,29 +645,23 @@ namespace uFdiUIP.HART
                     readResult.DiagnosticInfo = new DiagnosticInformation(transResponse.ErrorInformation.Error.ToString(), new LocalizedText(transResponse.ErrorInformation.ErrorDescriptor, transResponse.ErrorInformation.ErrorCode));
                 }
 
-                if (null == responses)
-                {
-                    continue;
-                }
-                Parameter response = responses.Find(R => R.Name.Equals(readResult.Name));
-                if (null == response)
-                {
-                    continue;
-                }
-
-                // Read values go through the same scaling as writes, so a device value of 10 with
-                // Multiplication by 0.1 is reported as 1.
-                object responseValue = CalculateScalingFactor(response.Name, response.Value);
+                // A device value of 10 with Multiplication by 0.1 is reported as 1.
+                object responseValue = CalculateScalingFactor(response.Name, response.Value, false);
 
                 readResult.Value = DataValue.GetDataValue(DPIUtility.GetDataType(response.DataType), responseValue);
             }
             base.SetCacheParameter(DEVICE_STATUS, new IntValue(transResponse.Status.DeviceStatus));
         }
 
-        private void UpdateWriteResults(StatusCode statusCode, HartTransactionResponse transResponse, ref DpiList<WriteResult> writeResults)
+        private void UpdateWriteResults(StatusCode statusCode, HartTransactionResponse transResponse, ref DpiList<WriteResult> writeResults, List<string> itemList)
         {
             foreach (WriteResult writeResult in writeResults)
             {
+                if (!itemList.Contains(writeResult.Name))
+                {
+                    continue;
+                }
+
                 writeResult.StatusCode = statusCode;
 
                 if (null != transResponse && null != transResponse.Status)
@@ -740,9 +738,6 @@ namespace uFdiUIP.HART
                     continue;
                 }
 
-                // Scaling happens before the command lookup, so an item with no command is still
-                // changed in place.
-                writeParam.Value.Value = CalculateScalingFactor(writeParam.Name, writeParam.Value.Value);
                 string command = _Configuration?.GetCommandNameByItem(writeParam.Name, Operations.Write);
                 if (string.IsNullOrEmpty(command))
                 {
@@ -770,13 +765,14 @@ namespace uFdiUIP.HART
         }
 
         /// <summary>
-        /// Applies the variable's configured operation: with factor 2, Addition turns 10 into 12,
-        /// Subtraction into 8, Multiplication into 20 and Division into 5. A value, factor or
-        /// definition that cannot be used returns the value unchanged. An unknown operation name
-        /// returns null, and Division by a factor of zero yields infinity or NaN. A null value
-        /// throws at ToString.
+        /// Applies the variable's configured operation to a value read from the device: with
+        /// factor 2, Addition turns 10 into 12, Subtraction into 8, Multiplication into 20 and
+        /// Division into 5. A value going to the device (toDevice) gets the inverse: with factor 2,
+        /// Multiplication turns 20 back into 10. A value, factor or definition that cannot be used
+        /// returns the value unchanged. An unknown operation name returns null, and Division by a
+        /// factor of zero yields infinity or NaN. A null value throws at ToString.
         /// </summary>
-        protected object CalculateScalingFactor(string name, object value)
+        protected object CalculateScalingFactor(string name, object value, bool toDevice)
         {
             object result = null;
 
@@ -812,19 +808,19 @@ namespace uFdiUIP.HART
             switch (variableDef.Operation)
             {
                 case "Addition":
-                    result = scalingFactorValue + paramValue;
+                    result = toDevice ? paramValue - scalingFactorValue : scalingFactorValue + paramValue;
                     break;
 
                 case "Subtraction":
-                    result = paramValue - scalingFactorValue;
+                    result = toDevice ? paramValue + scalingFactorValue : paramValue - scalingFactorValue;
                     break;
 
                 case "Multiplication":
-                    result = scalingFactorValue * paramValue;
+                    result = toDevice ? paramValue / scalingFactorValue : scalingFactorValue * paramValue;
                     break;
 
                 case "Division":
-                    result = paramValue / scalingFactorValue;
+                    result = toDevice ? paramValue * scalingFactorValue : paramValue / scalingFactorValue;
                     break;
             }
 

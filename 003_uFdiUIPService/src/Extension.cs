@@ -283,15 +283,15 @@ namespace uFdiUIP.Service
 
                     return new DataValues.EUInfoValue(new DataValues.EUInfo(euInfoValue.UnitId, localizedText));
                 case Fdi.DataTypes.DataType.LocalizedText:
-                    // A value that is not a LocalizedText of the Display type yields an empty
-                    // LocalizedTextValue instead of an exception.
-                    var lztValue = dataValue.Value as LocalizedText;
+                    // A value that is not an Fdi LocalizedText yields an empty LocalizedTextValue
+                    // instead of an exception.
+                    var lztValue = dataValue.Value as Fdi.DataTypes.LocalizedText;
                     if (lztValue == null)
                     {
                         return new DataValues.LocalizedTextValue();
                     }
 
-                    return new DataValues.LocalizedTextValue(new LocalizedText(lztValue.Locale, lztValue.Text));
+                    return new DataValues.LocalizedTextValue(new LocalizedText(lztValue.Text, lztValue.Locale));
                 default:
                     throw new InvalidOperationException("Unknown Data Value type.");
             }
@@ -355,9 +355,9 @@ namespace uFdiUIP.Service
                     return new Fdi.DataTypes.AccessRightsValue((Fdi.DataTypes.AccessRight)dataValue.Value);
                 case DataType.EUInfo:
                     // The same null-guard pattern as in ToDpiDataValue applies: a missing display
-                    // name leaves the text null, but a value that is not an Fdi EUInfo fails at
+                    // name leaves the text null, but a value that is not a uFdiUIP EUInfo fails at
                     // UnitId.
-                    var euInfoValue = dataValue.Value as Fdi.DataTypes.EUInfo;
+                    var euInfoValue = dataValue.Value as DataValues.EUInfo;
                     Fdi.DataTypes.LocalizedText localizedText = null;
                     if (euInfoValue != null && euInfoValue.DisplayName != null)
                     {
@@ -372,7 +372,7 @@ namespace uFdiUIP.Service
                         return new Fdi.DataTypes.LocalizedTextValue();
                     }
 
-                    return new Fdi.DataTypes.LocalizedTextValue(new Fdi.DataTypes.LocalizedText(lztValue.Locale, lztValue.Text));
+                    return new Fdi.DataTypes.LocalizedTextValue(new Fdi.DataTypes.LocalizedText(lztValue.Text, lztValue.Locale));
                 default:
                     throw new InvalidOperationException("Unknown Data Value type.");
             }
@@ -818,18 +818,18 @@ namespace uFdiUIP.Service
         /// <returns>Windows MessageBoxImage.</returns>
         internal static System.Windows.MessageBoxImage ToWindowMessageType(this MessageType messageType)
         {
-            // Error maps to the Exclamation icon and Warning maps to Hand, and unmatched types
+            // Error maps to the Hand (stop) icon and Warning to Exclamation, and unmatched types
             // show the information icon.
             switch (messageType)
             {
                 case MessageType.Error:
-                    return System.Windows.MessageBoxImage.Exclamation;
+                    return System.Windows.MessageBoxImage.Hand;
                 case MessageType.Info:
                     return System.Windows.MessageBoxImage.Asterisk;
                 case MessageType.Question:
                     return System.Windows.MessageBoxImage.Question;
                 case MessageType.Warning:
-                    return System.Windows.MessageBoxImage.Hand;
+                    return System.Windows.MessageBoxImage.Exclamation;
                 default:
                     return System.Windows.MessageBoxImage.Asterisk;
             }
