@@ -184,10 +184,14 @@ namespace UIP.FDI
             {
                 _Device.Stop();
             }
-            Container = null;
             _DeviceRegistry = null;
             _Device = null;
             _DataSource = null;
+            // Dispose(bool) then releases what a derived application holds (its channel) and the
+            // container with what it holds. The container also holds this application, whose
+            // Dispose it calls again: with the fields cleared first, that call stops nothing.
+            base.Dispose();
+            Container = null;
         }
     }
 }

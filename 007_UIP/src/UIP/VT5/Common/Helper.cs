@@ -6,7 +6,6 @@ using UIP.Common;
 using UIP.Data;
 using UIP.Network;
 using UIP.UI;
-using UIP.VT5.Views;
 
 using Fdi.Dtm.Ui;
 
@@ -246,46 +245,39 @@ namespace UIP.VT5.Common
                 return;
             }
 
-            if (ctrl is UIP.VT5.Views.TableTextBlock)
+            // The operations read the cell's data item, not the cell, so the value goes to the item
+            // whatever control shows it. TableTextBlock and TableTextControl show their item's
+            // value; a StaticTextBlock cell has no item of its own and is given the text as well.
+            string text = string.Format("{0:0.0000}", paramvalue);
+            DataItem item = _Controller.GetOrCreateBindableDataItem(paramName);
+
+            if (item == null)
             {
-                var control = ctrl as UIP.VT5.Views.TableTextBlock;
-
-                if (control == null)
-                {
-                    return;
-                }
-
-                // This branch goes through the data item's SetUserValue, while the other branches
-                // set display text directly.
-                control.DataItem.SetUserValue(string.Format("{0:0.0000}", paramvalue));
+                Log.Error(string.Format("Helper::Update9x7TableField:Failed to update the value for parameter {0}, data item is null", paramName));
+                return;
             }
-            else if (ctrl is UIP.VT5.Views.TableTextControl)
+            item.SetUserValue(text);
+
+            if (ctrl.Definition is StaticTextBlockDefinition)
             {
-                var control = ctrl as UIP.VT5.Views.TableTextControl;
-
-                if (control == null || control.DataItem == null)
-                {
-                    Log.Error(string.Format("Helper::Update9x7TableField:Failed to update the value for parameter {0}, control is null", paramName));
-                    return;
-                }
-                control.Text.Text = string.Format("{0:0.0000}", paramvalue);
-                // Setting the text directly does not mark the item as changed, so it is marked not
-                // hot after the update.
-                control.DataItem.IsHot = false;
+                SetStaticTableFieldText(ctrl, paramName, text);
             }
-            else
+        }
+
+        /// <summary>
+        /// Kept apart from Update9x7TableField so that only a StaticTextBlock cell needs the WPF
+        /// control type.
+        /// </summary>
+        private void SetStaticTableFieldText(IControl ctrl, string paramName, string text)
+        {
+            var control = ctrl as UIP.Controls.StaticTextBlock;
+
+            if (control == null)
             {
-                // Any other control type is assumed to be a StaticTextBlock; if the cast fails,
-                // only an error is logged.
-                var control = ctrl as UIP.Controls.StaticTextBlock;
-
-                if (control == null)
-                {
-                    Log.Error(string.Format("Helper::Update9x7TableField:Failed to update the value for parameter {0}, control is null", paramName));
-                    return;
-                }
-               control.Text = string.Format("{0:0.0000}", paramvalue);
+                Log.Error(string.Format("Helper::Update9x7TableField:Failed to update the value for parameter {0}, control is null", paramName));
+                return;
             }
+            control.Text = text;
         }
 
         /// <summary>
@@ -294,29 +286,29 @@ namespace UIP.VT5.Common
         /// <param name="state"></param>
         internal void SetWidgetState(bool state)
         {
-            if (_Controller == null || _Controller.Widget == null || !(_Controller.Widget is UIP.VT5.Views.UIPWidget))
+            if (_Controller == null || _Controller.Widget == null || !(_Controller.Widget is IOperationWidget))
             {
                 return;
             }
-            (_Controller.Widget as UIP.VT5.Views.UIPWidget).OnSendToDevice(state);
+            (_Controller.Widget as IOperationWidget).OnSendToDevice(state);
         }
 
         internal void SetReadWidgetState(bool state)
         {
-            if (_Controller == null || _Controller.Widget == null || !(_Controller.Widget is UIP.VT5.Views.UIPWidget))
+            if (_Controller == null || _Controller.Widget == null || !(_Controller.Widget is IOperationWidget))
             {
                 return;
             }
-            (_Controller.Widget as UIP.VT5.Views.UIPWidget).OnReRead(state);
+            (_Controller.Widget as IOperationWidget).OnReRead(state);
         }
 
         internal void SetSuccessfulCalculateWidgetState(bool state)
         {
-            if (_Controller == null || _Controller.Widget == null || !(_Controller.Widget is UIP.VT5.Views.UIPWidget))
+            if (_Controller == null || _Controller.Widget == null || !(_Controller.Widget is IOperationWidget))
             {
                 return;
             }
-            (_Controller.Widget as UIP.VT5.Views.UIPWidget).OnSuccessfulCalculation(state);
+            (_Controller.Widget as IOperationWidget).OnSuccessfulCalculation(state);
         }
 
         /// <summary>
@@ -544,12 +536,12 @@ namespace UIP.VT5.Common
                 return;
             }
 
-            if (_Controller.Widget == null || !(_Controller.Widget is UIP.VT5.Views.UIPWidget))
+            if (_Controller.Widget == null || !(_Controller.Widget is IOperationWidget))
             {
                 return;
             }
 
-            (_Controller.Widget as UIP.VT5.Views.UIPWidget).UpdateNoteInfo(message, MessageType.Error);
+            (_Controller.Widget as IOperationWidget).UpdateNoteInfo(message, MessageType.Error);
         }
         /// <summary>
         /// Accepts any string BrushConverter understands; an unknown colour makes ConvertFromString

@@ -92,6 +92,8 @@ namespace UIP.VT5.Operations
             }
             Log.Info("The Parameter ChooseComputeType's value is successfully written to the device");
             _Helper.ClearConfigHotItems("ChooseComputeType");
+            // A batch left by an earlier send that failed is dropped, so only this send's values go.
+            _WriteItems.Clear();
             // 21 entries, flowMoleFractions_0 to flowMoleFractions_20, the same count the AGA
             // calculation reads.
             for (int idx = 0; idx < 21; idx++)
@@ -141,8 +143,8 @@ namespace UIP.VT5.Operations
                 return false;
             }
 
-            // Hot items are cleared and the batch emptied only on full success, so a failed run
-            // keeps them for the next attempt.
+            // Hot items are cleared and the batch emptied only on full success; a failed run keeps
+            // the items hot, and the next send builds its batch anew.
             _Helper._Controller.ClearAllHotItems();
             _WriteItems.Clear();
             return true;

@@ -1,5 +1,4 @@
 using System;
-using Fdi.Interop.Internal;
 using UIP.UI;
 using UIP.DeviceUI;
 using UIP.VT5.Common;

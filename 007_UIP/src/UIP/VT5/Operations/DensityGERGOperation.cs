@@ -1,5 +1,4 @@
 using System;
-using Fdi.Interop.Internal;
 using UIP.UI;
 using UIP.DeviceUI;
 using UIP.VT5.Common;
@@ -95,7 +94,12 @@ namespace UIP.VT5.Operations
             // from percent to mole fraction, for example 90 becomes 0.9.
             float flowMethane = _Helper.GetFloatItemValue("flowMoleFractions_2") / 100.0f;
             float flowCarbondioxide = _Helper.GetFloatItemValue("flowMoleFractions_7") / 100.0f;
-            int flowReferenceCondition = _Helper.GetIntItemValue("ReferenceCondition");
+            // The device keeps the reference condition as its list index (0 = 14.7 psia 60 F,
+            // 1 = 14.7 psia 70 F, 2 = 1013.25 mbar 0 C, 3 = 1013.25 mbar 20 C); SGERG-88 takes
+            // its own code for each. Any other index gives 0, which the calculation rejects.
+            int[] gergReferenceConditions = { 4, 5, 1, 3 };
+            int referenceIndex = _Helper.GetIntItemValue("ReferenceCondition");
+            int flowReferenceCondition = referenceIndex >= 0 && referenceIndex < gergReferenceConditions.Length ? gergReferenceConditions[referenceIndex] : 0;
             double flowStandardDensity = _Helper.GetConfigDoubleItemValue("StandardDensity");
 
             int flowPressureUnits = _Helper.GetConfigIntItemValue("PressureUnits");
@@ -120,7 +124,7 @@ namespace UIP.VT5.Operations
                         flowPressureUnits,           //calc pressure units
                         flowTemp,                    //calc temperature 
                         flowTemperatureUnits,        //calc temperature units
-                        flowReferenceCondition,      //this is a user selection 
+                        flowReferenceCondition,      //SGERG-88 code of the user selection 
                         flowStandardDensity,         //normal density, std density
                         StandardDensityUnits,        //normal units, std units
                         (double)flowCv,              // heating value dry

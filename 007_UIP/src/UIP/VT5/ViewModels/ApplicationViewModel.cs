@@ -199,7 +199,8 @@ namespace UIP.VT5.ViewModels
                 {
                     _Device.DeviceConfigurationPath = Package.GetFileAbsoultePath(_DeviceUIConfigurationPath);
                     _Device.FDADeviceConfigurationPath = Package.GetFileAbsoultePath(_ClientDeviceConfigurationPath);
-                    _Device.ControlFactory = new FDIControlFactory();
+                    // The control factory, a WPF one, is set by FDIUIControl.InitializeGUI before any
+                    // widget is launched; Initialize needs none.
 
                     _Device.Initialize();
                     // Registered under the definition name so the device can also be resolved by

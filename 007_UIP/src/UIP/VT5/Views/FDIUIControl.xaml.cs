@@ -5,7 +5,6 @@ using System.Xml;
 using System.IO;
 using System.IO.Packaging;
 using System.Resources;
-using Fdi.Comm;
 using Fdi.Dtm;
 using Fdi.Dtm.Facilities;
 using Fdi.Dtm.Ui;
@@ -22,7 +21,6 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 using UIP.FDI;
 using UIP.Common;
-using UIP.Controls.WPF;
 using UIP.Core;
 using UIP.UI;
 using UIP.VT5.ViewModels;
@@ -31,9 +29,7 @@ using UIP.Network;
 using System.Globalization;
 using UIP.Controls;
 using UIP.Configuration;
-using UIP.Utils;
 using System.Xml.XPath;
-using UIP.IO.FDI;
 using System.Data;
 using System.Windows.Media;
 using System.Diagnostics.Eventing;
@@ -434,7 +430,6 @@ namespace UIP.VT5.Views
 
         /// <summary>
         /// Shows the named widget in contentHolder and reuses a cached instance by definition name.
-        /// A new widget is cached even when the factory returns null, before the null check below.
         /// </summary>
         public void Launch(string widgetName, ContentControl contentHolder)
         {
@@ -456,7 +451,13 @@ namespace UIP.VT5.Views
             else
             {
                 widget = Device.ControlFactory.CreateWidget(Container, Device, null, widgetDefinition) as UIPWidget;
-                _WidgetCollection.Add(widget);
+                // The collection is keyed by the widget name, so the widget is named before it is
+                // cached, and a widget the factory could not create is not cached.
+                if (widget != null)
+                {
+                    widget.WidgetName = widgetName;
+                    _WidgetCollection.Add(widget);
+                }
             }
 
             // Unable to open widget
@@ -509,7 +510,13 @@ namespace UIP.VT5.Views
                 else
                 {
                     widget = Device.ControlFactory.CreateWidget(Container, Device, null, widgetDefinition) as UIPWidget;
-                    _WidgetCollection.Add(widget);
+                    // Named before it is cached, as the collection is keyed by the widget name; a
+                    // widget the factory could not create is not cached.
+                    if (widget != null)
+                    {
+                        widget.WidgetName = widgetName;
+                        _WidgetCollection.Add(widget);
+                    }
                 }
 
                 // Unable to open widget
@@ -667,11 +674,13 @@ namespace UIP.VT5.Views
                     (_ActiveWidget as UIPWidget).LoadWidget -= OnLoadWidget;
                 }
 
-                //Release UIP Resources
-                if (_ApplicationViewModel != null)
+                // Every launched widget, the active one among them, is closed and disposed before
+                // the application: a widget takes its controller and controls off the device, which
+                // the application's dispose then disposes.
+                if (_WidgetCollection != null)
                 {
-                    _ApplicationViewModel.Dispose();
-                    _ApplicationViewModel = null;
+                    _WidgetCollection.Dispose();
+                    _WidgetCollection = null;
                 }
 
                 //Release Active Widget
@@ -681,16 +690,17 @@ namespace UIP.VT5.Views
                     _ActiveWidget = null;
                 }
 
+                //Release UIP Resources
+                if (_ApplicationViewModel != null)
+                {
+                    _ApplicationViewModel.Dispose();
+                    _ApplicationViewModel = null;
+                }
+
                 //Release Application Resources
                 if (_CloseMeRequestCallback != null)
                 {
                     _CloseMeRequestCallback = null;
-                }
-
-                if (_WidgetCollection != null)
-                {
-                    _WidgetCollection.Clear();
-                    _WidgetCollection = null;
                 }
 
                 if (_CloseAsyncResult != null)

@@ -1,13 +1,12 @@
-using Soldabex.UIP.Fdi.Common;
-using Microsoft.Windows.Controls;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Data;
 using UIP.Common;
 using UIP.Configuration;
 using UIP.Controls;
-using UIP.ControlsEx;
+using UIP.FDI;
 using UIP.Localization;
 using UIP.Network;
 using UIP.UI;
@@ -17,7 +16,7 @@ namespace UIP.VT5.Views
     /// <summary>
     /// Interaction logic for TableControl.xaml
     /// </summary>
-    public partial class TableControl : Microsoft.Windows.Controls.DataGrid, IControl, IDisposable, IContainerControl, IControlEx, ILocalizable
+    public partial class TableControl : System.Windows.Controls.DataGrid, IControl, IDisposable, IContainerControl, IControlEx, ILocalizable
     {
         /// <summary>
         /// Backing fields for Enabled and Visible. Writing them directly skips the UI-thread
@@ -157,6 +156,38 @@ namespace UIP.VT5.Views
             this.IsEnabled = tblDefinition.Enabled;
         }
 
+        /// <summary>
+        /// The "Header" child's columns become the grid columns, in order (column n shows the nth
+        /// control of each row); each "Body" row becomes a grid row. A missing part adds nothing.
+        /// </summary>
+        void BuildLayout(TableLayoutDefinition tableLayoutDefinition)
+        {
+            if (tableLayoutDefinition.ContainsElement("Header"))
+            {
+                TableHeaderDefinition header = tableLayoutDefinition.GetElement("Header") as TableHeaderDefinition;
+                if (header != null)
+                {
+                    int columnIndex = 0;
+                    foreach (ConfigurationElement column in header.Children)
+                    {
+                        AddColumn((TableColumnDefinition)column, columnIndex++);
+                    }
+                }
+            }
+
+            if (tableLayoutDefinition.ContainsElement("Body"))
+            {
+                TableBodyDefinition body = tableLayoutDefinition.GetElement("Body") as TableBodyDefinition;
+                if (body != null)
+                {
+                    foreach (ConfigurationElement row in body.Children)
+                    {
+                        AddRow((TableRowDefinition)row);
+                    }
+                }
+            }
+        }
+
         void SetHorizontalAlignment(string hAlignment)
         {
             switch (hAlignment)
@@ -235,10 +266,8 @@ namespace UIP.VT5.Views
                         }
 
                         templateCol.IsReadOnly = true;
-                        // FindResource throws if either style key cannot be found from this
-                        // control.
-                        templateCol.HeaderStyle = FindResource("DataGridHeaderStyle") as Style;
-                        templateCol.CellStyle = FindResource("DataGridCellStyle") as Style;
+                        templateCol.HeaderStyle = FindStyle("DataGridHeaderStyle");
+                        templateCol.CellStyle = FindStyle("DataGridCellStyle");
 
                         Columns.Add(templateCol);
                     }
@@ -291,6 +320,22 @@ namespace UIP.VT5.Views
         public void Close()
         {
             Device.RemoveControl(this);
+        }
+
+        /// <summary>
+        /// The table is built before it is placed in a window, when only the application's
+        /// resources can be searched from it, so a style is also looked up in the launcher's
+        /// resources (FDIControlFactory.ResourceElement, which holds ControlDictionary.xaml). A
+        /// style found nowhere gives null: the grid's default.
+        /// </summary>
+        private Style FindStyle(string key)
+        {
+            object style = TryFindResource(key);
+            if (style == null && FDIControlFactory.ResourceElement != null)
+            {
+                style = FDIControlFactory.ResourceElement.TryFindResource(key);
+            }
+            return style as Style;
         }
 
         private DataGridTemplateColumn GetDataGridTemplateColumn(int columnIndex)

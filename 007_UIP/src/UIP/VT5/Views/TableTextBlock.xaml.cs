@@ -26,7 +26,7 @@ namespace UIP.VT5.Views
             base.Initialize();
             base.InitializeConverter();
             Enabled = this.Definition.Enabled;
-            var tblDefinition = this.Definition as Common.TableTextBlockDefinition;
+            var tblDefinition = this.Definition as UIP.Common.TableTextBlockDefinition;
 
             // Centre is the default, and an empty or unrecognised alignment name keeps it.
             this.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
