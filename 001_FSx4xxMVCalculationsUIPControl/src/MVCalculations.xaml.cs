@@ -114,7 +114,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
         private List<Notification> notifications = new List<Notification>();
 
         /// <summary>
-        /// flag for Initialized once from first read only.
+        /// Set while a read sets the controls from the device values.
         /// </summary>
         bool _isInitialise = false;
 
@@ -171,7 +171,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
         {
             // Set before InitializeComponent and AddEnumerations so that SelectionChanged events
             // raised while the combo boxes are filled and preset return early instead of writing
-            // to the device. It is cleared at the end of the first read.
+            // to the device. It is cleared at the end of the read, and set again by each re-read.
             _isInitialise = true;
 
             InitializeComponent();
@@ -196,7 +196,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             // also goes through the assistant.
             tbs = new System.Windows.Controls.TextBox[] {
                     this.txtMethane, this.txtNitrogen, this.txtCarbonDioxide,this.txtEthane,this.txtPropane, txtWater,
-                    this.txtHydrogenSulfide,this.txtCarbonMonoxide,this.txtHydrogen,this.txtOxygen,this.txtIsobutane,
+                    this.txtHydrogenSulfide,this.txtHydrogen,this.txtCarbonMonoxide,this.txtOxygen,this.txtIsobutane,
                     this.txtnButane,this.txtIsopentane,this.txtnPentane,this.txtnHexane, this.txtnHeptane,this.txtnOctane,this.txtnNonane,
                     this.txtnDecane,this.txtHelium, this.txtArgon
                 };
@@ -354,9 +354,10 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             try
             {
                 var notification = new Notification();
-                // msg is a resource key for every type except ErrorConfirmation, which shows it as
-                // given and offers info through the View button. That type uses a TimeOut of
-                // int.MaxValue, so it stays until dismissed.
+                // msg is a resource key for Warning, Success and Information. Error (the text
+                // GetDescriptor made) and ErrorConfirmation show it as given; ErrorConfirmation
+                // offers info through the View button and uses a TimeOut of int.MaxValue, so it
+                // stays until dismissed.
                 switch (notificationType)
                 {
                     case "Warning":
@@ -373,7 +374,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                         break;
                     case "Error":
                         notification.TimeOut = 5000;
-                        notification.Message = Device.ResourceProvider.GetString(msg);
+                        notification.Message = msg;
                         notification.Type = NotificationType.Notification;
                         notification.Severity = NotificationSeverity.Error;
                         break;
@@ -579,6 +580,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                    {
                        UnLoadProgressbar();
                        _Log.Error("ReadFromDevice : ReadAsync or ReadAsync.ResultCollection is Null.");
+                       _isInitialise = false;
                        return;
                    }
 
@@ -669,7 +671,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                            if (data4?.GetValue() != null)
                            {
                                int GasReferenceValue = Convert.ToInt32(data4.GetValue());
-                               // On the first read _isInitialise is still true, so this selection
+                               // During a read _isInitialise is still true, so this selection
                                // change does not write GasRef back. A value that is not one of the
                                // keys 0..3 makes First() throw, which lands in the catch below.
                                cmbRefCondn.SelectedIndex = cmbRefCondn.Items.IndexOf(GasRefCondns.Where(x => x.Key == GasReferenceValue).First());
@@ -861,12 +863,13 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                         value = value + n;
                 }
             }
-            txtMoleFractionsTot.Text = value.ToString();
+            txtMoleFractionsTot.Text = value.ToString("G15");
            
           
 
-            // The check is on the printed text, so the sum must format exactly as "100". A sum
-            // like 99.99, or one carrying a floating-point residue, fails and the box turns red.
+            // The check is on the printed text, so the sum must format exactly as "100". It is
+            // printed with 15 significant digits, which hides the floating-point residue of the
+            // sum; a sum like 99.99 fails and the box turns red.
             if (txtMoleFractionsTot.Text != "100")
             {
 
@@ -1311,7 +1314,8 @@ namespace FSx4xx_MV_Calculations_UIP.Control
         /// </summary>
         private void SetDefaultValues()
         {
-            // 63 is 9 pressures × 7 temperatures.
+            // 63 is 9 pressures × 7 temperatures, replacing what a failed calculation left.
+            CompZValues.Clear();
             for (int i = 0; i < 63; i++)
             {
                 CompZValues.Add(1);
@@ -1443,6 +1447,8 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                             CompZValues.Add(Math.Round(n, 4));
                         }
                     }
+                    if (result > 0)
+                        break;
                 }
                 // The finished list is copied into the AGA8 cache, which the mode switch restores
                 // on coming back to AGA8.
@@ -1586,6 +1592,8 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                             CompZValues.Add(Math.Round(n, 4));
                         }
                     }
+                    if (result > 0)
+                        break;
                 }
                 // The finished list is copied into the SGERG88 cache, which the mode switch
                 // restores on coming back to SGERG88.
@@ -1706,6 +1714,8 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             {
                 flowMoleFractionValues.Clear();
             }
+            // The selections the read sets from the device are not written back.
+            _isInitialise = true;
             ReadParametersfromDevice();
             // This runs as soon as the read is started, not after it finishes.
             SetCellBackgroundColorToTransperent();
@@ -1803,7 +1813,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             }
             catch (Exception ex)
             {
-                DisplayErrorMessage(Device.ResourceProvider.GetString("res_UnexpectedError"));
+                DisplayErrorMessage("res_UnexpectedError");
                 _Log.Error("MVCalculations :: WriteReferenceCondn" + ex.StackTrace);
                 UnLoadProgressbar();
             }
@@ -1817,7 +1827,9 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             // boxes, which must happen on the UI thread.
             this.Dispatcher.Invoke(new Action(() =>
             {
-                CheckAGATextboxesTotal();
+                // As after a read, only AGA8 mode checks the mole-fraction total.
+                if (_gasMode == 1)
+                    CheckAGATextboxesTotal();
             }));
         }
 
@@ -1851,7 +1863,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
 
 
                 }
-                txtMoleFractionsTot.Text = value.ToString();
+                txtMoleFractionsTot.Text = value.ToString("G15");
                 // Only an exact total of "100" copies the boxes into flowMoleFractionValues and
                 // enables Generate. Any other total disables Generate.
                 if (txtMoleFractionsTot.Text == "100")
@@ -2239,7 +2251,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             {
                 UnLoadProgressbar();
                 _Log.Error("MVCalculations :: WriteAGACalculationsToDevice" + ex.StackTrace);
-                DisplayErrorMessage(Device.ResourceProvider.GetString("res_UnexpectedError"));
+                DisplayErrorMessage("res_UnexpectedError");
             }
 
         }
@@ -2383,7 +2395,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             {
                 UnLoadProgressbar();
                 _Log.Error("MVCalculations :: WriteGERGCalculationsToDevice" + ex.StackTrace);
-                DisplayErrorMessage(Device.ResourceProvider.GetString("res_UnexpectedError"));
+                DisplayErrorMessage("res_UnexpectedError");
             }
         }
 

@@ -10,17 +10,18 @@ using Fdi.StandIn;
 namespace UIP.Host
 {
     /// <summary>
-    /// Does the FDI host's part and no more: loads UIP.VT5, creates the class marked
+    /// Does the FDI host's part and no more: loads the UIP assembly named by the first argument
+    /// (UIP.VT5 without one, or FSx4xx_MV_Calculations_UIP.Control), creates the class marked
     /// [UIPActivationClass], calls Init with the stand-in device access and frame, shows it, and
     /// on its close request calls BeginClose, then EndClose once the close has completed.
     /// </summary>
     public static class Program
     {
         [STAThread]
-        public static void Main()
+        public static void Main(string[] args)
         {
             Application application = new Application();
-            Assembly uip = Assembly.Load("UIP.VT5");
+            Assembly uip = Assembly.Load(args.Length > 0 ? args[0] : "UIP.VT5");
             Type start = uip.GetTypes().Single(type => type.GetCustomAttribute<UIPActivationClassAttribute>() != null);
             IDtmUiFunction function = (IDtmUiFunction)Activator.CreateInstance(start);
             Window window = new Window() { Title = "UIP host", Content = function, Width = 900, Height = 700 };

@@ -1,4 +1,5 @@
 using uFdiUIP.Core.Interfaces;
+using uFdiUIP.Core.Util;
 
 namespace uFdiUIP.Core
 {
@@ -11,5 +12,16 @@ namespace uFdiUIP.Core
         /// Loads the types a configuration names, such as command types.
         /// </summary>
         ITypeLoader TypeLoader { get; }
+    }
+
+    /// <summary>
+    /// The container a plug-in starts its data sources with: types load through 004's loader.
+    /// </summary>
+    public class DPIContainer : IDPIContainer
+    {
+        public ITypeLoader TypeLoader
+        {
+            get { return new TypeLoader(); }
+        }
     }
 }
