@@ -1081,7 +1081,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
         {
             try
             {
-                // Skipped during the first read, so setting the selection from the device value
+                // Skipped during a read, so setting the selection from the device value
                 // does not write it straight back to the device.
                 if (_isInitialise)
                     return;

@@ -9,9 +9,7 @@ using System.Xml.Linq;
 using Fdi.StandIn;
 using uFdiUIP.Core;
 using uFdiUIP.Core.Common;
-using uFdiUIP.Core.Interfaces;
 using uFdiUIP.Core.Log;
-using uFdiUIP.Core.Util;
 using uFdiUIP.DataTypes;
 using uFdiUIP.DataTypes.DataValues;
 using uFdiUIP.HART;
@@ -32,18 +30,10 @@ namespace UIP.Tests.HART
         private readonly List<IDisposable> _Sources = new List<IDisposable>();
         private readonly List<string> _Files = new List<string>();
 
-        private sealed class Container : IDPIContainer
-        {
-            public ITypeLoader TypeLoader
-            {
-                get { return new TypeLoader(); }
-            }
-        }
-
         private sealed class Source : HartDataSource
         {
             public Source(StandInDeviceAccess device)
-                : base(new HartCommunicationChannel(device), new Container(), new Logger())
+                : base(new HartCommunicationChannel(device), new DPIContainer(), new Logger())
             {
             }
 

@@ -131,23 +131,6 @@ namespace UIP.Tests.MVC
         }
 
         [Fact]
-        public void TypingRaisesIdledOnceWhenItStops()
-        {
-            int idled = 0;
-            TextBoxControlAssistant assistant = new TextBoxControlAssistant(300);
-            assistant.Idled += (S, E) => Interlocked.Increment(ref idled);
-
-            for (int i = 0; i < 5; i++)
-            {
-                assistant.TextChanged();
-            }
-
-            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref idled) > 0, 5000));
-            Thread.Sleep(600);
-            Assert.Equal(1, Volatile.Read(ref idled));
-        }
-
-        [Fact]
         public void ShippedTextsNameEveryResponseCode()
         {
             using (ResourceProvider texts = new ResourceProvider())

@@ -1,3 +1,4 @@
+using Fdi;
 using UIP.Configuration;
 using UIP.Data;
 using UIP.Localization;

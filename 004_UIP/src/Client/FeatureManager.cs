@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using InversionOfControl;
 using UIP.Common;
 using UIP.Configuration;
 using UIP.Data;

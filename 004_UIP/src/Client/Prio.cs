@@ -1,4 +1,5 @@
 using System;
+using System.Security.Permissions;
 
 using C5;
 

@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using UIP.Configuration;
 using UIP.Data;
 using UIP.Network;
+using NLog;
 
 namespace UIP.Common
 {

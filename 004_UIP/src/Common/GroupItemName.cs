@@ -8,10 +8,6 @@ namespace UIP.Common
     [Serializable]
     public class GroupItemName
     {
-        public GroupItemName()
-        {
-        }
-
         public GroupItemName(string name, string label)
         {
             Name = name;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.Serialization;
 
 namespace UIP.Common
 {
@@ -17,11 +16,6 @@ namespace UIP.Common
 
         public NamedProperties(IDictionary<string, string> properties)
             : base(properties)
-        {
-        }
-
-        protected NamedProperties(SerializationInfo info, StreamingContext context)
-            : base(info, context)
         {
         }
 

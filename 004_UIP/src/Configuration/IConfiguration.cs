@@ -1,3 +1,4 @@
+using C5;
 
 namespace UIP.Configuration
 {

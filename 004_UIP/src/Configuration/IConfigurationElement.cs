@@ -1,5 +1,6 @@
 using System;
 
+using C5;
 
 namespace UIP.Configuration
 {

@@ -17,17 +17,23 @@ namespace UIP.Core
     {
     }
 
-    /// <summary>
-    /// Maps each parameter (by reference) to the name of the command that carries it.
-    /// </summary>
     public class ParameterCollection : Dictionary<IParameter, String>, IDisposable
     {
-        /// <summary>
-        /// Disposing only empties the map.
-        /// </summary>
         public void Dispose()
         {
-            Clear();
+            Dispose(true);
+            System.GC.SuppressFinalize(this);
         }
+
+        /// <summary>
+        /// Disposing only empties the dictionary; the parameter keys themselves are not disposed.
+        /// </summary>
+        private void Dispose(bool disposing)
+        {
+            if(disposing)
+                this.Clear();
+        }
+
+        
     }
 }

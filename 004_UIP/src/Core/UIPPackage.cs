@@ -32,11 +32,8 @@ namespace UIP.Core
     /// </summary>
     public class UIPPackage : IUIPPackage
     {
-        private readonly AssemblyPackageInformation _Information;
-
         public UIPPackage(AssemblyPackageInformation information)
         {
-            _Information = information;
             AppplicationPath = information.Path;
         }
 

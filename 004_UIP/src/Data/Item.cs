@@ -9,10 +9,6 @@ namespace UIP.Data
     /// </summary>
     public class ItemIdentifier
     {
-        public ItemIdentifier()
-        {
-        }
-
         public ItemIdentifier(string name)
         {
             Name = name;

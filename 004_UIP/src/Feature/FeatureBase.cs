@@ -107,11 +107,11 @@ namespace UIP.Feature
             _Device = device;
         }
 
+        public abstract bool IsFeatureEnabled(string name);
+
         /// <summary>
         /// Indicates that this feature is closing
         /// </summary>
-        public abstract bool IsFeatureEnabled(string name);
-
         public virtual void Close()
         {
             // Close drops the device and value but keeps the feature set and event subscribers.

@@ -1,4 +1,5 @@
 using System;
+using C5;
 
 using UIP.Client;
 using UIP.Common;

@@ -1,3 +1,4 @@
+using System.Windows;
 using UIP.Common;
 using UIP.Network;
 using UIP.Localization;

@@ -1,3 +1,4 @@
+using System.Windows;
 using UIP.Common;
 
 namespace UIP.UI

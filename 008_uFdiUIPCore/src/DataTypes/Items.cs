@@ -157,8 +157,7 @@ namespace uFdiUIP.DataTypes
 
     /// <summary>
     /// One field of a protocol command: its name (the item it carries), its data type name as
-    /// configured, and its value. Lower Priority numbers are preferred when several commands
-    /// carry the same item.
+    /// configured, its value, and its configured priority (0 when none is given).
     /// </summary>
     public class Parameter
     {

@@ -9,13 +9,5 @@ namespace Fdi
     /// </summary>
     public class FdiList<T> : List<T>
     {
-        public FdiList()
-        {
-        }
-
-        public FdiList(IEnumerable<T> items)
-            : base(items)
-        {
-        }
     }
 }

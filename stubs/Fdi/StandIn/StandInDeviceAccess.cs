@@ -6,8 +6,8 @@
 // Rules:
 // - Every BeginX completes at once, on the calling thread, and calls its AsyncCallback exactly
 //   once. EndX returns the payload, or throws the failure (for example a null request list, or a
-//   sendData text it cannot parse). An exception thrown by the caller's callback is caught,
-//   written to Console.Error and kept for GetCallbackErrors(); it never comes back out of BeginX.
+//   sendData text it cannot parse). An exception thrown by the caller's callback is caught and
+//   written to Console.Error; it never comes back out of BeginX.
 // - DeviceModel: values are kept by node path, "/ParameterSet/<name>" as 006 builds it
 //   (ParameterPath(name) gives that path). BeginRead answers one ReadResult per specifier, in
 //   request order: OKSuccess with the stored DataValue; BadNodeIdUnknown for a path never preset
@@ -16,17 +16,16 @@
 //   the value (creating the node if new) and answers OKSuccess; a null value is refused with
 //   BadInvalidArgument and not stored. SetStatus(path, code) makes reads and writes of that path
 //   answer that code instead (for example NoDeviceFound). Array index ranges are ignored.
-// - AccessControl: InitLock and ExitLock always succeed; nothing is exclusive. The calls are
-//   counted (006's StartTransfer takes the lock and never releases it).
+// - AccessControl: InitLock and ExitLock always succeed; nothing is exclusive.
 // - DirectAccess: InitDirectAccess and ExitDirectAccess do nothing. Transfer takes
 //   <sendData xmlns="http://HCF/2012/FDI/PROFILE/HART" COMMAND="n" REQUEST="HEX"/> and answers
 //   <receiveData xmlns="http://HCF/2012/FDI/PROFILE/HART" COMMAND="n" REPLY="HEX"/>.
 //   The reply rule, per command number n:
 //     * a request that carries data bytes is taken as written: its bytes become the data of n;
 //     * REPLY = 00 00 (the two HART status bytes, always "no error") + the data of n, then zero
-//       bytes up to the reply length of n;
+//       bytes up to DefaultReplyLength data bytes;
 //     * the data of n is the last request data sent under n, or what SetReplyData(n, ...) preset,
-//       or nothing; the reply length of n is SetReplyLength(n, ...) or DefaultReplyLength.
+//       or nothing.
 //   Why: 006 takes the REPLY hex as the reply buffer and HartCommand.Unpack reads each reply
 //   parameter at [Position, Position + Length), positions counting the two status bytes; for
 //   n > 255 it first drops the first two bytes, so positions count from the data. A write
@@ -48,42 +47,19 @@ using Fdi.Dtm.Facilities;
 namespace Fdi.StandIn
 {
     /// <summary>
-    /// One DeviceModel write as the stand-in received it, with the status it answered.
-    /// </summary>
-    public class StandInWrite
-    {
-        public StandInWrite(string nodePath, DataValue value, StatusCode status)
-        {
-            NodePath = nodePath;
-            Value = value;
-            Status = status;
-        }
-
-        public string NodePath { get; private set; }
-
-        public DataValue Value { get; private set; }
-
-        public StatusCode Status { get; private set; }
-    }
-
-    /// <summary>
-    /// One DirectAccess transfer: the command number, the request bytes and the reply bytes
-    /// (status bytes included).
+    /// One DirectAccess transfer: the command number and the request bytes.
     /// </summary>
     public class StandInTransfer
     {
-        public StandInTransfer(int command, byte[] request, byte[] reply)
+        public StandInTransfer(int command, byte[] request)
         {
             Command = command;
             Request = request;
-            Reply = reply;
         }
 
         public int Command { get; private set; }
 
         public byte[] Request { get; private set; }
-
-        public byte[] Reply { get; private set; }
     }
 
     /// <summary>
@@ -102,18 +78,15 @@ namespace Fdi.StandIn
         private const string TransferOperation = "Transfer";
         private const string ExitDirectAccessOperation = "ExitDirectAccess";
 
+        // Data bytes after the status bytes that every REPLY has at least (see the file header).
+        private const int DefaultReplyLength = 253;
+
         private readonly object _Sync = new object();
         private readonly Dictionary<string, DataValue> _Values = new Dictionary<string, DataValue>(StringComparer.Ordinal);
         private readonly Dictionary<string, DateTime> _ValueTimes = new Dictionary<string, DateTime>(StringComparer.Ordinal);
         private readonly Dictionary<string, StatusCode> _Statuses = new Dictionary<string, StatusCode>(StringComparer.Ordinal);
         private readonly Dictionary<int, byte[]> _CommandData = new Dictionary<int, byte[]>();
-        private readonly Dictionary<int, int> _ReplyLengths = new Dictionary<int, int>();
-        private readonly List<StandInWrite> _Writes = new List<StandInWrite>();
         private readonly List<StandInTransfer> _Transfers = new List<StandInTransfer>();
-        private readonly List<Exception> _CallbackErrors = new List<Exception>();
-        private int _DefaultReplyLength = 253;
-        private int _InitLockCount;
-        private int _ExitLockCount;
 
         #region Preset and inspect
 
@@ -187,17 +160,6 @@ namespace Fdi.StandIn
         }
 
         /// <summary>
-        /// Every DeviceModel write received, in order, with the status answered.
-        /// </summary>
-        public List<StandInWrite> GetWrites()
-        {
-            lock (_Sync)
-            {
-                return new List<StandInWrite>(_Writes);
-            }
-        }
-
-        /// <summary>
         /// Presets the data bytes answered after the two status bytes for a command, until a
         /// request with data is sent under that command. Null forgets the data.
         /// </summary>
@@ -234,51 +196,6 @@ namespace Fdi.StandIn
         }
 
         /// <summary>
-        /// The least number of data bytes (after the status bytes) a reply of this command carries;
-        /// shorter data is padded with zero bytes. A negative length clears the preset.
-        /// </summary>
-        public void SetReplyLength(int command, int dataLength)
-        {
-            lock (_Sync)
-            {
-                if (dataLength < 0)
-                {
-                    _ReplyLengths.Remove(command);
-                }
-                else
-                {
-                    _ReplyLengths[command] = dataLength;
-                }
-            }
-        }
-
-        /// <summary>
-        /// The reply length (data bytes after the status bytes) of commands without their own;
-        /// 253 at first, so that every REPLY is at least 255 bytes.
-        /// </summary>
-        public int DefaultReplyLength
-        {
-            get
-            {
-                lock (_Sync)
-                {
-                    return _DefaultReplyLength;
-                }
-            }
-            set
-            {
-                if (value < 0)
-                {
-                    throw new ArgumentOutOfRangeException("value");
-                }
-                lock (_Sync)
-                {
-                    _DefaultReplyLength = value;
-                }
-            }
-        }
-
-        /// <summary>
         /// Every DirectAccess transfer received, in order.
         /// </summary>
         public List<StandInTransfer> GetTransfers()
@@ -297,45 +214,6 @@ namespace Fdi.StandIn
             lock (_Sync)
             {
                 return _Transfers.FindAll(t => t.Command == command);
-            }
-        }
-
-        /// <summary>
-        /// How many times InitLock was called.
-        /// </summary>
-        public int InitLockCount
-        {
-            get
-            {
-                lock (_Sync)
-                {
-                    return _InitLockCount;
-                }
-            }
-        }
-
-        /// <summary>
-        /// How many times ExitLock was called.
-        /// </summary>
-        public int ExitLockCount
-        {
-            get
-            {
-                lock (_Sync)
-                {
-                    return _ExitLockCount;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Exceptions thrown by callers' AsyncCallbacks, caught by the stand-in.
-        /// </summary>
-        public List<Exception> GetCallbackErrors()
-        {
-            lock (_Sync)
-            {
-                return new List<Exception>(_CallbackErrors);
             }
         }
 
@@ -469,7 +347,6 @@ namespace Fdi.StandIn
                     {
                         result.InnerErrorInfo = ErrorInfo(result.ResultCode, path);
                     }
-                    _Writes.Add(new StandInWrite(path, value, result.ResultCode));
                     results.Add(result);
                 }
             }
@@ -488,14 +365,7 @@ namespace Fdi.StandIn
 
         public IAsyncResult BeginInitLock(NodeSpecifier node, string reason, AsyncCallback callback, object state)
         {
-            return Run(InitLockOperation, callback, state, () =>
-            {
-                lock (_Sync)
-                {
-                    _InitLockCount++;
-                }
-                return true;
-            });
+            return Run(InitLockOperation, callback, state, () => true);
         }
 
         public void EndInitLock(IAsyncResult asyncResult)
@@ -505,14 +375,7 @@ namespace Fdi.StandIn
 
         public IAsyncResult BeginExitLock(NodeSpecifier node, AsyncCallback callback, object state)
         {
-            return Run(ExitLockOperation, callback, state, () =>
-            {
-                lock (_Sync)
-                {
-                    _ExitLockCount++;
-                }
-                return true;
-            });
+            return Run(ExitLockOperation, callback, state, () => true);
         }
 
         public void EndExitLock(IAsyncResult asyncResult)
@@ -588,14 +451,9 @@ namespace Fdi.StandIn
                 {
                     data = new byte[0];
                 }
-                int length;
-                if (!_ReplyLengths.TryGetValue(command, out length))
-                {
-                    length = _DefaultReplyLength;
-                }
-                reply = new byte[2 + Math.Max(data.Length, length)];
+                reply = new byte[2 + Math.Max(data.Length, DefaultReplyLength)];
                 Array.Copy(data, 0, reply, 2, data.Length);
-                _Transfers.Add(new StandInTransfer(command, requestData, (byte[])reply.Clone()));
+                _Transfers.Add(new StandInTransfer(command, requestData));
             }
 
             XElement receiveData = new XElement(XName.Get("receiveData", HartNamespace),
@@ -652,11 +510,7 @@ namespace Fdi.StandIn
             }
             catch (Exception ex)
             {
-                // Thrown by the caller's callback: kept and shown, not passed back to BeginX.
-                lock (_Sync)
-                {
-                    _CallbackErrors.Add(ex);
-                }
+                // Thrown by the caller's callback: shown, not passed back to BeginX.
                 Console.Error.WriteLine("StandInDeviceAccess: the " + operation + " callback threw: " + ex);
             }
             return result;

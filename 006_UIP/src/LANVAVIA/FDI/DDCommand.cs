@@ -134,7 +134,8 @@ namespace UIP.FDI
         /// </summary>
         public FDAStatusCode ExecuteCommand(ref ClientGroup clientGroup, AccessType accessType)
         {
-            // No DD item to send: the channel master's worker would throw on the empty group.
+            // No DD item to send: nothing is sent and no communication status recorded (the
+            // channel master's worker would throw on the empty group).
             if (clientGroup.ItemCollection.Count == 0)
             {
                 return FDAStatusCode.Good;

@@ -14,13 +14,11 @@ namespace uFdiUIP.Core.Common
     }
 
     /// <summary>
-    /// Queued requests of a higher priority go first.
+    /// A request's priority; the data source's queue takes requests in arrival order.
     /// </summary>
     public enum Priorities
     {
-        Low,
-        Normal,
-        High
+        Normal
     }
 
     /// <summary>
@@ -39,11 +37,6 @@ namespace uFdiUIP.Core.Common
     /// </summary>
     public class OperationContext
     {
-        public OperationContext()
-        {
-            Priority = Priorities.Normal;
-        }
-
         public OperationMode OperationMode { get; set; }
 
         public Priorities Priority { get; set; }

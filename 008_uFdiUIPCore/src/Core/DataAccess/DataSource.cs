@@ -17,25 +17,17 @@ namespace uFdiUIP.Core.DataAccess
     /// </summary>
     public interface IDataSource : IDisposable
     {
-        bool Initialize(string configFilePath);
-
         IAsyncResult ReadAsync(OperationContext context, DpiList<ReadSpecifier> itemsToRead, ReadCompletedCallback callback);
 
         IAsyncResult WriteAsync(OperationContext context, DpiList<WriteSpecifier> itemsToWrite, WriteCompletedCallback callback);
-
-        /// <summary>
-        /// The item names of the list grouped by the command that carries them for the operation.
-        /// </summary>
-        Dictionary<string, List<string>> GroupVariablesByCommand(List<ReadSpecifier> items, Operations operation);
     }
 
     /// <summary>
     /// Base of the protocol data sources. ReadAsync and WriteAsync queue a request; one worker
-    /// runs the queue, the highest priority first and otherwise in arrival order, through the
-    /// protocol's Read and Write, which must complete the request's AsyncResult. The callback
-    /// then gets the results (null when the request threw). Values read or written are kept in
-    /// a cache by item name until ClearCache, which a protocol calls when the device's
-    /// configuration changed (SendChangeCounterRequest).
+    /// runs the queue in arrival order, through the protocol's Read and Write, which must
+    /// complete the request's AsyncResult. The callback then gets the results (null when the
+    /// request threw). Values read or written are kept in a cache by item name until ClearCache,
+    /// which a protocol calls when the device's configuration changed (SendChangeCounterRequest).
     /// </summary>
     public abstract class DataSource : IDataSource
     {
@@ -45,7 +37,7 @@ namespace uFdiUIP.Core.DataAccess
 
         private readonly IDPIContainer _Container;
         private readonly Dictionary<string, DataValue> _Cache = new Dictionary<string, DataValue>();
-        private readonly List<DPIRequest> _Queue = new List<DPIRequest>();
+        private readonly Queue<DPIRequest> _Queue = new Queue<DPIRequest>();
         private bool _Processing;
 
         protected DataSource(IDPIContainer container, ILogger logger)
@@ -78,6 +70,9 @@ namespace uFdiUIP.Core.DataAccess
             return operation;
         }
 
+        /// <summary>
+        /// The item names of the list grouped by the command that carries them for the operation.
+        /// </summary>
         public abstract Dictionary<string, List<string>> GroupVariablesByCommand(List<ReadSpecifier> items, Operations operation);
 
         protected abstract void Read(DPIReadRequest readRequest);
@@ -193,7 +188,7 @@ namespace uFdiUIP.Core.DataAccess
         {
             lock (_Queue)
             {
-                _Queue.Add(request);
+                _Queue.Enqueue(request);
                 if (_Processing)
                 {
                     return;
@@ -215,9 +210,7 @@ namespace uFdiUIP.Core.DataAccess
                         _Processing = false;
                         return;
                     }
-                    // OrderByDescending is stable: within a priority the earliest comes first.
-                    request = _Queue.OrderByDescending(R => null == R.Context ? Priorities.Normal : R.Context.Priority).First();
-                    _Queue.Remove(request);
+                    request = _Queue.Dequeue();
                 }
 
                 DPIReadRequest readRequest = request as DPIReadRequest;

@@ -17,7 +17,7 @@ namespace uFdiUIP.DataTypes.DataValues
 
         public DataType DataType { get; private set; }
 
-        public object Value { get; set; }
+        public object Value { get; private set; }
 
         /// <summary>
         /// Wraps a value as the given type, converting it (invariant culture) as needed: for
@@ -200,7 +200,6 @@ namespace uFdiUIP.DataTypes.DataValues
         public new byte[] Value
         {
             get { return (byte[])base.Value; }
-            set { base.Value = value; }
         }
     }
 

@@ -12,10 +12,6 @@ namespace UIP.VT5.Common
     /// </summary>
     public class GenericFormatter : FormatterBase, IValueFormatter
     {
-        public GenericFormatter()
-        {
-        }
-
         public string Format(object value, string formatString)
         {
             if (value == null)

@@ -451,11 +451,10 @@ namespace UIP.VT5.Views
             else
             {
                 widget = Device.ControlFactory.CreateWidget(Container, Device, null, widgetDefinition) as UIPWidget;
-                // The collection is keyed by the widget name, so the widget is named before it is
-                // cached, and a widget the factory could not create is not cached.
+                // A widget the factory could not create is not cached. One it created is named
+                // after its definition (WidgetControl.Initialize), the collection's key.
                 if (widget != null)
                 {
-                    widget.WidgetName = widgetName;
                     _WidgetCollection.Add(widget);
                 }
             }
@@ -510,11 +509,9 @@ namespace UIP.VT5.Views
                 else
                 {
                     widget = Device.ControlFactory.CreateWidget(Container, Device, null, widgetDefinition) as UIPWidget;
-                    // Named before it is cached, as the collection is keyed by the widget name; a
-                    // widget the factory could not create is not cached.
+                    // A widget the factory could not create is not cached.
                     if (widget != null)
                     {
-                        widget.WidgetName = widgetName;
                         _WidgetCollection.Add(widget);
                     }
                 }
