@@ -15,9 +15,10 @@ namespace uFdiUIP.Service
     /// access lock, opens direct access, transfers
     /// &lt;sendData xmlns="http://HCF/2012/FDI/PROFILE/HART" COMMAND="n" REQUEST="HEX"/&gt; and
     /// reads the REPLY hex of the receiveData answer, then closes direct access and releases the
-    /// lock. The reply's first two bytes are the status bytes; the rest is the data. A host call
-    /// that throws, or a reply without those two bytes, comes back as ErrorInformation. The
-    /// transaction completes before BeginTransaction returns.
+    /// lock. The reply's first two bytes are the status bytes; the rest is the data. A reply
+    /// without those two bytes comes back as ErrorInformation; a host call that throws gives no
+    /// response at all (null), as a transfer the host could not carry out. The transaction
+    /// completes before BeginTransaction returns.
     /// </summary>
     public class HartCommunicationChannel : IOnlineCommunicationChannel
     {
@@ -60,9 +61,9 @@ namespace uFdiUIP.Service
                 response.Status = new HartResponseStatus { CommandStatus = reply[0], DeviceStatus = reply[1] };
                 response.CommunicationData = reply.Skip(2).ToArray();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                response.ErrorInformation = new ErrorInformation { Error = CommunicationErrors.CommunicationFailure, ErrorCode = ex.GetType().Name, ErrorDescriptor = ex.Message };
+                return null;
             }
             return response;
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Threading;
 using UIP.Common;
@@ -194,6 +195,13 @@ namespace UIP.Controls
                 return;
             }
             SetStyleSelector();
+            // The visible items of the enumeration, followed as it changes; the selection is
+            // bound to the item's value in the XAML.
+            EnumDataItem enumDataItem = DataItem as EnumDataItem;
+            if (enumDataItem != null)
+            {
+                Combo.ItemsSource = new ListCollectionView(enumDataItem.Enumeration) { Filter = EI => ((EnumItem)EI).EnumItemDefinition.Visible };
+            }
             if (!string.IsNullOrEmpty(Definition.Description))
             {
                 this.Combo.ToolTip = Controller.ResourceProvider.GetString(Definition.Description);

@@ -119,7 +119,7 @@ namespace UIP.Tests.MVC
         }
 
         [Fact]
-        public async Task ReadWithoutDeviceAccessAnswersBadWithTheReason()
+        public async Task ReadWithoutDeviceAccessAnswersBadAsALostConnection()
         {
             TaskCompletionSource<DpiList<ReadResult>> done = new TaskCompletionSource<DpiList<ReadResult>>();
 
@@ -127,7 +127,7 @@ namespace UIP.Tests.MVC
 
             ReadResult result = Assert.Single(await done.Task.WaitAsync(TimeSpan.FromSeconds(5)));
             Assert.True(result.IsStatusBad());
-            Assert.NotEmpty(result.DiagnosticInfo.ErrorText.Text);
+            Assert.Null(result.DiagnosticInfo);
         }
 
         [Fact]

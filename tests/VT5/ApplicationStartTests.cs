@@ -3,6 +3,7 @@ using System.IO;
 using Fdi.DataTypes;
 using Fdi.StandIn;
 using UIP.Common;
+using UIP.Data;
 using UIP.UI;
 using Xunit;
 
@@ -58,6 +59,43 @@ namespace UIP.Tests.VT5
 
                 Assert.Equal("bar", config.GetItem("PressureUnits").Text);
                 Assert.Equal(0.8f, config.GetItem("StandardDensity").Value);
+            }
+        }
+
+        [Fact]
+        public void AUnitChoiceIsWrittenToTheDeviceAtOnce()
+        {
+            using (Vt5App app = new Vt5App())
+            {
+                Assert.True(app.Start());
+                WidgetController config = app.OpenWidget("ConfigParametersWidget");
+                config.RefreshSync();
+
+                // What SelectControl does with the pick: the user value, then the AutoWrite.
+                DataItem units = config.GetItem("PressureUnits");
+                units.SetUserValue(((EnumDataItem)units).GetEnumItem("psi"));
+                Assert.True(config.GetControl("PressureUnits").Definition.AutoWrite);
+                config.WriteItem(units);
+
+                Assert.Equal(6u, app.DeviceAccess.GetValue(StandInDeviceAccess.ParameterPath("P_UnitCode")).Value);
+            }
+        }
+
+        [Fact]
+        public void AnEntryThatIsNoNumberIsFlagged()
+        {
+            using (Vt5App app = new Vt5App())
+            {
+                app.DeviceAccess.SetValue(StandInDeviceAccess.ParameterPath("densityRef"), new FloatValue(0.8f));
+                Assert.True(app.Start());
+                WidgetController config = app.OpenWidget("ConfigParametersWidget");
+                config.RefreshSync();
+
+                DataItem density = config.GetItem("StandardDensity");
+                density.SetUserValue("38,5 MJ");
+
+                Assert.True(density.IsHot);
+                Assert.Equal("res_InputStringNotCorrectFormat", density["UserValue"]);
             }
         }
 

@@ -17,7 +17,8 @@ namespace UIP.Data
 
         /// <summary>
         /// 0 when both values are equal for the data type. Numbers compare by value, dates by
-        /// time, anything else by its text; null equals only null.
+        /// time, anything else (a number entry that does not parse too) by its text; null equals
+        /// only null.
         /// </summary>
         public int Comapre(object a, object b)
         {
@@ -30,7 +31,13 @@ namespace UIP.Data
             {
                 case "Float":
                 case "Double":
-                    return ToDouble(a).CompareTo(ToDouble(b));
+                    double p, q;
+                    if (double.TryParse(Convert.ToString(a, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out p)
+                        && double.TryParse(Convert.ToString(b, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out q))
+                    {
+                        return p.CompareTo(q);
+                    }
+                    break;
                 case "Date":
                 case "Time":
                     if (a is DateTime && b is DateTime)
@@ -52,11 +59,6 @@ namespace UIP.Data
                     break;
             }
             return string.CompareOrdinal(Convert.ToString(a, CultureInfo.InvariantCulture), Convert.ToString(b, CultureInfo.InvariantCulture));
-        }
-
-        private static double ToDouble(object value)
-        {
-            return Convert.ToDouble(value, CultureInfo.InvariantCulture);
         }
 
         /// <summary>

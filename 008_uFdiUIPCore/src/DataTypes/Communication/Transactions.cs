@@ -6,7 +6,6 @@ namespace uFdiUIP.DataTypes.Communication
     public enum CommunicationErrors
     {
         GenericSuccess,
-        CommunicationFailure,
         InvalidResponse
     }
 
