@@ -685,7 +685,7 @@ namespace UIP.Client
                             if (statusVariable != null)
                             {
                                 statusVariable.UpdateValue(communicationStatus);
-                                statusVariable.FireValueChanged();
+                                _VariableChangeNotifyWorker.ReportProgress(0, statusVariable);
                             }
                         }
                         // Restarting the timer here sets the next status publish 4000 ms after
@@ -831,7 +831,7 @@ namespace UIP.Client
 			ItemValueResult value = null;
 			FDAVariableDefinition itemDefintion = FDADeviceConfiguration.GetDataItemTag(item.Name);
 			// The unit value is read first. If the unit read fails, value can be null, and
-			// value.Value below then throws NullReferenceException.
+			// the member match below then finds nothing.
 			result = ReadUnitValueForDataItem(context, item, out value, out diagnosticInfo);
 
 			if ((itemDefintion != null) && itemDefintion.ContainsElement("Unit"))
@@ -849,7 +849,7 @@ namespace UIP.Client
 						{
 							// Enum members are matched by comparing string forms. For example, a
 							// raw value of 2 matches a member whose Value renders as "2".
-							if (enumMemberDefinition.Value.ToString() == value.Value.ToString())
+							if (value != null && value.Value != null && enumMemberDefinition.Value.ToString() == value.Value.ToString())
 							{
 								resultEnumMemberDefinition = enumMemberDefinition;
 								break;
@@ -1534,6 +1534,7 @@ namespace UIP.Client
 		{
 			if (disposable)
 			{
+				_Isstopped = true;
 				if (_SubscriptionCollection != null)
 				{
 					_SubscriptionCollection.Dispose();
