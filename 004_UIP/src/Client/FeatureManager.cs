@@ -148,7 +148,8 @@ namespace UIP.Client
 							InversionOfControl.CompactContainer container = new InversionOfControl.CompactContainer();
 							container.AddComponentInstance("value", typeof(string), strValue);
 							container.AddComponentInstance(_Device.ToString(), typeof(IDevice), _Device);
-							container.AddComponentInstance(_Device.FDADeviceConfiguration.GetType().ToString(), typeof(FDADeviceConfiguration), _Device.FDADeviceConfiguration);
+							if (null != _Device.FDADeviceConfiguration)
+								container.AddComponentInstance(_Device.FDADeviceConfiguration.GetType().ToString(), typeof(FDADeviceConfiguration), _Device.FDADeviceConfiguration);
 							container.AddComponent(typeof(IFeature).ToString(), typeof(IFeature), fType);
 							feature = container.Resolve<IFeature>();
 							if (feature != null)
