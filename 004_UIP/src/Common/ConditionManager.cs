@@ -61,6 +61,8 @@ namespace UIP.Common
             if (_ConditionSection != null)
             {
                 ConditionDefinition condition = _ConditionSection.GetElement(name) as ConditionDefinition;
+                if (condition == null)
+                    return false;
                 // Only the first child of a condition is evaluated. Further children are still
                 // scanned for items to read.
                 ExpressionDefinition expressionDefinition = condition.Children.ElementAtOrDefault(0) as ExpressionDefinition;
