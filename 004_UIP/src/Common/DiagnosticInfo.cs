@@ -119,7 +119,7 @@ namespace UIP.Common
         public String ToString(string format, IFormatProvider formatProvider)
         {
             Guard.StringNotNullOrEmpty(format, "format");
-            if (format != null)
+            if (format == null)
                 throw new FormatException("Invalid format string");
             return string.Format("{0}:{1}", AdditionalInfo, InnerDiagnosticInfo);
         }
