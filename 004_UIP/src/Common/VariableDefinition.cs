@@ -213,7 +213,7 @@ namespace UIP.Common
             String val = string.Empty;
             foreach (EnumItemDefinition eid in Children)
             {
-                if (eid.Value == name)
+                if (eid.Name == name)
                 {
                     val = eid.Value;
                     break;
