@@ -94,9 +94,9 @@ namespace UIP.Configuration
         /// </summary>
         public ConfigXmlReader GetInnerXmlConfigReader()
         {
-            // The current offset is passed on, not the current line, so inner readers count from
-            // the parent's offset.
-            int lineOffset = _LineOffset;
+            // The current line is passed on, so inner readers count from the element's position
+            // in the file.
+            int lineOffset = LineNumber;
             // ReadOuterXml moves this reader past the element, so the caller's Read loop continues
             // after it.
             string innerXml = ReadOuterXml();
