@@ -30,6 +30,8 @@ namespace UIP.Configuration
 					{
 						typeDefinition = new ElementTypeDefinition();
 					}
+					if (typeDefinition == null)
+						continue;
 					typeDefinition.Parent = parentConfigElement;
 					Type t = typeDefinition.GetType();
 					var fields = t.GetProperties();
@@ -43,7 +45,7 @@ namespace UIP.Configuration
 							string val = configXmlReader.GetAttribute(attrName);
 							if (!String.IsNullOrEmpty(val))
 							{
-								field.SetValue(typeDefinition, val, null);
+								field.SetValue(typeDefinition, Convert.ChangeType(val, field.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
 							}
 						}
 					}
