@@ -288,7 +288,7 @@ namespace UIP.Data
             {
                 return _IsDynamicData;
             }
-            // Clearing this always resets Status to Good, even if the item is hot or invalid.
+            // Clearing this sets Status to Error, Edit or Good from the invalid and hot flags.
             set
             {
                 _IsDynamicData = value;
@@ -309,7 +309,12 @@ namespace UIP.Data
                 }
                 else // if IsDynamicData is not set
                 {
-                    Status = IOStatus.Good; // show data at IOState Good
+                    if (_IsInvalidData)
+                        Status = IOStatus.Error;
+                    else if (_IsHot)
+                        Status = IOStatus.Edit;
+                    else
+                        Status = IOStatus.Good; // show data at IOState Good
                 }
             }
         }
@@ -352,8 +357,8 @@ namespace UIP.Data
         public bool IsHighlight
         {
             get { return _isHighlight; }
-            // Raises "Highlight", not "IsHighlight", so bindings must use that name.
-            set { _isHighlight = value; OnPropertyChanged("Highlight"); }
+            // Raises both "IsHighlight" and "Highlight".
+            set { _isHighlight = value; OnPropertyChanged("IsHighlight"); OnPropertyChanged("Highlight"); }
         }
 
         public string Label
