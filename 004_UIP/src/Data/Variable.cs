@@ -262,7 +262,9 @@ namespace UIP.Data
         }
 
         /// <summary>
-        /// Each reference is nulled after disposal, so a second call disposes nothing twice.
+        /// The definition, enumeration, unit and formatter are shared with the device, so they are
+        /// only released; the variable's own RefreshVariables is disposed. Each reference is nulled,
+        /// so a second call disposes nothing twice.
         /// </summary>
         protected virtual void Dispose(Boolean disposable)
         {
@@ -270,19 +272,16 @@ namespace UIP.Data
             {
                 if (this.Definition != null)
                 {
-                    this.Definition.Dispose();
                     this.Definition = null;
                 }
 
                 if (this.Enumeration != null)
                 {
-                    this.Enumeration.Dispose();
                     this.Enumeration = null;
                 }
 
                 if (this.Unit != null)
                 {
-                    this.Unit.Dispose();
                     this.Unit = null;
                 }
 
@@ -294,7 +293,6 @@ namespace UIP.Data
 
                 if (this.Formatter != null)
                 {
-                    this.Formatter.Dispose();
                     this.Formatter = null;
                 }
             }
