@@ -336,7 +336,7 @@ namespace UIP.DeviceUI
                     int maxLenNumPlaces = 0;
                     int maxLenDecPlaces = 0;
 
-                    isValid = int.TryParse(numPlaces, out maxLenNumPlaces);
+                    isValid = int.TryParse(numPlaces.TrimStart('d'), out maxLenNumPlaces);
 
                     if (!isValid)
                     {
