@@ -219,6 +219,8 @@ namespace UIP.Data
                 if (success)
                 {
                     this.Value = result;
+                    this.IsInvalidData = false;
+                    this.ValidationError = null;
                 }
                 else
                 {
