@@ -499,10 +499,10 @@ namespace UIP.Data
                                 {
                                     if (string.IsNullOrEmpty(itemDefinition.Value))
                                         break;
-                                    // Integer types are normalised through Int32, so "007" is
+                                    // Integer types are normalised through Int64, so "007" is
                                     // stored as "7". This keeps the string comparisons with device
                                     // values aligned.
-                                    myObject = Convert.ToInt32(Convert.ToString(itemDefinition.Value, cultureinfo), cultureinfo).ToString();
+                                    myObject = Convert.ToInt64(Convert.ToString(itemDefinition.Value, cultureinfo), cultureinfo).ToString();
                                     break;
                                 }
                             case @"String":
