@@ -53,7 +53,7 @@ namespace UIP.Localization
             set
             {
                 _LanguageChange = value;
-                OnLanguageChanged("LanguageChange");
+                OnLanguageChanged(_LanguageChange);
             }
         }
 
