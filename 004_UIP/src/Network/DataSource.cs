@@ -29,6 +29,7 @@ namespace UIP.Network
         protected IChannel _Channel;
         protected object _RequestQueueLock;
         protected IPriorityQueue<Prio<Request>> _RequestQueue;
+        private volatile Thread _WorkerThread;
 
         /// <summary>
         /// Each get or set takes the lock on its own. A read followed by later use of the value is
@@ -71,8 +72,8 @@ namespace UIP.Network
         }
 
         /// <summary>
-        /// The same per-access locking applies here: a Count check followed by DeleteMin on the
-        /// returned queue is two separate steps.
+        /// The same per-access locking applies here, so callers that check Count and then change
+        /// the heap hold this lock around both steps.
         /// </summary>
         IPriorityQueue<Prio<Request>> RequestQueue
         {
@@ -299,6 +300,7 @@ namespace UIP.Network
         {
             _Isstopped = false;
             Thread asyncReadWriteThread = new Thread(AsyncReadWrite);
+            _WorkerThread = asyncReadWriteThread;
             asyncReadWriteThread.Name = "ReadWriteThread:" + Guid.NewGuid().ToString();
             asyncReadWriteThread.Start();
 
@@ -323,7 +325,8 @@ namespace UIP.Network
             // it is running can still finish.
             while (RequestQueue.Count > 0)
             {
-                Prio<Request> prioRequest = RequestQueue.DeleteMin();
+                Prio<Request> prioRequest;
+                lock (_RequestQueueLock) prioRequest = RequestQueue.Count > 0 ? RequestQueue.DeleteMin() : null;
                 if (prioRequest != null && prioRequest.data != null)
                 {
                     //Cancel previous requests.
@@ -345,14 +348,15 @@ namespace UIP.Network
         /// </summary>
         private void AsyncReadWrite()
         {
-            while (!_Isstopped)
+            while (!_Isstopped && Thread.CurrentThread == _WorkerThread)
             {
                 try
                 {
                     // This null check matters because DisposeRequestQueue sets the queue to null.
                     if (RequestQueue != null && RequestQueue.Count > 0)
                     {
-                        Prio<Request> prioRequest = RequestQueue.DeleteMin();
+                        Prio<Request> prioRequest;
+                        lock (_RequestQueueLock) prioRequest = (RequestQueue != null && RequestQueue.Count > 0) ? RequestQueue.DeleteMin() : null;
                         if (prioRequest == null) continue;
                         CurrentRequest = prioRequest.data;
                         if (CurrentRequest == null) continue;
@@ -443,7 +447,7 @@ namespace UIP.Network
             IPriorityQueueHandle<Prio<Request>> handle = null;
             // Priority comes from the context, and lower values are dequeued first.
             Prio<Request> prioRequest = new Prio<Request>(request, request.Context.Priority);
-            if (RequestQueue.Add(ref handle, prioRequest)) prioRequest.Handle = handle;
+            lock (_RequestQueueLock) { if (RequestQueue.Add(ref handle, prioRequest)) prioRequest.Handle = handle; }
             return result;
         }
 
@@ -537,7 +541,9 @@ namespace UIP.Network
             }
 
 
-            RequestQueue.Add(new Prio<Request>(request, request.Context.Priority));
+            IPriorityQueueHandle<Prio<Request>> handle = null;
+            Prio<Request> prioRequest = new Prio<Request>(request, request.Context.Priority);
+            lock (_RequestQueueLock) { if (RequestQueue.Add(ref handle, prioRequest)) prioRequest.Handle = handle; }
             return result;
         }
 
@@ -565,19 +571,22 @@ namespace UIP.Network
         public virtual void CancelRequests(Guid sessionID)
         {
             if (RequestQueue == null) return;
-            // The queue is copied to a list first because deleting from the heap while enumerating
-            // it would break the enumeration.
-            List<Prio<Request>> cancelRequests = RequestQueue.Where(R => R.data.Context.SessionID == sessionID).ToList();
-            if (cancelRequests != null)
-                foreach (Prio<Request> cancelRequest in cancelRequests)
-                {
-                    if (cancelRequest != null)
+            lock (_RequestQueueLock)
+            {
+                // The queue is copied to a list first because deleting from the heap while enumerating
+                // it would break the enumeration.
+                List<Prio<Request>> cancelRequests = RequestQueue.Where(R => R.data.Context.SessionID == sessionID).ToList();
+                if (cancelRequests != null)
+                    foreach (Prio<Request> cancelRequest in cancelRequests)
                     {
-                        cancelRequest.data.AsyncResult.CancelRequest = true;
-                        cancelRequest.data.AsyncResult.IsCompleted = true;
-                        RequestQueue.Delete(cancelRequest.Handle);
+                        if (cancelRequest != null)
+                        {
+                            cancelRequest.data.AsyncResult.CancelRequest = true;
+                            cancelRequest.data.AsyncResult.IsCompleted = true;
+                            RequestQueue.Delete(cancelRequest.Handle);
+                        }
                     }
-                }
+            }
             if (CurrentRequest != null)
             {
                 CurrentRequest.AsyncResult.CancelRequest = true;
@@ -604,6 +613,7 @@ namespace UIP.Network
         {
             if (disposing)
             {
+                _Isstopped = true;
                 DisposeRequestQueue();
                 if (FDAConfiguration != null) FDAConfiguration.Dispose();
                 if (DeviceConfiguration != null)
@@ -652,7 +662,8 @@ namespace UIP.Network
             {
                 while (RequestQueue.Count > 0)
                 {
-                    Prio<Request> prioRequest = RequestQueue.DeleteMin();
+                    Prio<Request> prioRequest;
+                    lock (_RequestQueueLock) prioRequest = RequestQueue.Count > 0 ? RequestQueue.DeleteMin() : null;
                     if (prioRequest != null && prioRequest.data != null)
                     {
                         prioRequest.data.Dispose();
