@@ -467,6 +467,18 @@ namespace UIP.UI
         {
             IDeviceDataSubscription subscription = Device.CreateSubscription(Guid.NewGuid().ToString(), _SessionID);
             SubscribeItem(item, ref subscription);
+            if (!subscription.ContainsItem(item.Name))
+                return;
+            // While the widget's subscriptions run, the new one starts as ResumeSubscription starts
+            // them; otherwise the next ResumeSubscription starts it.
+            bool isRunning = _Subscriptions.Any(S => S != null && S.IsActive);
+            _Subscriptions.Add(subscription);
+            if (isRunning)
+            {
+                subscription.DeviceSubscriptionEvent += Subscription_DeviceSubscriptionEvent;
+                Device.AddSubscription(subscription);
+                subscription.Subscribe();
+            }
         }
 
         /// <summary>
@@ -2003,8 +2015,22 @@ namespace UIP.UI
 
         public FDAStatusCode WriteAsync(UIP.Data.ItemValueCollection dataItemCollection)
         {
-            FDAStatusCode statusCode = WriteItems(_BindableItemCollection);
-            return statusCode;
+            if (dataItemCollection.Count == 0)
+            {
+                return FDAStatusCode.Good;
+            }
+
+            //invoke mediator
+            OnBeforeWrite(dataItemCollection);
+            Device.WriteAsync(new OperationContext(), dataItemCollection, writeResponse =>
+            {
+                if (writeResponse != null)
+                {
+                    OnAfterWrite(new ResultItemsEventArgs(writeResponse.Status, writeResponse.ResultCollection, writeResponse.DiagnosticInfoColleciton));
+                    UpdateItemsWriteResult(writeResponse.ResultCollection, writeResponse.DiagnosticInfoColleciton);
+                }
+            });
+            return FDAStatusCode.Good;
         }
 
         public FDAStatusCode WriteItem(DataItem dataItem)
@@ -2068,7 +2094,8 @@ namespace UIP.UI
             UIP.Data.ItemValueCollection valueCollection = new UIP.Data.ItemValueCollection();
             foreach (DataItem item in bindableItemCollection)
             {
-                valueCollection.Add(GetItemValue(item));
+                if (item.IsHot)
+                    valueCollection.Add(GetItemValue(item));
             }
             return valueCollection;
         }
