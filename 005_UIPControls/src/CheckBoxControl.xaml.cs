@@ -55,7 +55,7 @@ namespace UIP.Controls
                  string[] margin = definition.Margin.Split(new string[] {","},StringSplitOptions.RemoveEmptyEntries); 
                  this.Margin = new Thickness(Convert.ToDouble(margin[0]),Convert.ToDouble(margin[1]),Convert.ToDouble(margin[2]),Convert.ToDouble(margin[3]));
              }
-             if (!string.IsNullOrWhiteSpace(definition.IncludeIf) || Device.IsFeatureSetMatch(definition.IncludeIf))
+             if (!string.IsNullOrWhiteSpace(definition.IncludeIf) && !Device.IsFeatureSetMatch(definition.IncludeIf))
              {
                  this.IsEnabled = false;
                  chkControl.IsEnabled=false;
