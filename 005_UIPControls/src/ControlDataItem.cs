@@ -27,6 +27,10 @@ namespace UIP.Controls
             }
             set
             {
+                if (_DataItem != null)
+                {
+                    _DataItem.PropertyChanged -= new PropertyChangedEventHandler(_DataItem_PropertyChanged);
+                }
                 _DataItem = value;
                 if (_DataItem != null)
                 {
