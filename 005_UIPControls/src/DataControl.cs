@@ -141,6 +141,7 @@ namespace UIP.Controls
         {
             base.Initialize();
             SetDataItem(this.Definition.DataItem);
+            UpdateText();
 
             ApplyLabels();
 
