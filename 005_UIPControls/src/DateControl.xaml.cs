@@ -43,7 +43,7 @@ namespace UIP.Controls {
 
             switch ( ControlType ) {
                 case ControlStyle.Line:
-                    definition = new LineTextDefinition();
+                    definition = new LineDateDefinition();
                     break;
                 case ControlStyle.Wave:
                     definition = new WaveDateDefinition();
@@ -193,15 +193,14 @@ namespace UIP.Controls {
 
         private void Date_KeyDown(object sender, KeyEventArgs e)
         {
-            // The flag is true only when the latest key pressed was Ctrl itself; any other key
-            // clears it.
+            // The flag is true while Ctrl is held; any other key pressed without Ctrl clears it.
             if (Key.LeftCtrl == e.Key || Key.RightCtrl == e.Key)
             {
                 IsControlKeyDown = true;
             }
             else
             {
-                IsControlKeyDown = false;
+                IsControlKeyDown = (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control;
             }
             if (IsControlKeyDown && Key.V == e.Key)
             {
