@@ -37,8 +37,8 @@ namespace UIP.Controls
         }
 
         /// <summary>
-        /// Returns null for null or non-ElementDefinition items; FindResource throws rather than
-        /// returning null when the TypeOf key is absent from application resources.
+        /// Returns null for null or non-ElementDefinition items, or when the TypeOf key is absent
+        /// from application resources.
         /// </summary>
         public virtual DataTemplate SelectTemplate(object item)
         {
@@ -51,7 +51,7 @@ namespace UIP.Controls
                     return null;
                 }
 
-                return Application.Current.FindResource(definition.TypeOf) as DataTemplate;
+                return Application.Current.TryFindResource(definition.TypeOf) as DataTemplate;
             }
             return null;
         }
