@@ -27,7 +27,7 @@ namespace UIP.Controls
             switch (ControlType)
             {
                 case ControlStyle.Line:
-                    controlDefinition = new LineTextDefinition();
+                    controlDefinition = new LineLabelDefinition();
                     break;
                 case ControlStyle.Wave:
                     controlDefinition = new WaveLabelDefinition();
@@ -87,7 +87,7 @@ namespace UIP.Controls
         {
             Label.Visibility = Visibility.Visible;
             Text.Visibility = Visibility.Visible;
-            Unit.Visibility = Visibility.Visible;
+            Unit.Visibility = Definition.ShowUnit ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public override void OnCultureChanged(string culture)
