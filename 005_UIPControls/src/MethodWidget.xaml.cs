@@ -197,8 +197,8 @@ namespace UIP.Controls
                         {
                             this.AddMethodPath(callbackPath.ToString());
                             this.Controller.Initialize();
-                            this.BuildLayout();
                             this.SetButtonState(MethodPageButtonState.Enable);
+                            this.BuildLayout();
                             callback(null);
                         }));        
                     }
@@ -206,8 +206,7 @@ namespace UIP.Controls
                 else
                 {
                     // Buttons are set before BuildLayout here so the IsLast state set by Load for
-                    // a one-page path is not overwritten; the flow branch above does these in the
-                    // opposite order.
+                    // a one-page path is not overwritten; the flow branch above does the same.
                     this.AddMethodPath(this.MethodWidgetDefinition.DefaultMethodPath);
                     this.Controller.Initialize();
                     this.SetButtonState(MethodPageButtonState.Enable);
@@ -593,8 +592,11 @@ namespace UIP.Controls
             // of ReEnter, so the completion page starts from a clean state each time. If no page
             // is marked IsFirst and none in the view is marked IsLast, _MethodCompletePage stays
             // null here.
-            _MethodCompletePage.Value.Page = null;
-            Load(_MethodCompletePage);
+            if (_MethodCompletePage != null)
+            {
+                _MethodCompletePage.Value.Page = null;
+                Load(_MethodCompletePage);
+            }
         }
 
         /// <summary>
@@ -783,10 +785,9 @@ namespace UIP.Controls
         {
             if (_CurrentPage != null && _CurrentPage.Value != null && _CurrentPage.Value.Page != null)
             {
-                // The page gets LoadNextCallbackHandler as its cancel callback, and the navigation
-                // below runs straight after without waiting for it, so a page that calls back at
-                // once can cause a second Load.
-                _CurrentPage.Value.Page.OnCancel(LoadNextCallbackHandler);
+                // The page's cancel callback only re-enables Next, since the navigation below runs
+                // straight after without waiting for it.
+                _CurrentPage.Value.Page.OnCancel(() => { btnNext.IsEnabled = true; });
             }
 
             // Three outcomes: with custom abort the first page in the list is shown again with
@@ -800,8 +801,8 @@ namespace UIP.Controls
                     
                     if (firstPg != null)
                     {
-                        _CurrentPage = _PageList.Find(firstPg);
-                        Load(_CurrentPage);
+                        LinkedListNode<PageNode> firstNode = _PageList.Find(firstPg);
+                        Load(firstNode);
                     }
                 }
             }
@@ -920,10 +921,10 @@ namespace UIP.Controls
         /// </summary>
         public void RemoveDynamicPath()
         {
-            MethodPathDefinition methodpath = GetMethodPath(_CurrentMethodPath);
+            MethodPathDefinition methodpath = GetMethodPath("LinearFlow");
             if (methodpath != null)
             {
-                // The loop stops at index 1, so the first child of the current path is kept in
+                // The loop stops at index 1, so the first child of the "LinearFlow" path is kept in
                 // both the configuration and the page list; only pages after it are removed,
                 // walking from the end so RemoveAt does not shift indexes still to be visited.
                 for (int iterator = ((ConfigurationElement)methodpath).Children.Count - 1; iterator > 0; iterator--)
