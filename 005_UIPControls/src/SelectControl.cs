@@ -261,7 +261,7 @@ namespace UIP.Controls
             // The control's own label overrides the data item's. With a prefix, the text is the
             // translated prefix, then the delimiter, then the translated label; for example "Mode"
             // + ": " + "Speed" gives "Mode: Speed".
-            string labelKey = string.IsNullOrEmpty(Definition.Label) ? DataItem.Definition.Label : Definition.Label;
+            string labelKey = string.IsNullOrEmpty(Definition.Label) && DataItem != null ? DataItem.Definition.Label : Definition.Label;
             string labelPrefixKey = string.Empty;
             if (!string.IsNullOrWhiteSpace(Definition.PrefixLabel))
             {
@@ -479,7 +479,7 @@ namespace UIP.Controls
                 }
             }
 
-            if (!DataItem.IsHot)
+            if (DataItem != null && !DataItem.IsHot)
             {
                 if (DataItem != null && this.Definition.IsDynamic)
                 {
@@ -489,7 +489,7 @@ namespace UIP.Controls
             UpdateComboItems();
             // With AutoWrite, the choice is written at once and a refresh started. Only refresh
             // errors are caught here; a failing WriteItem propagates.
-            if (this.Definition != null && Definition.AutoWrite)
+            if (this.Definition != null && Definition.AutoWrite && DataItem != null)
             {
                 Controller.WriteItem(this.DataItem);
 
