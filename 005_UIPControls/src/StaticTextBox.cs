@@ -150,6 +150,7 @@ namespace UIP.Controls
             {
                 if (this.Device != null)
                 {
+                    this.Device.ResourceProvider.LanguageChanged -= NotificationHandler;
                     this.Device = null;
                 }
             }
