@@ -28,7 +28,7 @@ namespace UIP.Controls
         {
             // Only name, label, enabled state, visibility and IncludeIf are copied into the new
             // definition.
-            TextDefinition definition = new TextDefinition();
+            ValueTextDefinition definition = new ValueTextDefinition();
             definition.Name = this.ControlName;
             definition.Label = this.ControlLabel;
             definition.Enabled = this.Enabled;
