@@ -372,6 +372,7 @@ namespace UIP.FDI
                 catch (Exception ex)
                 {
                     Log.Fatal(string.Format("HartConfiguration::GetCommandByName:Failed to create instance for Command {0}",commandName), ex);
+                    command = null;
                 }
             }
             else { Log.Error(string.Format("HartConfiguration::GetCommandByName:Command {0} is not defined or not available in CommanDictionary",commandName)); }
