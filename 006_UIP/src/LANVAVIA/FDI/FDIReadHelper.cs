@@ -67,6 +67,9 @@ namespace UIP.FDI
             catch (Exception e)
             {
                 Log.Debug("StartRead :: Exception occurred while reading. ", e);
+                ReadResponse failedResponse = new ReadResponse();
+                failedResponse.Exception = e;
+                readResponseCallback.Invoke(failedResponse);
             }
         }
 
