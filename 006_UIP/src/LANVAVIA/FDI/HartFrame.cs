@@ -364,7 +364,7 @@ namespace UIP.FDI
         private void PackAddress()
         {
             _Address = 0;
-            if (this.FrameType == HartFrameType.Short)
+            if (IsLongAddress)
             {
                 // Example: primary master, ManufactureID 31 (0x1F), DeviceTypeCode 0x10, DeviceID
                 // 0x000123 gives 0x9F10000123.
@@ -547,6 +547,8 @@ namespace UIP.FDI
         public byte[] Pack(HartMasterType masterType)
         {
             Guard.ArgumentNotNull(masterType, "masterType");
+
+            _MasterType = masterType;
 
             int bufferIndex = 0;
 
