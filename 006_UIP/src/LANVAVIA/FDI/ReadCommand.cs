@@ -32,6 +32,7 @@ namespace UIP.FDI
             FDAStatusCode status = FDAStatusCode.Good;
             values = new ItemValueResultCollection();
             diagnosticInfo = null;
+            _TransactionElements.Clear();
 
             // First pass: find every transaction whose reply parameters contain at least one
             // requested item.
