@@ -133,7 +133,8 @@ namespace UIP.FDI
         /// <param name="dataType">Item Data Type</param>
         public ClientSideItem(string name, string itemPath, object value, string dataType)
         {
-            // Only this overload sets DataType; the shorter constructors leave it null.
+            // Only this overload and the copy constructor set DataType; the shorter constructors
+            // leave it null.
             Name = name;
             ItemPath = itemPath;
             Value = value;
@@ -153,6 +154,7 @@ namespace UIP.FDI
                 Name = itemID.Name;
                 Value = itemID.Value;
                 StatusCode = itemID.StatusCode;
+                DataType = itemID.DataType;
             }
         }
         #endregion
