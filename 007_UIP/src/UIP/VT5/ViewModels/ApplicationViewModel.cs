@@ -243,16 +243,17 @@ namespace UIP.VT5.ViewModels
                 }
                 else
                 {
-                    // On failure the user is shown a message box, but the method still returns
-                    // true, and an exception is only logged; callers cannot tell success from
-                    // failure by the return value.
+                    // On failure the user is shown a message box and the method returns false;
+                    // an exception is logged and also returns false.
                     Frame.FrameUi.ShowMessageBox(_ResourceProvider.GetString("res_FailedToConnect"), Device.ResourceProvider.GetString("res_VT5UIP"), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                     Log.Error("Failed to connect to the device!");
+                    return false;
                 }
             }
             catch (System.Exception ex)
             {
                 Log.Error("Exception captured in Application.CheckDeviceValidity ", ex);
+                return false;
             }
 
             Log.Debug("Exit Application.CheckDeviceValidity");
