@@ -138,7 +138,7 @@ namespace UIP.VT5.Views
         /// <param name="regionInfo">The region information.</param>
         /// <param name="cultureInfo">The culture information.</param>
         /// <exception cref="ArgumentNullException">Occurs if <paramref name="deviceAccess"/> or <paramref name="frame"/> is <code>null</code></exception>
-        /// <exception cref="InvalidOperationException">Occurs if Init is called more than once.</exception>
+        /// <exception cref="InvalidOperationException">Occurs if Init is called more than once, or if the data source or device cannot be set up.</exception>
         public void Init(IDeviceAccess deviceAccess, IFrame frame, CloseMeRequestHandler closeRequestCallback, Context context, RegionInfo regionInfo, CultureInfo cultureInfo)
         {
             if (deviceAccess == null)
@@ -177,6 +177,10 @@ namespace UIP.VT5.Views
             {
                 // Initialize Data
                 Initialize();
+                if (Device == null || Container == null)
+                {
+                    throw new InvalidOperationException("Device initialization failed.");
+                }
 
                 // Initialize User Interface
                 InitializeGUI();
@@ -249,8 +253,8 @@ namespace UIP.VT5.Views
                 //Initialize Data Sources
                 _ApplicationViewModel.Channel = new FDIChannelMaster(_DeviceAccess, true);
 
-                // When either setup step fails, Device and Container stay unset. InitializeGUI
-                // then hits null references, which its catch block only logs.
+                // When either setup step fails, Device and Container stay unset. Init then
+                // reports the failure and InitializeGUI is not run.
                 if (!_ApplicationViewModel.InitializeDataSource())
                 {
                     Log.Error("InitializeDataSource Failed. Exit Application!");
@@ -527,6 +531,7 @@ namespace UIP.VT5.Views
                 widget.WidgetDefinition = widgetDefinition;
                 // Loading the configuration widget drives the compressibility factor tab through
                 // OnLoadWidget.
+                widget.LoadWidget -= OnLoadWidget;
                 widget.LoadWidget += OnLoadWidget;
 
                 cntConfigurations.Content = widget;
@@ -534,6 +539,7 @@ namespace UIP.VT5.Views
                 // This replaces the active widget, and Dispose unhooks events only from the widget
                 // that is active at the time.
                 _ActiveWidget = widget;
+                (_ActiveWidget as UIPWidget).UpdateMessage -= OnUpdateMessage;
                 (_ActiveWidget as UIPWidget).UpdateMessage += OnUpdateMessage;
 
             }
