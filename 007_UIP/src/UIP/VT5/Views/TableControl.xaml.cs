@@ -46,18 +46,19 @@ namespace UIP.VT5.Views
             set
             {
                 // Dispatcher.Invoke is synchronous, so a caller off the UI thread waits until the
-                // value is stored. Only the field changes here; IsEnabled is set from the
-                // definition in Initialize.
+                // value is stored. The field and IsEnabled are both updated here.
                 if (!Dispatcher.CheckAccess())
                 {
                     Dispatcher.Invoke(new Action(() =>
                     {
                         _Enabled = value;
+                        IsEnabled = value;
                     }));
                 }
                 else
                 {
                     _Enabled = value;
+                    this.IsEnabled = value;
                 }
             }
         }
