@@ -30,10 +30,9 @@ namespace UIP.FDI
             if (item != null && item is ElementDefinition)
             {
                 ElementDefinition element = item as ElementDefinition;
-                // The resource key is the element's TypeOf value. WPF FindResource throws if no
-                // resource has that key, and `as` yields null if the resource is not a
-                // DataTemplate.
-                return ResourceElement.FindResource(element.TypeOf) as DataTemplate;
+                // The resource key is the element's TypeOf value. The result is null if no resource
+                // has that key or the resource is not a DataTemplate.
+                return ResourceElement.TryFindResource(element.TypeOf) as DataTemplate;
             }
 
             // Null lets WPF fall back to its default template for items that are not element
