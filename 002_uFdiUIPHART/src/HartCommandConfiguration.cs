@@ -151,6 +151,7 @@ namespace uFdiUIP.HART
             catch (Exception ex)
             {
                 _Log.Exception(string.Format("HartCommandConfiguration::GetCommand:Failed to create instance for Command {0}", commandName), ex, LogType.FILE);
+                cmdInstance = null;
             }
 
             return cmdInstance;
@@ -212,6 +213,7 @@ namespace uFdiUIP.HART
             catch (Exception ex)
             {
                 _Log.Exception(string.Format("HartCommandConfiguration::GetCommand:Failed to create instance for Command {0}", commandNumber), ex, LogType.FILE);
+                cmdInstance = null;
             }
 
             return cmdInstance;
