@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Fdi.DeviceAccess;
 using Fdi.StandIn;
 using UIP.Common;
 using UIP.Data;
@@ -24,9 +27,9 @@ namespace UIP.Tests.FDI
             public readonly StandInDeviceAccess Device = new StandInDeviceAccess();
             public readonly FDIDataSource DataSource;
 
-            public FdiStack()
+            public FdiStack(IDeviceAccess deviceAccess = null)
             {
-                FDIChannelMaster channel = new FDIChannelMaster(Device, true);
+                FDIChannelMaster channel = new FDIChannelMaster(deviceAccess ?? Device, true);
                 NamedProperties properties = new NamedProperties();
                 properties["CONNECTION_TYPE"] = "UIP.FDI.Hart";
                 DataSource = new FDIDataSource(properties, null);
@@ -44,10 +47,40 @@ namespace UIP.Tests.FDI
 
             public void Dispose()
             {
-                // Stop ends the data source's worker thread (and the channel's); Dispose does not.
+                // Stop cancels what is queued and stops the channel; Dispose releases the rest.
                 DataSource.Stop();
                 DataSource.Dispose();
             }
+        }
+
+        /// <summary>
+        /// Device access whose device model cannot be reached, as when the device is gone.
+        /// </summary>
+        private sealed class NoDeviceModel : IDeviceAccess
+        {
+            private readonly StandInDeviceAccess _Device = new StandInDeviceAccess();
+
+            public IDeviceModel DeviceModel { get { return null; } }
+
+            public IAccessControl AccessControl { get { return _Device; } }
+
+            public IDirectAccess DirectAccess { get { return _Device; } }
+        }
+
+        /// <summary>
+        /// The thread that serves a queued read.
+        /// </summary>
+        private static Thread Worker(FDIDataSource dataSource)
+        {
+            Thread worker = null;
+            using (ManualResetEventSlim served = new ManualResetEventSlim())
+            {
+                ItemCollection items = new ItemCollection();
+                items.AddItems("ChooseComputeType");
+                dataSource.ReadAsync(new OperationContext(), items, response => { worker = Thread.CurrentThread; served.Set(); });
+                Assert.True(served.Wait(5000));
+            }
+            return worker;
         }
 
         private static ItemValueCollection Values(params (string Name, object Value)[] values)
@@ -125,6 +158,33 @@ namespace UIP.Tests.FDI
                 Assert.Equal((int)FdiStatus.NoDeviceFound, status.Code);
                 Assert.Equal(CommunicationStatusCode.CommunicationError, fdi.DataSource.GetCommunicationStatus());
             }
+        }
+
+        [Fact]
+        public void AReadTheDeviceModelCannotStartIsReportedBad()
+        {
+            using (FdiStack fdi = new FdiStack(new NoDeviceModel()))
+            {
+                FDAStatusCode status = null;
+                ItemValueResult[] values;
+                Assert.True(Task.Run(() => status = fdi.Read(out values, "ChooseComputeType")).Wait(5000));
+                Assert.True(FDAStatusCode.IsError(status));
+            }
+        }
+
+        [Fact]
+        public void ARestartLeavesOneWorkerAndDisposeEndsIt()
+        {
+            FdiStack fdi = new FdiStack();
+            Thread first = Worker(fdi.DataSource);
+            fdi.DataSource.Stop();
+            fdi.DataSource.Start();
+            Assert.True(first.Join(1000));
+
+            Thread second = Worker(fdi.DataSource);
+            Assert.NotEqual(first, second);
+            fdi.DataSource.Dispose();
+            Assert.True(second.Join(1000));
         }
 
         [Fact]

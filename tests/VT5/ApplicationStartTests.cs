@@ -96,6 +96,11 @@ namespace UIP.Tests.VT5
 
                 Assert.True(density.IsHot);
                 Assert.Equal("res_InputStringNotCorrectFormat", density["UserValue"]);
+
+                // A number entered after it clears the flag.
+                density.SetUserValue("2");
+                Assert.False(density.IsInvalidData);
+                Assert.Null(density["UserValue"]);
             }
         }
 
