@@ -1,4 +1,4 @@
-// Stand-in for the C5 collections library (C5.dll). Written from the way 004_UIP calls it
+// Stand-in for the C5 collections library (C5.dll). Written from the way UIP calls it
 // (Client/Prio.cs, Network/DataSource.cs); it holds only the members those callers use.
 
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the outside notification controls library that 001's MVCalculations uses
+// Stand-in for the outside notification controls library that MVCalculations uses
 // (assembly and namespace as its XAML and usings name them). Written from the callers' use:
 // Notification with the members called, and the NotificationArea element the XAML places,
 // which shows each notification as a banner until its timeout or a button closes it.

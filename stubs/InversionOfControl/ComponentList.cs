@@ -1,5 +1,5 @@
 // Stand-in for the InversionOfControl library (InversionOfControl.dll, CompactContainer). Written
-// from the way 004_UIP calls it (ClientFDADevice, ConfigurationSection, FeatureManager,
+// from the way UIP calls it (ClientFDADevice, ConfigurationSection, FeatureManager,
 // ObjectRegistry, SmartParserSection, WidgetController); it holds only the members those callers use.
 
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for Wintellect Power Collections (PowerCollections.dll). Written from the way 004_UIP
+// Stand-in for Wintellect Power Collections (PowerCollections.dll). Written from the way UIP
 // calls it (Client/ClientFDADevice.cs); it holds only the members that caller uses.
 
 using System.Collections;

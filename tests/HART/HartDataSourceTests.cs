@@ -20,7 +20,7 @@ namespace UIP.Tests.HART
 {
     /// <summary>
     /// HartDataSource over the service's HartCommunicationChannel over the stand-in device, with
-    /// the shipped configuration (002_uFdiUIPHART/Config/HartCommandConfiguration.xml).
+    /// the shipped configuration (uFdiUIP.HART/Config/HartCommandConfiguration.xml).
     /// </summary>
     public class HartDataSourceTests : IDisposable
     {

@@ -173,7 +173,7 @@ namespace Fdi.DataTypes
     }
 
     /// <summary>
-    /// Binary data. Value is typed here because 003 reads the bytes from the BinaryValue itself.
+    /// Binary data. Value is typed here because uFdiUIP.Service reads the bytes from the BinaryValue itself.
     /// </summary>
     public class BinaryValue : DataValue
     {

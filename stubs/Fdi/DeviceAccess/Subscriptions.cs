@@ -1,5 +1,5 @@
 // Stand-in for the FDI host API (namespace Fdi.DeviceAccess), written from the project's callers.
-// Only 003's converters use these types; nothing in the repo browses or subscribes. The numeric
+// Only uFdiUIP.Service's converters use these types; nothing in the repo browses or subscribes. The numeric
 // types (uint client handle, double intervals and rates) are this stand-in's choice.
 using System;
 using Fdi.DataTypes;

@@ -1,6 +1,6 @@
 // STAND-IN FOR THE FDI HOST, NOT THE REAL HOST.
 // A plain in-memory device behind IDeviceAccess so the project's code can run and be tested
-// without an FDI host. It was written from the project's callers (006 FDIChannelMaster,
+// without an FDI host. It was written from the project's callers (UIP.FDI's FDIChannelMaster,
 // FDIReadHelper, FDIWriteHelper, HartCommand) and knows nothing of a real device.
 //
 // Rules:
@@ -8,7 +8,7 @@
 //   once. EndX returns the payload, or throws the failure (for example a null request list, or a
 //   sendData text it cannot parse). An exception thrown by the caller's callback is caught and
 //   written to Console.Error; it never comes back out of BeginX.
-// - DeviceModel: values are kept by node path, "/ParameterSet/<name>" as 006 builds it
+// - DeviceModel: values are kept by node path, "/ParameterSet/<name>" as UIP.FDI builds it
 //   (ParameterPath(name) gives that path). BeginRead answers one ReadResult per specifier, in
 //   request order: OKSuccess with the stored DataValue; BadNodeIdUnknown for a path never preset
 //   or written; BadAttributeIdInvalid for an attribute other than Value; BadInvalidArgument for a
@@ -26,7 +26,7 @@
 //       bytes up to DefaultReplyLength data bytes;
 //     * the data of n is the last request data sent under n, or what SetReplyData(n, ...) preset,
 //       or nothing.
-//   Why: 006 takes the REPLY hex as the reply buffer and HartCommand.Unpack reads each reply
+//   Why: UIP.FDI takes the REPLY hex as the reply buffer and HartCommand.Unpack reads each reply
 //   parameter at [Position, Position + Length), positions counting the two status bytes; for
 //   n > 255 it first drops the first two bytes, so positions count from the data. A write
 //   command has no reply parameters but needs a non-empty REPLY; a read command sends no data and
@@ -91,7 +91,7 @@ namespace Fdi.StandIn
         #region Preset and inspect
 
         /// <summary>
-        /// The node path 006 uses for a device parameter: "/ParameterSet/" + name.
+        /// The node path UIP.FDI uses for a device parameter: "/ParameterSet/" + name.
         /// </summary>
         public static string ParameterPath(string name)
         {

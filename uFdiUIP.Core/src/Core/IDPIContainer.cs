@@ -15,7 +15,7 @@ namespace uFdiUIP.Core
     }
 
     /// <summary>
-    /// The container a plug-in starts its data sources with: types load through 004's loader.
+    /// The container a plug-in starts its data sources with: types load through UIP's loader.
     /// </summary>
     public class DPIContainer : IDPIContainer
     {

@@ -27,7 +27,7 @@ namespace uFdiUIP.Core.Log
     }
 
     /// <summary>
-    /// Writes through 004's UIP.Log (NLog), whose configuration chooses the targets; both log
+    /// Writes through UIP's UIP.Log (NLog), whose configuration chooses the targets; both log
     /// types go the same way.
     /// </summary>
     public class Logger : ILogger

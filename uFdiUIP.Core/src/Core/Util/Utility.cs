@@ -82,7 +82,7 @@ namespace uFdiUIP.Core.Util
     }
 
     /// <summary>
-    /// Loads types through 004's UIP.Util.TypeLoader.
+    /// Loads types through UIP's UIP.Util.TypeLoader.
     /// </summary>
     public class TypeLoader : ITypeLoader
     {

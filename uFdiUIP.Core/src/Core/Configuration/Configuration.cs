@@ -6,8 +6,8 @@ using UIP.Configuration;
 namespace uFdiUIP.Core.Configuration
 {
     /// <summary>
-    /// An element of a uFdiUIP configuration: 004's ElementDefinition (name, type, value, data
-    /// type, children), created by 004's parser for the element types the file registers.
+    /// An element of a uFdiUIP configuration: UIP's ElementDefinition (name, type, value, data
+    /// type, children), created by UIP's parser for the element types the file registers.
     /// </summary>
     [Serializable]
     public class ConfigurationElement : ElementDefinition
@@ -15,7 +15,7 @@ namespace uFdiUIP.Core.Configuration
     }
 
     /// <summary>
-    /// A configuration file read by 004's parser (UIP.Configuration.Configuration.Load), with the
+    /// A configuration file read by UIP's parser (UIP.Configuration.Configuration.Load), with the
     /// logger and type loader of the data source that owns it.
     /// </summary>
     public abstract class Configuration : global::UIP.Configuration.Configuration

@@ -6,7 +6,7 @@ namespace uFdiUIP.HART
 {
     /// <summary>
     /// One field of a HART request or reply. Its bytes are Length bytes at Position of the data;
-    /// they are converted by its data type through 004's UIP.Core.Parameter (HART's big-endian
+    /// they are converted by its data type through UIP's UIP.Core.Parameter (HART's big-endian
     /// integers and IEEE floats, packed ASCII, dates). Bitmask, the shifts, BitPosition and
     /// ProcessItemName come from the definition and are not applied to the bytes.
     /// </summary>
