@@ -230,7 +230,7 @@ namespace UIP.Client
 			{
 				return null;
 			}
-			IConfigurationElement element = (IConfigurationElement) variableSection.GetElement(name);
+			IConfigurationElement element = variableSection.GetElement(name);
 			if ((element == null) || !(element is VariableDefinition))
 			{
 				return null;
@@ -247,8 +247,7 @@ namespace UIP.Client
 			// Convert.ChangeType throws InvalidCastException, FormatException or OverflowException
 			// when the value cannot be represented as T. For example, converting 300 to byte
 			// overflows.
-			T convertedItem = (T) Convert.ChangeType(sourceValue, typeof(T));
-			return convertedItem;
+			return (T) Convert.ChangeType(sourceValue, typeof(T));
 		}
 
 		public T ReadValue<T>(string itemName) where T: IConvertible
@@ -547,8 +546,7 @@ namespace UIP.Client
 				Section DeviceInformationSection = DeviceConfiguration.GetSection("deviceInformationSection");
 				if (DeviceInformationSection != null)
 				{
-					DeviceInformationDefinition deviceInformationDefn = DeviceInformationSection.GetElement("DeviceInformation") as DeviceInformationDefinition;
-					return deviceInformationDefn;
+					return DeviceInformationSection.GetElement("DeviceInformation") as DeviceInformationDefinition;
 				}
 				return null;
 			}
@@ -1152,14 +1150,12 @@ namespace UIP.Client
 
 		public IDeviceDataSubscription CreateSubscription(String name)
 		{
-			DeviceDataIntervalSubscription item = new DeviceDataIntervalSubscription(name, this);
-			return item;
+			return new DeviceDataIntervalSubscription(name, this);
 		}
 
         public IDeviceDataSubscription CreateSubscription(String name, Guid sessionID)
         {
-            DeviceDataIntervalSubscription item = new DeviceDataIntervalSubscription(name, this, sessionID);
-            return item;
+            return new DeviceDataIntervalSubscription(name, this, sessionID);
         }
 
 		/// <summary>

@@ -244,11 +244,11 @@ namespace UIP.Client
                     Dictionary<string, IFeature>.Enumerator itor = _Featuredictionary.GetEnumerator();
                     while (itor.MoveNext())
                     {
-                        IFeature file = itor.Current.Value;
-                        if (file != null)
+                        IFeature feature = itor.Current.Value;
+                        if (feature != null)
                         {
-                            file.Dispose();
-                            file = null;
+                            feature.Dispose();
+                            feature = null;
                         }
                     }
                     _Featuredictionary.Clear();

@@ -188,9 +188,8 @@ namespace UIP.Common
             }
             string valueString = variable.Value.ToString();
             // Variable value
-            Expression Expr = Expression.Equal(
+            return Expression.Equal(
                     Expression.Constant(expressionDefn.PreCondition), Expression.Constant(valueString));
-            return Expr;
         }
 
 

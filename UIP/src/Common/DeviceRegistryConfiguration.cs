@@ -41,9 +41,7 @@ namespace UIP.Common
         {
             Guard.ArgumentNotNullOrEmptyString(configurationFilePath, "configurationFilePath");
 
-            bool status = base.Load(configurationFilePath);
-
-            return status;
+            return base.Load(configurationFilePath);
         }
 
         /// <summary>
@@ -76,8 +74,8 @@ namespace UIP.Common
                 // on each pass while the value stays above 100, so 1234 goes 123, then 12.
                 if (versionNumber > 100)
                 {
-                    int iVersionNumberRemainder = versionNumber / 10;
-                    tempVersion = iVersionNumberRemainder.ToString();
+                    int truncatedVersionNumber = versionNumber / 10;
+                    tempVersion = truncatedVersionNumber.ToString();
                 }
 
                 versionNumber = Convert.ToInt32(tempVersion);
@@ -116,8 +114,7 @@ namespace UIP.Common
         public DeviceDefinition GetDeviceDefinition(int deviceTypeCode)
         {
 
-            var result = _DeviceDefinitionList.Where(D => D.DeviceTypeCode == deviceTypeCode.ToString()).FirstOrDefault();
-            return result;
+            return _DeviceDefinitionList.Where(D => D.DeviceTypeCode == deviceTypeCode.ToString()).FirstOrDefault();
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace UIP.Common
             var dataItems = GetSection(_DataItemSection);
             var enumItems = GetSection(_EnumerationSection);
 
-            FDAVariableDefinition def = GetUnitDefinitionForItem(itemName) as FDAVariableDefinition;
+            FDAVariableDefinition def = GetUnitDefinitionForItem(itemName);
             if (def == null)
             {
                 return unitText;
@@ -118,7 +118,7 @@ namespace UIP.Common
 
             var enumDef = element as EnumerationDefinition;
 
-            return element as EnumerationDefinition;
+            return enumDef;
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace UIP.Common
 
             ConditionalEnumerationDefinition conditionalEnumDef = element as ConditionalEnumerationDefinition;
 
-            return element as ConditionalEnumerationDefinition;
+            return conditionalEnumDef;
         }
 
         /// <summary>
@@ -175,8 +175,7 @@ namespace UIP.Common
         {
             try
             {
-                Object _obj = GetDataItemTag(name);
-                return _obj != null;
+                return GetDataItemTag(name) != null;
             }
             catch (Exception exception)
             {

@@ -94,8 +94,7 @@ namespace UIP.Common
 
         public static implicit operator FDAStatusCode(int code)
         {
-            FDAStatusCode r = new FDAStatusCode(code);
-            return r;
+            return new FDAStatusCode(code);
         }
         #endregion
 
@@ -103,11 +102,11 @@ namespace UIP.Common
         /// <summary>
         /// Each access returns a new instance, so compare Code values rather than references.
         /// </summary>
-        public static FDAStatusCode Good { get { return new FDAStatusCode(0); } }
+        public static FDAStatusCode Good { get { return new FDAStatusCode(FDAStatusCodes.Good); } }
         /// <summary>
         /// Bad uses a fixed nonzero code, so IsError holds for it.
         /// </summary>
-        public static FDAStatusCode Bad { get { return new FDAStatusCode(0x13EC); } }
+        public static FDAStatusCode Bad { get { return new FDAStatusCode(FDAStatusCodes.Bad); } }
         public static FDAStatusCode GenericBadInvalidValue { get { return new FDAStatusCode(FDAStatusCodes.Bad); } }
         public static FDAStatusCode BadNotAvailable { get { return new FDAStatusCode(FDAStatusCodes.BadNotAvailable); } }
         public static FDAStatusCode BadNotWritable { get { return new FDAStatusCode(FDAStatusCodes.BadNotWritable); } }

@@ -32,12 +32,12 @@ namespace UIP.Common
         public static List<T> GetAll<T>()
         {
             var listofcomponetType = _Container.Components.GetAllImplementorsFor(typeof(T));
-            List<T> listOfFDD = new List<T>();
+            List<T> instances = new List<T>();
             foreach (var objInfo in listofcomponetType)
             {
-                listOfFDD.Add((T)objInfo.Instance);
+                instances.Add((T)objInfo.Instance);
             }
-            return listOfFDD;
+            return instances;
         }
 
         public static object GetComponent(string name, Type type)

@@ -100,8 +100,7 @@ namespace UIP.Configuration
             // ReadOuterXml moves this reader past the element, so the caller's Read loop continues
             // after it.
             string innerXml = ReadOuterXml();
-            ConfigXmlReader newReader = new ConfigXmlReader(innerXml, _Filename, lineOffset);
-            return newReader;
+            return new ConfigXmlReader(innerXml, _Filename, lineOffset);
         }
 
         public void Dispose()

@@ -259,7 +259,7 @@ namespace UIP.Configuration
 			if (this.Name == null) return false;
 			var e = obj as ConfigurationElement;
 			if (e == null) return false;
-			return this.Name.Equals((obj as ConfigurationElement).Name);
+			return this.Name.Equals(e.Name);
 		}
 
         public virtual void Initialize()

@@ -48,7 +48,7 @@ namespace UIP.Configuration
                 if (enumerator != null)
                     while (enumerator.MoveNext())
                     {
-                        var element = enumerator.Current as IConfigurationElement;
+                        var element = enumerator.Current;
                         if (element != null)
                         {
                             element.Dispose();

@@ -34,10 +34,10 @@ namespace UIP.Configuration
 						continue;
 					typeDefinition.Parent = parentConfigElement;
 					Type t = typeDefinition.GetType();
-					var fields = t.GetProperties();
-					foreach (System.Reflection.PropertyInfo field in fields)
+					var properties = t.GetProperties();
+					foreach (System.Reflection.PropertyInfo property in properties)
 					{
-						object[] attrs = field.GetCustomAttributes(typeof(ConfigXMLFieldAttribute), false);
+						object[] attrs = property.GetCustomAttributes(typeof(ConfigXMLFieldAttribute), false);
 						var attr = attrs as ConfigXMLFieldAttribute[];
 						if (attr != null && attr.Length > 0)
 						{
@@ -45,7 +45,7 @@ namespace UIP.Configuration
 							string val = configXmlReader.GetAttribute(attrName);
 							if (!String.IsNullOrEmpty(val))
 							{
-								field.SetValue(typeDefinition, Convert.ChangeType(val, field.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
+								property.SetValue(typeDefinition, Convert.ChangeType(val, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
 							}
 						}
 					}

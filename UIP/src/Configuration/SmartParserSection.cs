@@ -71,7 +71,7 @@ namespace UIP.Configuration
                           // rethrown with the target type in the message.
                           CompactContainer container = new CompactContainer();
                           container.AddComponent("type", pElementTypeDefinition.TargetType);
-                          pElement = container.Resolve<ElementDefinition>("type") as ElementDefinition; 
+                          pElement = container.Resolve<ElementDefinition>("type"); 
                         }
                         catch (Exception pException)
                         {
@@ -295,10 +295,10 @@ namespace UIP.Configuration
                         {
                             string typeAttribVal = configXmlReader.GetAttribute("typeof");
                             string nameAttribVal = configXmlReader.GetAttribute("name");
-                            string pType = configXmlReader.Name;
+                            string elementName = configXmlReader.Name;
                             // These three element names must carry typeof; without it the element
                             // is skipped with an error.
-                            if (pType == "add" || pType == "refine" || pType == "remove")
+                            if (elementName == "add" || elementName == "refine" || elementName == "remove")
                             {
                                 if (string.IsNullOrEmpty(typeAttribVal))
                                 {

@@ -18,13 +18,13 @@ namespace UIP.Core
 
         protected DeviceRegistry _DeviceRegistry;
 
-        protected int _LanguageID = 1033;
+        protected int _LanguageID = Constants.ENGLISH;
 
         /// <summary>
         /// Order matters: Container must exist before the registrations, and _Package before the
         /// resource provider and registry that receive it.
         /// </summary>
-        public UIPApplication(AssemblyPackageInformation assemblyPackageInformation, int languageID = 1033)
+        public UIPApplication(AssemblyPackageInformation assemblyPackageInformation, int languageID = Constants.ENGLISH)
         {
             Container = new UIPContainer();
             _Package = new UIPPackage(assemblyPackageInformation);
