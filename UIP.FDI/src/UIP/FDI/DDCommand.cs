@@ -141,12 +141,12 @@ namespace UIP.FDI
                 return FDAStatusCode.Good;
             }
             FDAStatusCode status = FDAStatusCode.Bad;
-            ClientChannelData writeData = new ClientChannelData();
-            writeData.ClientGroup = clientGroup;
-            writeData.AccessType = accessType;
+            ClientChannelData channelData = new ClientChannelData();
+            channelData.ClientGroup = clientGroup;
+            channelData.AccessType = accessType;
 
             ChannelQuery request = new ChannelQuery();
-            request.Data = writeData;
+            request.Data = channelData;
             if (request.Context == null)
             {
                 request.Context = new UIP.Common.OperationContext();
@@ -154,29 +154,29 @@ namespace UIP.FDI
             }
 
             _ChannelMaster.ExecuteQuerySync(request);
-            FDIAsyncQueryResult asyncResultWrite = request.AsyncResult as FDIAsyncQueryResult;
+            FDIAsyncQueryResult asyncResult = request.AsyncResult as FDIAsyncQueryResult;
             // A missing response or status is treated as a lost connection, and the group is left
             // unchanged.
-            if (asyncResultWrite == null || asyncResultWrite.Response == null || asyncResultWrite.Response.StatusCode == null)
+            if (asyncResult == null || asyncResult.Response == null || asyncResult.Response.StatusCode == null)
             {
-                _DataSource.SetCommunicationStatus((int)CommunicationStatusCode.CommunicationError);
+                _DataSource.SetCommunicationStatus(CommunicationStatusCode.CommunicationError);
                 return status;
             }
             else
             {
-                status = new FDAStatusCode(asyncResultWrite.Response.StatusCode.Code, asyncResultWrite.Response.StatusCode.Message);
+                status = new FDAStatusCode(asyncResult.Response.StatusCode.Code, asyncResult.Response.StatusCode.Message);
                 if (status == (uint)StatusCode.NoDeviceFound)
                 {
-                    _DataSource.SetCommunicationStatus((int)CommunicationStatusCode.CommunicationError);
+                    _DataSource.SetCommunicationStatus(CommunicationStatusCode.CommunicationError);
                     return status;
                 }
                 // The group is replaced only when response data is present.
-                if (asyncResultWrite.Response.Data != null)
+                if (asyncResult.Response.Data != null)
                 {
-                    clientGroup = (ClientGroup)asyncResultWrite.ClientGroup;
+                    clientGroup = asyncResult.ClientGroup;
                 }
             }
-            _DataSource.SetCommunicationStatus((int)CommunicationStatusCode.Good);
+            _DataSource.SetCommunicationStatus(CommunicationStatusCode.Good);
             return status;
         }
 

@@ -86,8 +86,7 @@ namespace UIP.FDI
                 AttributeType.Value,
                 readResponse =>
                 {
-                    Response response = readResponse as Response;
-                    if (response.Exception != null)
+                    if (readResponse.Exception != null)
                     {
                         queryResult.ClientGroup = null;
                         // On exception status is still Bad; the null check guards against a status
@@ -97,9 +96,9 @@ namespace UIP.FDI
                         {
                             queryResult.Response.StatusCode = new FDAStatusCode();
                         }
-                        queryResult.Response.StatusCode.Message = status.Message = response.Exception.Message;
+                        queryResult.Response.StatusCode.Message = status.Message = readResponse.Exception.Message;
                         queryResult.IsCompleted = true;
-                        Log.Debug("Read exception occurred in ReadItems" + response.Exception.Message);
+                        Log.Debug("Read exception occurred in ReadItems" + readResponse.Exception.Message);
                         return;
                     }
 
@@ -171,17 +170,16 @@ namespace UIP.FDI
                 writeList,
                 writeResponse =>
                 {
-                    Response response = writeResponse as Response;
-                    if (response.Exception != null)
+                    if (writeResponse.Exception != null)
                     {
                         queryResult.Response.StatusCode = status;
                         if (queryResult.Response.StatusCode == null)
                         {
                             queryResult.Response.StatusCode = new FDAStatusCode();
                         }
-                        queryResult.Response.StatusCode.Message = status.Message = response.Exception.Message;
+                        queryResult.Response.StatusCode.Message = status.Message = writeResponse.Exception.Message;
                         queryResult.IsCompleted = true;
-                        Log.Debug("Write exception occurred WriteItems " + response.Exception.Message);
+                        Log.Debug("Write exception occurred WriteItems " + writeResponse.Exception.Message);
                         return;
                     }
 
@@ -472,21 +470,20 @@ namespace UIP.FDI
                 FDIWriteHelper helper = new FDIWriteHelper(_DeviceAccess);
                 helper.StartTransfer(
                     hartFrame,
-                    writeResponse =>
+                    transferResponse =>
                     {
-                        Response response = writeResponse as Response;
-                        if (response.Exception != null)
+                        if (transferResponse.Exception != null)
                         {
                             status = FDAStatusCode.Bad;
                             queryResult.Response.Data = null;
                             queryResult.Response.StatusCode = status;
                             queryResult.IsCompleted = true;
-                            Log.Debug("Exception occurred ReadDataBytes " + response.Exception.Message);
+                            Log.Debug("Exception occurred ReadDataBytes " + transferResponse.Exception.Message);
                         }
                         else
                         {
                             status = FDAStatusCode.Good;
-                            queryResult.Response.Data = GetData(writeResponse.TransferData);
+                            queryResult.Response.Data = GetData(transferResponse.TransferData);
                             queryResult.Response.StatusCode = status;
                             queryResult.IsCompleted = true;
                         }
@@ -517,8 +514,8 @@ namespace UIP.FDI
                     textReader.XmlResolver = null;
                     while (textReader.Read())
                     {
-                        string eltPath = textReader.Name;
-                        if (eltPath == "receiveData")
+                        string elementName = textReader.Name;
+                        if (elementName == "receiveData")
                         {
                             // ReadFrom moves the reader past the element, so its children are not
                             // visited again.
@@ -546,14 +543,13 @@ namespace UIP.FDI
 
         private string GetErrorMessage(Fdi.DeviceAccess.StatusCode statusCode)
         {
-            string message = string.Empty;
             StatusCode status;
             uint errorcode = (uint)statusCode;
             if (!Enum.TryParse<StatusCode>(errorcode.ToString(), out status))
             {
                 return "Error occured" + " - " + errorcode.ToString();
             }
-            return message = status.ToString();
+            return status.ToString();
         }
         private int GetErrorCode(Fdi.DeviceAccess.StatusCode statusCode)
         {

@@ -355,17 +355,17 @@ namespace UIP.FDI
             results = new ItemResultCollection();
             foreach (UIP.Data.ItemValue item in itemsToWrite)
             {
-                ItemResult itemValue = new ItemResult();
-                itemValue.Name=(item.Name);
-                itemValue.StatusCode = FDAStatusCode.BadNotWritable;
-                results.Add(itemValue);
+                ItemResult itemResult = new ItemResult();
+                itemResult.Name=(item.Name);
+                itemResult.StatusCode = FDAStatusCode.BadNotWritable;
+                results.Add(itemResult);
             }
             DDCommand command = new DDCommand(this, this._Channel);
             if (command != null)
             {
                 UIP.Data.ItemValueCollection remainingItemsToWrite = new ItemValueCollection();
-                ItemResultCollection remainingresults = null;
-                    writeError = command.Write(context, itemsToWrite, out remainingresults, out diagnosticInfo);
+                ItemResultCollection writeResults = null;
+                    writeError = command.Write(context, itemsToWrite, out writeResults, out diagnosticInfo);
                 // Any non-good overall status returns at once, leaving every result at
                 // BadNotWritable and skipping the per-item copy below.
                 if (!FDAStatusCode.IsGood(writeError))
@@ -373,9 +373,9 @@ namespace UIP.FDI
                     return writeError;
                 }
 
-                if (remainingresults != null)
+                if (writeResults != null)
                         {
-                            foreach (UIP.Data.ItemResult value in remainingresults)
+                            foreach (UIP.Data.ItemResult value in writeResults)
                             {
                                 if (results.Contains(value.Name))
                                 {
@@ -402,19 +402,19 @@ namespace UIP.FDI
                 int index = itemsToWrite.IndexOf(item);
                 if (index < results.Length)
                 {
-                    ItemResult itemValue = new ItemResult();
-                    itemValue.Name=(item.Name);
-                    itemValue.StatusCode = FDAStatusCode.BadNotWritable;
-                    results[index] = itemValue;
+                    ItemResult itemResult = new ItemResult();
+                    itemResult.Name=(item.Name);
+                    itemResult.StatusCode = FDAStatusCode.BadNotWritable;
+                    results[index] = itemResult;
                 }
             }
-            ItemResultCollection remainingresults = null;
+            ItemResultCollection writeResults = null;
             DiagnosticInfoCollection diagnosticsGrabbed = null;
             DDCommand command = new DDCommand(this, this._Channel);
-            writeError = command.Write(context, itemsToWrite, out remainingresults, out diagnosticsGrabbed);
-            if (remainingresults != null)
+            writeError = command.Write(context, itemsToWrite, out writeResults, out diagnosticsGrabbed);
+            if (writeResults != null)
             {
-                foreach (UIP.Data.ItemResult res in remainingresults)
+                foreach (UIP.Data.ItemResult res in writeResults)
                 {
                     if (itemsToWrite.Contains(res.Name))
                     {
@@ -468,10 +468,10 @@ namespace UIP.FDI
                 int index = itemsToWrite.IndexOf(item);
                 if (index < results.Length)
                 {
-                    ItemResult itemValue = new ItemResult();
-                    itemValue.Name = (item.Name);
-                    itemValue.StatusCode = FDAStatusCode.BadNotWritable;
-                    results[index] = itemValue;
+                    ItemResult itemResult = new ItemResult();
+                    itemResult.Name = (item.Name);
+                    itemResult.StatusCode = FDAStatusCode.BadNotWritable;
+                    results[index] = itemResult;
                 }
             }
             foreach (UIP.Data.ItemValue itemKey in itemsToWrite)
@@ -509,7 +509,7 @@ namespace UIP.FDI
                 }
                 HartCommand cmnd;
                 UIP.Data.ItemValueCollection itemsForCmnd;
-                ItemResultCollection itemValues;
+                ItemResultCollection itemResults;
                 DiagnosticInfoCollection diagnosticsGrabbed;
                 FDAStatusCode cmndReturnStatus;
 
@@ -529,12 +529,12 @@ namespace UIP.FDI
                             itemsForCmnd.Add(new UIP.Data.ItemValue(itemKey));
                         }
                     }
-                    cmndReturnStatus = cmnd.Write(context, itemsToWrite, out itemValues, out diagnosticsGrabbed);
+                    cmndReturnStatus = cmnd.Write(context, itemsToWrite, out itemResults, out diagnosticsGrabbed);
                     if (FDAStatusCode.IsError(cmndReturnStatus))
                     {
                         writeError = cmndReturnStatus;
                     }
-                    foreach (UIP.Data.ItemResult writeValue in itemValues)
+                    foreach (UIP.Data.ItemResult writeValue in itemResults)
                     {
                         // A result with no status is not treated as a failure.
                         if (writeValue.StatusCode != null && !FDAStatusCode.IsGood(writeValue.StatusCode))

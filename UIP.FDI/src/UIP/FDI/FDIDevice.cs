@@ -96,7 +96,7 @@ namespace UIP.FDI
             // returned at once.
             if (!FDAStatusCode.IsGood(statusCode))
             {
-                while (statusCode.Code == 5101 && !_Isstopped)
+                while (statusCode.Code == FDAStatusCodes.BadCommunicationError && !_Isstopped)
                 {
                     Log.Error("Communication error Occured!!");
                     statusCode = Read(itemName, out value);
@@ -139,7 +139,7 @@ namespace UIP.FDI
             // Read decides; per-item results are not rechecked.
             if (!FDAStatusCode.IsGood(statusCode))
             {
-                while (statusCode.Code == 5101 && !_Isstopped)
+                while (statusCode.Code == FDAStatusCodes.BadCommunicationError && !_Isstopped)
                 {
                     Log.Error("Communication error Occured!!");
                     statusCode = Read(context, itemsToRead, out valueResultCollection, out diagnosticInfoCollection);
@@ -168,7 +168,7 @@ namespace UIP.FDI
             // until a good status, another code or a stop.
             if (!FDAStatusCode.IsGood(statusCode))
             {
-                while (statusCode.Code == 5101 && !_Isstopped)
+                while (statusCode.Code == FDAStatusCodes.BadCommunicationError && !_Isstopped)
                 {
                     Log.Error("Communication error Occured!!");
                     statusCode = Write(itemName, value);

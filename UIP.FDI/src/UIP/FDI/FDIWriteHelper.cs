@@ -86,30 +86,30 @@ namespace UIP.FDI
                        _DeviceAccess.AccessControl.EndInitLock(arInitLock);
                        // Direct access is opened only after the lock has been granted, and each
                        // stage starts from the callback of the one before.
-                       _DeviceAccess.DirectAccess.BeginInitDirectAccess("", (directInitLock) =>
+                       _DeviceAccess.DirectAccess.BeginInitDirectAccess("", (arInitDirectAccess) =>
                        {
                            try
                            {
-                               _DeviceAccess.DirectAccess.EndInitDirectAccess(directInitLock);
+                               _DeviceAccess.DirectAccess.EndInitDirectAccess(arInitDirectAccess);
                                try
                                {
-                                   _DeviceAccess.DirectAccess.BeginTransfer(sendData, (arWrite) =>
+                                   _DeviceAccess.DirectAccess.BeginTransfer(sendData, (arTransfer) =>
                                    {
                                        try
                                        {
                                            // The reply is stored before the session is closed, so
                                            // it survives even if the exit fails.
-                                           transferResponse.TransferData = _DeviceAccess.DirectAccess.EndTransfer(arWrite);
+                                           transferResponse.TransferData = _DeviceAccess.DirectAccess.EndTransfer(arTransfer);
                                            try
                                            {
                                                // If closing the session fails, the callback still
                                                // runs, carrying both the reply data and the
                                                // exception.
-                                               _DeviceAccess.DirectAccess.BeginExitDirectAccess(false, (arExitLock) =>
+                                               _DeviceAccess.DirectAccess.BeginExitDirectAccess(false, (arExitDirectAccess) =>
                                                {
                                                    try
                                                    {
-                                                       _DeviceAccess.DirectAccess.EndExitDirectAccess(arExitLock);
+                                                       _DeviceAccess.DirectAccess.EndExitDirectAccess(arExitDirectAccess);
                                                    }
                                                    catch (Exception ex)
                                                    {

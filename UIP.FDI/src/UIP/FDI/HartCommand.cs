@@ -126,13 +126,13 @@ namespace UIP.FDI
                         respParamCollection = null;
                         break;
                     }
-                    Parameter parame = new Parameter(param.Name, param.DataType, param.Length)
+                    Parameter parameter = new Parameter(param.Name, param.DataType, param.Length)
                     {
                         Value = param.Value,
                         Group = param.Group,
                         Position = param.Position
                     };
-                    respParamCollection.Add(parame);
+                    respParamCollection.Add(parameter);
                 }
             }
             return respParamCollection;
@@ -145,22 +145,22 @@ namespace UIP.FDI
         /// <returns>RequestPameterCollection</returns>
         protected RequestParameterCollection GetRequestParameters(ConfigurationElement transaction)
         {
-            RequestParameterCollection respParamCollection = new RequestParameterCollection();
+            RequestParameterCollection requestParamCollection = new RequestParameterCollection();
             if (transaction == null)
             {
                 Log.Error("HartCommand::GetRequestParameters: Failed to get request parameters , Transaction is Null");
-                return respParamCollection;
+                return requestParamCollection;
             }
             if (transaction.GetElement("Request") == null)
             {
                 Log.Debug("HartCommand::GetRequestParameters:Failed to get request parameters, request tag is not part of transaction.");
-                return respParamCollection;
+                return requestParamCollection;
             }
             ConfigurationElement request = transaction.GetElement("Request") as ConfigurationElement;
             if (request == null)
             {
                 Log.Debug(string.Format("HartCommand::GetRequestParameters: Failed to get Request parameters for transaction {0} , Request tag is Null", transaction.Name));
-                return respParamCollection;
+                return requestParamCollection;
             }
             foreach (ConfigurationElement requestParam in request.Children)
             {
@@ -170,20 +170,20 @@ namespace UIP.FDI
                     if (param == null)
                     {                        
                         Log.Error(string.Format("HartCommand::GetRequestParameters:Parameter definition {0} is not hart parameter definition.", requestParam.Name));
-                        respParamCollection.Clear();
-                        respParamCollection = null;
+                        requestParamCollection.Clear();
+                        requestParamCollection = null;
                         break;
                     }
-                    Parameter parame = new Parameter(param.Name, param.DataType, param.Length)
+                    Parameter parameter = new Parameter(param.Name, param.DataType, param.Length)
                     {
                         Value = param.Value,
                         Group = param.Group,
                         Position = param.Position
                     };
-                   respParamCollection.Add(parame);
+                   requestParamCollection.Add(parameter);
                 }
             }
-            return respParamCollection;
+            return requestParamCollection;
         }
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace UIP.FDI
             if (query.Context == null)
             {
                 query.Context = new OperationContext();
-                query.Context.Priority = 1;
+                query.Context.Priority = (short)DiagnosticPriority.Normal;
             }
             _Channel.ExecuteQuerySync(query);
             FDIAsyncQueryResult queryResult = query.AsyncResult as FDIAsyncQueryResult;
@@ -243,15 +243,15 @@ namespace UIP.FDI
             // 1 is reported to the data source.
             if (queryResult == null || queryResult.Response == null || queryResult.Response.StatusCode == null)
             {
-                _HartDataSource.SetCommunicationStatus(1);
+                _HartDataSource.SetCommunicationStatus(CommunicationStatusCode.CommunicationError);
                 return statusCode;
             }
             statusCode = new FDAStatusCode(queryResult.Response.StatusCode.Code, queryResult.Response.StatusCode.Message);
             // Status 5101 is handled like a missing response: failure is reported and the reply is
             // not unpacked.
-            if (statusCode == 5101u)
+            if (statusCode == (uint)Fdi.DeviceAccess.StatusCode.NoDeviceFound)
             {
-                _HartDataSource.SetCommunicationStatus(1);
+                _HartDataSource.SetCommunicationStatus(CommunicationStatusCode.CommunicationError);
                 return statusCode;
             }
             // A reply that arrives but cannot be unpacked still counts as good communication, so
@@ -261,7 +261,7 @@ namespace UIP.FDI
                 statusCode.Message = "Failed to Unpack the data";
                 statusCode.Code = FDAStatusCode.Bad.Code;
             }
-            _HartDataSource.SetCommunicationStatus(0);
+            _HartDataSource.SetCommunicationStatus(CommunicationStatusCode.Good);
             return statusCode;
         }
 

@@ -38,7 +38,7 @@ namespace UIP.FDI
 
         private UInt16 _Command;
 
-        private byte _CommaFDAtaLength;
+        private byte _CommandDataLength;
 
         private byte _Status1;
 
@@ -103,8 +103,8 @@ namespace UIP.FDI
         }
 
         /// <summary>
-        /// 1 byte preample indicates the start of the comaFDAt and is used by the receiving device
-        /// to synchronize to the frame of the transmitted comaFDAt. In order to process the next byte
+        /// 1 byte preample indicates the start of the command and is used by the receiving device
+        /// to synchronize to the frame of the transmitted command. In order to process the next byte
         /// correctly, the receiving device must recognize at least two consecutive bytes of valid
         /// preample, which means 0xFF.
         /// </summary>
@@ -144,10 +144,10 @@ namespace UIP.FDI
         /// <summary>
         /// 1 byte
         /// </summary>
-        public byte CommaFDAtaLength
+        public byte CommandDataLength
         {
-            get { return _CommaFDAtaLength; }
-            set { _CommaFDAtaLength = value;}
+            get { return _CommandDataLength; }
+            set { _CommandDataLength = value;}
         }
 
         public HartMasterType MasterType
@@ -314,7 +314,7 @@ namespace UIP.FDI
             hartFrame._Address = _Address;
             hartFrame._CheckSum = CheckSum;
             hartFrame._Command = _Command;
-            hartFrame._CommaFDAtaLength = _CommaFDAtaLength;
+            hartFrame._CommandDataLength = _CommandDataLength;
             if (_Data != null)
             {
                 hartFrame._Data = (byte[])_Data.Clone();
@@ -345,7 +345,7 @@ namespace UIP.FDI
 
             _Address = 0;
             _Command = 0;
-            _CommaFDAtaLength = 0;
+            _CommandDataLength = 0;
             _DataSize = 0;
 
             _Status1 = 0;
@@ -462,14 +462,14 @@ namespace UIP.FDI
                         break;
 
                     case HartFrameState.ByteCount:
-                        CommaFDAtaLength = commandBuffer[j];
-                        DataSize = CommaFDAtaLength;
+                        CommandDataLength = commandBuffer[j];
+                        DataSize = CommandDataLength;
                         AllocDataBuffer();
                         j++;
 
                         // A byte count of 0 means no status or data, so the next byte is the check
                         // byte.
-                        if (CommaFDAtaLength == 0)
+                        if (CommandDataLength == 0)
                         {
                             state = HartFrameState.CheckByte;
                         }
@@ -558,7 +558,7 @@ namespace UIP.FDI
             if (Data != null)
             {
                 size += Data.Length;
-                CommaFDAtaLength = (byte)Data.Length;
+                CommandDataLength = (byte)Data.Length;
             }
 
             // Commands above 0xFF need one extra byte, for the 0x1F marker ahead of the command's
@@ -605,7 +605,7 @@ namespace UIP.FDI
                 bufferIndex++;                
             }
 
-            commandBuffer[bufferIndex] = unchecked((byte)CommaFDAtaLength);
+            commandBuffer[bufferIndex] = CommandDataLength;
             bufferIndex++;
 
             if (Data != null)
@@ -613,8 +613,8 @@ namespace UIP.FDI
                 Array.Copy(Data, 0, commandBuffer, bufferIndex, Data.Length);
             }
 
-            // The index advances by CommaFDAtaLength even when Data is null.
-            bufferIndex += CommaFDAtaLength;
+            // The index advances by CommandDataLength even when Data is null.
+            bufferIndex += CommandDataLength;
 
             byte lrc = 0;
            
@@ -626,7 +626,7 @@ namespace UIP.FDI
                 lrc = (byte)(lrc ^ commandBuffer[j]);
             }
             
-            commandBuffer[bufferIndex] = (byte)lrc;
+            commandBuffer[bufferIndex] = lrc;
             bufferIndex++;
 
             return commandBuffer;

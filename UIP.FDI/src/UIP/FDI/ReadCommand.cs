@@ -54,8 +54,8 @@ namespace UIP.FDI
                             Responses = GetReplyParameters(transactionElement);
                             
                             // Check whether the Response Parameters consist of the requested parameter.
-                            IParameter results = Responses.Where(P => P.Name == itemName).FirstOrDefault();
-                            if (results != null)
+                            IParameter replyParameter = Responses.Where(P => P.Name == itemName).FirstOrDefault();
+                            if (replyParameter != null)
                             {
                                 // Keyed by transaction name, so a transaction that answers several
                                 // items is stored once.
@@ -101,22 +101,22 @@ namespace UIP.FDI
                         }
 
                         // Check whether the Response Parameters consist of the requested parameter.
-                        IParameter results = Responses.Where(P => P.Name == item.Name).FirstOrDefault();
-                        if (results != null)
+                        IParameter replyParameter = Responses.Where(P => P.Name == item.Name).FirstOrDefault();
+                        if (replyParameter != null)
                         {
                             // On an error status the item is still reported, with a null value, so
                             // the caller sees which items failed.
                             if (FDAStatusCode.IsError(status))
                             {
-                                itemValue.Name = results.Name;
+                                itemValue.Name = replyParameter.Name;
                                 itemValue.Value = null;
                                 itemValue.StatusCode = (FDAStatusCode)status.Code;
                                 values.Add(itemValue);
                             }
                             else
                             {
-                                itemValue.Name = results.Name;
-                                itemValue.Value = results.Value;
+                                itemValue.Name = replyParameter.Name;
+                                itemValue.Value = replyParameter.Value;
                                 itemValue.StatusCode = (FDAStatusCode)status.Code;
                                 values.Add(itemValue);
                             }
