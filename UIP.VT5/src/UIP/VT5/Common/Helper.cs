@@ -335,11 +335,11 @@ namespace UIP.VT5.Common
             {
                 // The code 5100 is returned when no controller or device is set, and nothing is
                 // written.
-                return (FDAStatusCode)5100;
+                return FDAStatusCode.Bad;
             }
 
             var iTemps = 7;
-            var initStatusCode = (FDAStatusCode)0;
+            var initStatusCode = FDAStatusCode.Good;
             for (var Idx = 0; Idx < iTemps; Idx++)
             {
                 Log.Info("The Parameter flowTempGasTable_" + Idx + "'s value is sent to the device");
@@ -377,11 +377,11 @@ namespace UIP.VT5.Common
         {
             if (_Controller == null || _Device == null)
             {
-                return (FDAStatusCode)5100;
+                return FDAStatusCode.Bad;
             }
 
             var iPress = 9;
-            var initStatusCode = (FDAStatusCode)0;
+            var initStatusCode = FDAStatusCode.Good;
             for (var Idx = 0; Idx < iPress; Idx++)
             {
                 Log.Info("The Parameter flowPressGasTable_" + Idx + "'s value is sent to the device");
@@ -415,12 +415,12 @@ namespace UIP.VT5.Common
         {
             if (_Controller == null || _Device == null)
             {
-                return (FDAStatusCode)5100;
+                return FDAStatusCode.Bad;
             }
 
             var iTemps = 7;
             var iPress = 9;
-            var initStatusCode = (FDAStatusCode)0;
+            var initStatusCode = FDAStatusCode.Good;
             for (var PIdx = 0; PIdx < iPress; PIdx++)
             {
                 for (var TIdx = 0; TIdx < iTemps; TIdx++)

@@ -51,15 +51,15 @@ namespace UIP.VT5.Operations
                 return false;
             }
 
-            IControl _TestsendToDevice = Controller.GetControl("SendToDevice");
+            IControl sendToDevice = Controller.GetControl("SendToDevice");
 
-            if (_TestsendToDevice == null)
+            if (sendToDevice == null)
             {
                 return false;
             }
             // After a successful write the send button is disabled until a new calculation enables
             // it again.
-            _TestsendToDevice.Enabled = !bSuccess;
+            sendToDevice.Enabled = !bSuccess;
 
             return true;
 
@@ -105,22 +105,22 @@ namespace UIP.VT5.Operations
 
             // 7 temperature rows by 9 pressure columns; the table item names put the pressure
             // index first, so the last cell is flowComprFactGasTable_8_6, 63 cells in all.
-            int PressGasRow = 7;
-            int TempGasCols = 9;
+            int TempGasRows = 7;
+            int PressGasCols = 9;
 
-            for (int row = 0; row < PressGasRow; row++)
+            for (int row = 0; row < TempGasRows; row++)
             {
                 _WriteItems.Add(new ItemValue(){Name = "flowTempGasTable_" + row, Value = _Helper.GetFloatItemValue("flowTempGasTable_" + row)});
             }
 
-            for (int col = 0; col < TempGasCols; col++)
+            for (int col = 0; col < PressGasCols; col++)
             {
                 _WriteItems.Add(new ItemValue(){Name = "flowPressGasTable_" + col, Value = _Helper.GetFloatItemValue("flowPressGasTable_" + col)});
             }
 
-            for (int col = 0; col < TempGasCols; col++)
+            for (int col = 0; col < PressGasCols; col++)
             {
-                for (int row = 0; row < PressGasRow; row++)
+                for (int row = 0; row < TempGasRows; row++)
                 {
                     _WriteItems.Add(new ItemValue(){Name = "flowComprFactGasTable_" + col + "_" + row, Value = _Helper.GetFloatItemValue("flowComprFactGasTable_" + col + "_" + row)});
                 }

@@ -57,9 +57,9 @@ namespace UIP.VT5.ViewModels
                 UIP.Common.NamedProperties _Properties = new UIP.Common.NamedProperties();
                 _Properties["CONNECTION_TYPE"] = "UIP.FDI.Hart";
 
-                UIP.FDI.IFDIDataSource _DataSource = new FDIDataSource(_Properties, this);
+                UIP.FDI.IFDIDataSource dataSource = new FDIDataSource(_Properties, this);
 
-                if (_DataSource == null)
+                if (dataSource == null)
                 {
                     Log.Debug("dataSource is null, Exit Application.InitializeDataSource");
                     return false;
@@ -107,16 +107,16 @@ namespace UIP.VT5.ViewModels
 
                 // Initialize is called twice on purpose: first with the definition so the paths
                 // below can be set, then with the channel; keep this order.
-                _DataSource.Initialize(_DeviceDefinition);
+                dataSource.Initialize(_DeviceDefinition);
 
-                _DataSource.ConfigurationPath = _Package.GetFileAbsoultePath(_DataSourceDefinition.ConfigurationPath);
-                _DataSource.DDConfigurationPath = _Package.GetFileAbsoultePath(_DeviceDefinition.ClientDeviceDefinition.DeviceConfigurationPath);
+                dataSource.ConfigurationPath = _Package.GetFileAbsoultePath(_DataSourceDefinition.ConfigurationPath);
+                dataSource.DDConfigurationPath = _Package.GetFileAbsoultePath(_DeviceDefinition.ClientDeviceDefinition.DeviceConfigurationPath);
 
                 Log.Debug("Application.InitializeDataSource: Initialzing DataSource with Channel object");
 
                 // Channel is a settable property and may still be null here if the host has not
                 // assigned it before this call.
-                _DataSource.Initialize(Channel);
+                dataSource.Initialize(Channel);
 
                 // Convert.ToInt32 throws on a non-numeric vendor code; the catch below then turns
                 // it into a false return.
@@ -124,10 +124,10 @@ namespace UIP.VT5.ViewModels
                 _DeviceIdentity.VendorName = _DeviceDefinition.Vendor;
                 _DeviceIdentity.Port = "PORT";
 
-                _DataSource.Identity = _DeviceIdentity;
+                dataSource.Identity = _DeviceIdentity;
                 // The data source is published and registered only after every check has passed,
                 // so a false return never leaves a half-built source in the container.
-                DataSource = _DataSource;
+                DataSource = dataSource;
 
                 Log.Debug("Application.InitializeDataSource: Registering datasource to Container");
                 // Registered so that later resolution in BuildDevice and the device object can

@@ -211,8 +211,8 @@ namespace UIP.VT5.Views
             // used by the rule, so the file target is written only through it.
             config.AddTarget("file", asyncTarget);
 
-            LoggingRule rule1 = new LoggingRule("*", NLog.LogLevel.Debug, asyncTarget);
-            config.LoggingRules.Add(rule1);
+            LoggingRule rule = new LoggingRule("*", NLog.LogLevel.Debug, asyncTarget);
+            config.LoggingRules.Add(rule);
             // Setting LogManager.Configuration replaces the process-wide NLog configuration, not
             // just this control's logging.
             LogManager.Configuration = config;
@@ -240,7 +240,7 @@ namespace UIP.VT5.Views
                 // index 1 gives the version and index 3 gives the token.
                 AssemblyPackageInformation assemblyInformation = new AssemblyPackageInformation(aInfo[0], aInfo[1].Split('=')[1], aInfo[3].Split('=')[1], path);
 
-                _ApplicationViewModel = new ApplicationViewModel(_DeviceAccess, _Frame, deviceIdentity, assemblyInformation, 1033);
+                _ApplicationViewModel = new ApplicationViewModel(_DeviceAccess, _Frame, deviceIdentity, assemblyInformation, UIP.Common.Constants.ENGLISH);
 
                 //Initialize FDI Application Services
                 _ApplicationViewModel.Container.RegisterInstanceWithLifetimeManager<IFDIApplication>(_ApplicationViewModel);

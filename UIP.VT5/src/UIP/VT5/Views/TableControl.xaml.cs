@@ -246,7 +246,7 @@ namespace UIP.VT5.Views
                 {
                     // The created control serves as the header. With NoTitle it is still created
                     // but not shown.
-                    IControl control = (IControl)Device.ControlFactory.CreateControl(Controller, this, controlDefinition);
+                    IControl control = Device.ControlFactory.CreateControl(Controller, this, controlDefinition);
                     if (control != null)
                     {
                         if (!tableColumnDefinition.NoTitle)
