@@ -73,12 +73,12 @@ namespace UIP.Controls {
             if (Definition.Height != -1)
                 this.Height = (double)Definition.Height;
             if (!string.IsNullOrWhiteSpace(Definition.Margin)) {
-                string[] mch = Definition.Margin.Split(new char[] {
+                string[] margins = Definition.Margin.Split(new char[] {
                     ','
                 });
                 // Margin is read as left,top,right,bottom, so "5,0,5,0" gives 5 on the left and
                 // right sides.
-                this.Margin = new Thickness(Convert.ToDouble(mch[0]), Convert.ToDouble(mch[1]), Convert.ToDouble(mch[2]), Convert.ToDouble(mch[3]));
+                this.Margin = new Thickness(Convert.ToDouble(margins[0]), Convert.ToDouble(margins[1]), Convert.ToDouble(margins[2]), Convert.ToDouble(margins[3]));
             }
             // Tab is not moved between elements inside this frame.
             KeyboardNavigation.SetTabNavigation(this, KeyboardNavigationMode.None);
@@ -87,9 +87,9 @@ namespace UIP.Controls {
         private void BuildLayout(BorderLayoutDefinition layout) {
             // The frame holds a single element, so only the first child definition is used.
             if (layout.GetElementCount() > 0) {
-                ControlDefinition UI = layout.Children[0] as ControlDefinition;
+                ControlDefinition childDefinition = layout.Children[0] as ControlDefinition;
 
-                IControl child = Device.ControlFactory.CreateControl(Controller, (IContainerControl)this, UI);
+                IControl child = Device.ControlFactory.CreateControl(Controller, this, childDefinition);
                 this.Child = child as UIElement;
             }
         }

@@ -31,8 +31,7 @@ namespace UIP.Controls
             if (value == null)
                 return string.Empty;
 
-            var str = value.ToString();
-            return str;
+            return value.ToString();
         }
 
         public void Initialize()
@@ -96,8 +95,7 @@ namespace UIP.Controls
                                 return Formatter.Format(value, FormatString);
                         }                        
                    
-                        var str = value.ToString();
-                        return str;
+                        return value.ToString();
                     }
                     else
                     {

@@ -243,7 +243,7 @@ namespace UIP.Controls {
             OnDataChanged();
         }
 
-        private void Combo_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void Date_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
             DateTime? currDate = (sender as DatePickerControl).SelectedDate;
             if (DataItem == null)

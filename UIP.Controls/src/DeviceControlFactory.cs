@@ -60,7 +60,7 @@ namespace UIP.Controls
         /// Returns null and logs when the template is missing, fails to load, or does not yield an
         /// IControl; callers must handle a null widget.
         /// </summary>
-        public IWidget CreateWidget(UIP.UI.IUIPContainer uipContainer, UIP.Network.IDevice context, IContainerControl uipContainerControl, ControlDefinition controlDefinition)
+        public IWidget CreateWidget(UIP.UI.IUIPContainer uipContainer, UIP.Network.IDevice device, IContainerControl uipContainerControl, ControlDefinition controlDefinition)
         {
             Debug.Assert(Application.Current != null);
             Debug.Assert(controlDefinition != null);
@@ -90,22 +90,22 @@ namespace UIP.Controls
 
             if (element is UIP.UI.IControl)
             {
-                UIP.UI.IControl controlEx = element as UIP.UI.IControl;
-                controlEx.Definition = controlDefinition;
-                controlEx.Device = context;
+                UIP.UI.IControl control = element as UIP.UI.IControl;
+                control.Definition = controlDefinition;
+                control.Device = device;
 
 
                 // The control joins the container's list before Initialize runs, so initialization
                 // code sees it already registered.
                 if (uipContainerControl != null && uipContainerControl.ControlList != null)
                 {
-                    uipContainerControl.ControlList.Add(controlEx);
+                    uipContainerControl.ControlList.Add(control);
                 }
 
-                controlEx.Initialize();
+                control.Initialize();
                 // Registers the control's controller with the device only after Initialize, so the
                 // controller is whatever Initialize left in place.
-                context.AddWidget(controlEx.Controller);
+                device.AddWidget(control.Controller);
 
                 return element as UIP.UI.IWidget;
             }

@@ -120,8 +120,8 @@ namespace UIP.Controls
 
             // These act as a cursor for the next free cell. Spans, prepends and appends advance
             // it.
-            int rowCount = 0;
-            int colCount = 0;
+            int rowIndex = 0;
+            int columnIndex = 0;
 
             foreach (var child in gridDefinition.Children)
             {
@@ -136,27 +136,27 @@ namespace UIP.Controls
                     // Span 3 the control sits at column 2, covers columns 2 to 4, and the next
                     // child starts at 5.
                     TextBlock tb = new TextBlock();
-                    Grid.SetColumn(tb, colCount);
-                    Grid.SetRow(tb, rowCount);
+                    Grid.SetColumn(tb, columnIndex);
+                    Grid.SetRow(tb, rowIndex);
                     Grid.SetColumnSpan(tb, controlDefinition.Prepend);
-                    colCount += controlDefinition.Prepend;
+                    columnIndex += controlDefinition.Prepend;
                 }
 
                 // add control
-                Grid.SetColumn(control, colCount);
-                Grid.SetRow(control, rowCount);
+                Grid.SetColumn(control, columnIndex);
+                Grid.SetRow(control, rowIndex);
                 Grid.SetColumnSpan(control, controlDefinition.Span);
                 Children.Add(control);
-                colCount += controlDefinition.Span;
+                columnIndex += controlDefinition.Span;
 
                 // add append control
                 if (controlDefinition.Append > 0)
                 {
                     TextBlock tb = new TextBlock();
-                    Grid.SetColumn(tb, colCount);
-                    Grid.SetRow(tb, rowCount);
+                    Grid.SetColumn(tb, columnIndex);
+                    Grid.SetRow(tb, rowIndex);
                     Grid.SetColumnSpan(tb, controlDefinition.Append);
-                    colCount += controlDefinition.Append;
+                    columnIndex += controlDefinition.Append;
                 }
 
                 // A new row is added for each IsLast child, so when the last child ends a row, the
@@ -166,8 +166,8 @@ namespace UIP.Controls
                     var row = new RowDefinition();
                     row.Height = new GridLength(1, GridUnitType.Auto);
                     this.RowDefinitions.Add(row);
-                    rowCount++;
-                    colCount = 0;
+                    rowIndex++;
+                    columnIndex = 0;
                 }
             }
         }

@@ -238,11 +238,11 @@ namespace UIP.Controls
 
                 if (_PageMediators != null)
                 {
-                    foreach (IWidgetMediator subscription in _PageMediators)
+                    foreach (IWidgetMediator mediator in _PageMediators)
                     {
-                        if (subscription != null)
+                        if (mediator != null)
                         {
-                            subscription.Dispose();
+                            mediator.Dispose();
                         }
                     }
                     _PageMediators.Clear();

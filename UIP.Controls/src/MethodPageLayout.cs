@@ -164,7 +164,7 @@ namespace UIP.Controls
                 if (layoutDefn != null)
                 {
                     // The factory builds the layout with this control as its container.
-                    IControl layout = this.Device.ControlFactory.CreateControl(this.Controller, (IContainerControl)this, layoutDefn);
+                    IControl layout = this.Device.ControlFactory.CreateControl(this.Controller, this, layoutDefn);
                     // Replaces any previous content, so calling Initialize again rebuilds the
                     // layout.
                     this.Content = layout;

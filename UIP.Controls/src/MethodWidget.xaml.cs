@@ -189,11 +189,11 @@ namespace UIP.Controls
                     {
                         // Only the first child of "OptionFlow" is used; an empty path makes First
                         // throw, which the catch below logs.
-                        MethodPageNameDefinition methodPageNameDefinition = ((ConfigurationElement)methodpath).Children.First() as MethodPageNameDefinition;
-                        string startpage = (((ConfigurationElement)this.MethodWidgetDefinition.View).GetElement(((ConfigurationElement)methodPageNameDefinition).Name) as MethodPageDefinition).Type;
-                        IMethodPage methodPage1 = Activator.CreateInstance(TypeLoader.LoadType(startpage)) as IMethodPage;
-                        methodPage1.Controller = this.Controller;
-                        methodPage1.GetFlow(new GenericCallback((callbackPath) =>
+                        MethodPageNameDefinition methodPageNameDefinition = methodpath.Children.First() as MethodPageNameDefinition;
+                        string startPageTypeName = (this.MethodWidgetDefinition.View.GetElement(methodPageNameDefinition.Name) as MethodPageDefinition).Type;
+                        IMethodPage optionFlowPage = Activator.CreateInstance(TypeLoader.LoadType(startPageTypeName)) as IMethodPage;
+                        optionFlowPage.Controller = this.Controller;
+                        optionFlowPage.GetFlow(new GenericCallback((callbackPath) =>
                         {
                             this.AddMethodPath(callbackPath.ToString());
                             this.Controller.Initialize();
@@ -235,9 +235,9 @@ namespace UIP.Controls
 
             if (methodpath != null)
             {
-                foreach (MethodPageNameDefinition pgNameDefinition in ((ConfigurationElement)methodpath).Children)
+                foreach (MethodPageNameDefinition pgNameDefinition in methodpath.Children)
                 {
-                    this.AddLast(((ConfigurationElement)pgNameDefinition).Name);
+                    this.AddLast(pgNameDefinition.Name);
                 }
             }
         }
@@ -253,9 +253,9 @@ namespace UIP.Controls
 
             if (methodpath != null)
             {
-                foreach (MethodPageNameDefinition pgNameDefinition in ((ConfigurationElement)methodpath).Children)
+                foreach (MethodPageNameDefinition pgNameDefinition in methodpath.Children)
                 {
-                    this.RemovePage(((ConfigurationElement)pgNameDefinition).Name);
+                    this.RemovePage(pgNameDefinition.Name);
                 }
             }
         }
@@ -270,9 +270,9 @@ namespace UIP.Controls
 
             if (methodpath != null)
             {
-                foreach (MethodPageNameDefinition pgNameDefinition in ((ConfigurationElement)methodpath).Children)
+                foreach (MethodPageNameDefinition pgNameDefinition in methodpath.Children)
                 {
-                    this.RemovePage(((ConfigurationElement)pgNameDefinition).Name);
+                    this.RemovePage(pgNameDefinition.Name);
                 }
             }
         }
@@ -286,19 +286,19 @@ namespace UIP.Controls
         {
             // Returns null when the definition has no "methodPaths" element or no path of this
             // name; every caller treats null as nothing to do.
-            if (!((ConfigurationElement)this.Definition).ContainsElement("methodPaths"))
+            if (!this.Definition.ContainsElement("methodPaths"))
             {
                 return null;
             }
 
-            MethodPathCollectionDefinition methodPathCollectionDefinition = ((ConfigurationElement)this.Definition).GetElement("methodPaths") as MethodPathCollectionDefinition;
+            MethodPathCollectionDefinition methodPathCollectionDefinition = this.Definition.GetElement("methodPaths") as MethodPathCollectionDefinition;
 
             if (methodPathCollectionDefinition == null)
             {
                 return null;
             }
 
-            return ((ConfigurationElement)methodPathCollectionDefinition).GetElement(pathName) as MethodPathDefinition;
+            return methodPathCollectionDefinition.GetElement(pathName) as MethodPathDefinition;
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace UIP.Controls
         /// <returns>PageNode</returns>
         private PageNode CreatePageNode(string name)
         {
-            MethodPageDefinition methodPageDefinition = ((ConfigurationElement)this.MethodWidgetDefinition.View).GetElement(name) as MethodPageDefinition;
+            MethodPageDefinition methodPageDefinition = this.MethodWidgetDefinition.View.GetElement(name) as MethodPageDefinition;
 
             PageNode page = null;
             if (methodPageDefinition != null)
@@ -336,12 +336,12 @@ namespace UIP.Controls
         /// <param name="name">string</param>
         public void AddLast(string name)
         {
-            PageNode CreatePages = CreatePageNode(name);
+            PageNode pageNode = CreatePageNode(name);
             // A page is added only if its name is in the view and no page with the same name is in
             // the list, so adding a path twice or paths that share pages never duplicates a node.
-            if (CreatePages != null && _PageList.Where((PL) => PL.Definition.Name.Equals(CreatePages.Definition.Name)).FirstOrDefault() == null)
+            if (pageNode != null && _PageList.Where((PL) => PL.Definition.Name.Equals(pageNode.Definition.Name)).FirstOrDefault() == null)
             {
-                _PageList.AddLast(CreatePages);
+                _PageList.AddLast(pageNode);
             }
         }
 
@@ -418,9 +418,9 @@ namespace UIP.Controls
         {
             // If either name is unknown, GetNode returns null or CreatePageNode returns null and
             // AddAfter throws; callers must pass names already known.
-            LinkedListNode<PageNode> PageNode = GetNode(after);                        
+            LinkedListNode<PageNode> afterNode = GetNode(after);                        
             PageNode page = CreatePageNode(name);
-            _PageList.AddAfter(PageNode, page);
+            _PageList.AddAfter(afterNode, page);
         }
 
         /// <summary>
@@ -466,16 +466,16 @@ namespace UIP.Controls
         /// <param name="pagetoAdd">Page name as string to add before the page</param>
         public void AddPageBefore(string page, string pagetoAdd)
         {
-            LinkedListNode<PageNode> AddPageBefore = this.GetNode(page);
-            if (AddPageBefore != null)
+            LinkedListNode<PageNode> anchorNode = this.GetNode(page);
+            if (anchorNode != null)
             {
                 // The page to add must already be in the list, or Value is read from null and this
                 // throws.
-                PageNode newPages = this.GetNode(pagetoAdd).Value;
+                PageNode newPage = this.GetNode(pagetoAdd).Value;
 
-                if (newPages != null)
+                if (newPage != null)
                 {
-                    _PageList.AddBefore(AddPageBefore, newPages);
+                    _PageList.AddBefore(anchorNode, newPage);
                 }
             }
         }
@@ -573,15 +573,15 @@ namespace UIP.Controls
             }
             else if (MethodWidgetDefinition != null && MethodWidgetDefinition.View != null)
             {
-                foreach (IConfigurationElement methodpageNameDefinition in ((ConfigurationElement)this.MethodWidgetDefinition.View).Children)
+                foreach (IConfigurationElement viewChild in this.MethodWidgetDefinition.View.Children)
                 {
-                    MethodPageDefinition methodPageDefinition = (MethodPageDefinition)(object)methodpageNameDefinition;
+                    MethodPageDefinition methodPageDefinition = (MethodPageDefinition)viewChild;
 
                     // Every IsLast page in the view is appended, and _MethodCompletePage ends up
                     // pointing at the last one found.
                     if (methodPageDefinition.IsLast)
                     {
-                        PageNode pg = this.CreatePageNode(((ConfigurationElement)methodPageDefinition).Name);
+                        PageNode pg = this.CreatePageNode(methodPageDefinition.Name);
                         _PageList.AddLast(pg);
                         _MethodCompletePage = _PageList.Find(pg);
                     }
@@ -757,11 +757,11 @@ namespace UIP.Controls
 
                     if (firstPg != null)
                     {
-                        LinkedListNode<PageNode> fpg = _PageList.Find(firstPg);
+                        LinkedListNode<PageNode> firstNode = _PageList.Find(firstPg);
                         // Wrapping past the end restarts the first page with a new page object,
                         // rather than calling ReEnter on the existing one.
-                        fpg.Value.Page = null;
-                        Load(fpg);
+                        firstNode.Value.Page = null;
+                        Load(firstNode);
                     }
                 }
             }
@@ -898,7 +898,7 @@ namespace UIP.Controls
             
             if (methodpath != null)
             {
-                IList<IConfigurationElement> ListofConfig = ((ConfigurationElement)methodpath).Children;
+                IList<IConfigurationElement> ListofConfig = methodpath.Children;
 
                 MethodPageNameDefinition methodPageNameDefinition = new MethodPageNameDefinition
                 {
@@ -909,9 +909,9 @@ namespace UIP.Controls
                 // calls with the same name change neither the configuration nor the page list.
                 if (ListofConfig.Where((PD) => PD.Name.Equals(methodPath)).FirstOrDefault() == null)
                 {
-                    ((Collection<IConfigurationElement>)((ConfigurationElement)methodpath).Children).Add(methodPageNameDefinition);
+                    methodpath.Children.Add(methodPageNameDefinition);
 
-                    AddLast(((ConfigurationElement)methodPageNameDefinition).Name);                    
+                    AddLast(methodPageNameDefinition.Name);                    
                 }
             } 
         }
@@ -927,15 +927,15 @@ namespace UIP.Controls
                 // The loop stops at index 1, so the first child of the "LinearFlow" path is kept in
                 // both the configuration and the page list; only pages after it are removed,
                 // walking from the end so RemoveAt does not shift indexes still to be visited.
-                for (int iterator = ((ConfigurationElement)methodpath).Children.Count - 1; iterator > 0; iterator--)
+                for (int index = methodpath.Children.Count - 1; index > 0; index--)
                 {
-                    MethodPageNameDefinition methodPageNameDefinition = (((ConfigurationElement)methodpath).Children[iterator] as MethodPageNameDefinition);
+                    MethodPageNameDefinition methodPageNameDefinition = (methodpath.Children[index] as MethodPageNameDefinition);
 
                     // If no page in the list has this name, Remove gets null; the child is still
                     // removed from the configuration on the next line.
                     this._PageList.Remove(this._PageList.Where((PL) => PL.Definition.Name.Equals(methodPageNameDefinition.Name)).FirstOrDefault());
 
-                    ((ConfigurationElement)methodpath).Children.RemoveAt(iterator);
+                    methodpath.Children.RemoveAt(index);
                 }
             }
         }
@@ -1006,11 +1006,11 @@ namespace UIP.Controls
                 {
                     // Shared values that are IDisposable are disposed here, so a value handed in
                     // with SetValue belongs to this widget once stored.
-                    foreach (KeyValuePair<string, object> Value in _TempDictionary)
+                    foreach (KeyValuePair<string, object> entry in _TempDictionary)
                     {
-                        if (Value.Value != null)
+                        if (entry.Value != null)
                         {
-                            IDisposable disposable = Value.Value as IDisposable;
+                            IDisposable disposable = entry.Value as IDisposable;
                             if (disposable != null)
                             {
                                 disposable.Dispose();

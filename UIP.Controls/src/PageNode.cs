@@ -77,12 +77,11 @@ namespace UIP.Controls
 		{
 			if (disposable)
 			{
-				// The page must implement IDisposable, or this cast throws InvalidCastException.
 				// Clearing the field afterwards makes a repeated Dispose call skip the page rather
 				// than dispose it twice.
 				if (_Page != null)
 				{
-					((IDisposable)_Page).Dispose();
+					_Page.Dispose();
 					_Page = null;
 				}
 
@@ -93,7 +92,7 @@ namespace UIP.Controls
 					IControl ctrl = _View as IControl;
 					if (ctrl != null)
 					{
-						((IDisposable)ctrl).Dispose();
+						ctrl.Dispose();
 						ctrl = null;
 					}
 				}

@@ -27,7 +27,7 @@ namespace UIP.Controls
             get { return Combo.SelectedItem; }
         }
 
-        private ComboBoxItemStyleSelector _TempStyleSelector = new ComboBoxItemStyleSelector();
+        private ComboBoxItemStyleSelector _StyleSelector = new ComboBoxItemStyleSelector();
 
         public SelectControl()
         {
@@ -47,10 +47,10 @@ namespace UIP.Controls
         /// </summary>
         protected void SetStyleSelector()
         {
-            _TempStyleSelector = new ComboBoxItemStyleSelector();
-            _TempStyleSelector.DataItem = this.DataItem as EnumDataItem;
-            _TempStyleSelector.Combo = Combo;
-            this.Combo.ItemContainerStyleSelector = _TempStyleSelector;
+            _StyleSelector = new ComboBoxItemStyleSelector();
+            _StyleSelector.DataItem = this.DataItem as EnumDataItem;
+            _StyleSelector.Combo = Combo;
+            this.Combo.ItemContainerStyleSelector = _StyleSelector;
         }
 
         /// <summary>

@@ -84,17 +84,17 @@ namespace UIP.Controls
             if (Definition.TabIndent > 0)
             {
                 int indent = Definition.TabIndent;
-                StringBuilder taber = new StringBuilder();
+                StringBuilder indentedText = new StringBuilder();
                 while (indent != 0)
                 {
-                    taber.Append("    ");
+                    indentedText.Append("    ");
                     indent--;
                 }
 
                 // This branch does not check for null, so Device and its ResourceProvider must be
                 // set whenever TabIndent is positive.
-                taber.Append(Device.ResourceProvider.GetString(Definition.Label));
-                this.Text = taber.ToString();
+                indentedText.Append(Device.ResourceProvider.GetString(Definition.Label));
+                this.Text = indentedText.ToString();
             }
             else
             {

@@ -177,8 +177,7 @@ namespace UIP.Controls
                 }
                 // The key is resolved again on every call, so re-running this after a language
                 // change picks up the new text.
-                System.String localProp = Device.ResourceProvider.GetString(Definition.Label);
-                label.Append(localProp);
+                label.Append(Device.ResourceProvider.GetString(Definition.Label));
                 this.Text = label.ToString();
             }
             else

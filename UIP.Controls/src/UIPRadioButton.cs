@@ -265,7 +265,7 @@ namespace UIP.Controls
             }
         }
 
-        private delegate bool SetDataItemIsCheckedDelegate();
+        private delegate bool IsCheckedDelegate();
         /// <summary>
         /// Dispatcher.Invoke is synchronous, so a caller off the UI thread waits until the UI
         /// thread reads the state.
@@ -278,7 +278,7 @@ namespace UIP.Controls
             }
             else
             {
-                return (bool)Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new SetDataItemIsCheckedDelegate(IsChecked));
+                return (bool)Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new IsCheckedDelegate(IsChecked));
             }
         }
 
