@@ -29,7 +29,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
     {
         private MVCalculationsDefinition MVCalculationsDefinition;
 
-        private System.Windows.Controls.TextBox[] tbs;
+        private System.Windows.Controls.TextBox[] moleFractionTextBoxes;
         private uint _gasMode;
 
         private int TUnitValue;
@@ -190,18 +190,18 @@ namespace FSx4xx_MV_Calculations_UIP.Control
         {
             base.Initialize();
 
-            // The order of tbs is the order GetAGA8valuesfromTextboxes uses to fill
+            // The order of moleFractionTextBoxes is the order GetAGA8valuesfromTextboxes uses to fill
             // flowMoleFractionValues, which BeginAGACalculation passes to the calculation.
             // Handlers are attached after InitializeComponent, so text set during the first read
             // also goes through the assistant.
-            tbs = new System.Windows.Controls.TextBox[] {
+            moleFractionTextBoxes = new System.Windows.Controls.TextBox[] {
                     this.txtMethane, this.txtNitrogen, this.txtCarbonDioxide,this.txtEthane,this.txtPropane, txtWater,
                     this.txtHydrogenSulfide,this.txtHydrogen,this.txtCarbonMonoxide,this.txtOxygen,this.txtIsobutane,
                     this.txtnButane,this.txtIsopentane,this.txtnPentane,this.txtnHexane, this.txtnHeptane,this.txtnOctane,this.txtnNonane,
                     this.txtnDecane,this.txtHelium, this.txtArgon
                 };
-            foreach (var item in tbs)
-                item.TextChanged += new System.Windows.Controls.TextChangedEventHandler(txtMethane_TextChanged);
+            foreach (var item in moleFractionTextBoxes)
+                item.TextChanged += new System.Windows.Controls.TextChangedEventHandler(MoleFractionTextBox_TextChanged);
 
             // Without an MVCalculationsDefinition nothing else is set up: no resources, no combo
             // items and no read.
@@ -567,10 +567,10 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             }
             
 
-            var controlData = new uFdiUIP.Core.Common.OperationContext { OperationMode = OperationMode.ScanAllBlocks };
+            var operationContext = new uFdiUIP.Core.Common.OperationContext { OperationMode = OperationMode.ScanAllBlocks };
 
             //call Read
-            Controller.ReadAsync(controlData, readParamList,
+            Controller.ReadAsync(operationContext, readParamList,
                delegate (DpiList<ReadResult> readResponse)
                {
                    //Checks whether Controller/Device is Disposed
@@ -622,55 +622,55 @@ namespace FSx4xx_MV_Calculations_UIP.Control
 
                        try
                        {
-                           var data = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("T_UnitCode"); });
-                           if (data?.GetValue() != null)
+                           var tUnitResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("T_UnitCode"); });
+                           if (tUnitResult?.GetValue() != null)
                            {
-                               TUnitValue = Convert.ToInt32(data.GetValue());
-                               TUnitStr = GetTempUnit(Convert.ToInt32(data.GetValue()));
+                               TUnitValue = Convert.ToInt32(tUnitResult.GetValue());
+                               TUnitStr = GetTempUnit(Convert.ToInt32(tUnitResult.GetValue()));
                            }
 
 
-                           ReadResult data0 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("P_UnitCode"); });
-                           if (data0?.GetValue() != null)
+                           ReadResult pUnitResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("P_UnitCode"); });
+                           if (pUnitResult?.GetValue() != null)
                            {
-                               PUnitValue = Convert.ToInt32(data0.GetValue());
-                               PUnitStr = GetPressUnit(Convert.ToInt32(data0.GetValue()));
+                               PUnitValue = Convert.ToInt32(pUnitResult.GetValue());
+                               PUnitStr = GetPressUnit(Convert.ToInt32(pUnitResult.GetValue()));
                              
                            }
 
 
-                           ReadResult data1 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("Density_UnitCode"); });
-                           if (data1?.GetValue() != null)
+                           ReadResult densityUnitResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("Density_UnitCode"); });
+                           if (densityUnitResult?.GetValue() != null)
                            {
-                               DensityUnitValue = Convert.ToInt32(data1.GetValue());
-                               DensityUnitStr = GetDensityUnit(Convert.ToInt32(data1.GetValue()));
+                               DensityUnitValue = Convert.ToInt32(densityUnitResult.GetValue());
+                               DensityUnitStr = GetDensityUnit(Convert.ToInt32(densityUnitResult.GetValue()));
                            }
 
-                           ReadResult data2 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("densityRef"); });
-                           if (data2?.GetValue() != null)
+                           ReadResult densityRefResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("densityRef"); });
+                           if (densityRefResult?.GetValue() != null)
                            {
-                               StandardDensityValue = Convert.ToDouble(data2.GetValue());
+                               StandardDensityValue = Convert.ToDouble(densityRefResult.GetValue());
                                // The box shows 2 decimals, but StandardDensityValue keeps the full
                                // value, which the SGERG88 calculation uses.
-                               txtStdDensity.Text = Convert.ToDouble(data2.GetValue()).ToString("F2");
+                               txtStdDensity.Text = Convert.ToDouble(densityRefResult.GetValue()).ToString("F2");
                            }
 
-                           ReadResult data3 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("refCalorifcValue"); });
-                           if (data3?.GetValue() != null)
+                           ReadResult calorificValueResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("refCalorifcValue"); });
+                           if (calorificValueResult?.GetValue() != null)
                            {
-                               txtCalorificVal.Text = Convert.ToDouble(data3.GetValue()).ToString("F2");
+                               txtCalorificVal.Text = Convert.ToDouble(calorificValueResult.GetValue()).ToString("F2");
                                // The calorific value is stored rounded to 2 decimals, the same as
                                // the text box shows. WriteGERGCalculationsToDevice therefore sends
                                // it only when the user has changed the text. Example: a device
                                // value of 40.1249 shows as "40.12" and is stored as 40.12;
                                // unchanged text compares equal and is not written.
-                               _flowMoleFraction.CaloricficVal = Convert.ToDouble(Convert.ToDouble(data3.GetValue()).ToString("F2"));
+                               _flowMoleFraction.CaloricficVal = Convert.ToDouble(Convert.ToDouble(calorificValueResult.GetValue()).ToString("F2"));
                            }
 
-                           ReadResult data4 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("GasRef"); });
-                           if (data4?.GetValue() != null)
+                           ReadResult gasRefResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("GasRef"); });
+                           if (gasRefResult?.GetValue() != null)
                            {
-                               int GasReferenceValue = Convert.ToInt32(data4.GetValue());
+                               int GasReferenceValue = Convert.ToInt32(gasRefResult.GetValue());
                                // During a read _isInitialise is still true, so this selection
                                // change does not write GasRef back. A value that is not one of the
                                // keys 0..3 makes First() throw, which lands in the catch below.
@@ -678,10 +678,10 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                                _flowMoleFraction.RefCondnVal = GasReferenceValue;
                            }
 
-                           ReadResult data9 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("GasComputeType"); });
-                           if (data9?.GetValue() != null)
+                           ReadResult gasComputeTypeResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("GasComputeType"); });
+                           if (gasComputeTypeResult?.GetValue() != null)
                            {
-                               int GasValue = Convert.ToInt32(data9.GetValue());
+                               int GasValue = Convert.ToInt32(gasComputeTypeResult.GetValue());
                                // The same rule applies to GasComputeType, with keys 1 and 2 only.
                                // The mode is kept as 1 for AGA8 and 2 for SGERG88, the values
                                // every mode test in this class uses.
@@ -695,14 +695,14 @@ namespace FSx4xx_MV_Calculations_UIP.Control
 
                            for (int i = 0; i < FlowMoleFractions; i++)
                            {
-                               ReadResult data5 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("flowMoleFractions_" + i.ToString()); });
-                               if (data5?.GetValue() != null)
+                               ReadResult moleFractionResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("flowMoleFractions_" + i.ToString()); });
+                               if (moleFractionResult?.GetValue() != null)
                                {
                                    // Fractions are kept in percent, rounded to 2 decimals. Missing
                                    // parameters are skipped, so the list can be shorter than 21.
                                    // The mapping below then indexes past Count and the catch
                                    // reports an unexpected error.
-                                   flowMoleFractionValues.Add(Convert.ToDouble(Convert.ToDouble(data5.GetValue()).ToString("F2")));
+                                   flowMoleFractionValues.Add(Convert.ToDouble(Convert.ToDouble(moleFractionResult.GetValue()).ToString("F2")));
                                }
                            }
                            if(flowMoleFractionValues.Count > 0)
@@ -713,70 +713,70 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                                // dioxide and hydrogen boxes. _flowMoleFraction keeps these read
                                // values as the baseline the send methods compare against.
                                txtMethane.Text = flowMoleFractionValues[0].ToString();
-                               _flowMoleFraction.Methane = Convert.ToDouble(flowMoleFractionValues[0]);
+                               _flowMoleFraction.Methane = flowMoleFractionValues[0];
                                txtNitrogen.Text = flowMoleFractionValues[1].ToString();
-                               _flowMoleFraction.Nitrogen = Convert.ToDouble(flowMoleFractionValues[1]);
+                               _flowMoleFraction.Nitrogen = flowMoleFractionValues[1];
                                txtCarbonDioxide.Text = flowMoleFractionValues[2].ToString();
-                               _flowMoleFraction.CarbonDioxide = Convert.ToDouble(flowMoleFractionValues[2]);
+                               _flowMoleFraction.CarbonDioxide = flowMoleFractionValues[2];
                                txtSGERG88Carbon.Text = flowMoleFractionValues[2].ToString();
                                txtEthane.Text = flowMoleFractionValues[3].ToString();
-                               _flowMoleFraction.Ethane = Convert.ToDouble(flowMoleFractionValues[3]);
+                               _flowMoleFraction.Ethane = flowMoleFractionValues[3];
                                txtPropane.Text = flowMoleFractionValues[4].ToString();
-                               _flowMoleFraction.Propane = Convert.ToDouble(flowMoleFractionValues[4]);
+                               _flowMoleFraction.Propane = flowMoleFractionValues[4];
                                txtWater.Text = flowMoleFractionValues[5].ToString();
-                               _flowMoleFraction.Water = Convert.ToDouble(flowMoleFractionValues[5]);
+                               _flowMoleFraction.Water = flowMoleFractionValues[5];
                                txtHydrogenSulfide.Text = flowMoleFractionValues[6].ToString();
-                               _flowMoleFraction.HydrogenSulfide = Convert.ToDouble(flowMoleFractionValues[6]);
+                               _flowMoleFraction.HydrogenSulfide = flowMoleFractionValues[6];
                                txtHydrogen.Text = flowMoleFractionValues[7].ToString();
-                               _flowMoleFraction.Hydrogen = Convert.ToDouble(flowMoleFractionValues[7]);
+                               _flowMoleFraction.Hydrogen = flowMoleFractionValues[7];
                                txtSGERG88Hydrogen.Text = flowMoleFractionValues[7].ToString();
                                txtCarbonMonoxide.Text = flowMoleFractionValues[8].ToString();
-                               _flowMoleFraction.CarbonMonoxide = Convert.ToDouble(flowMoleFractionValues[8]);
+                               _flowMoleFraction.CarbonMonoxide = flowMoleFractionValues[8];
                                txtOxygen.Text = flowMoleFractionValues[9].ToString();
-                               _flowMoleFraction.Oxygen = Convert.ToDouble(flowMoleFractionValues[9]);
+                               _flowMoleFraction.Oxygen = flowMoleFractionValues[9];
                                txtIsobutane.Text = flowMoleFractionValues[10].ToString();
-                               _flowMoleFraction.Isobutane = Convert.ToDouble(flowMoleFractionValues[10]);
+                               _flowMoleFraction.Isobutane = flowMoleFractionValues[10];
                                txtnButane.Text = flowMoleFractionValues[11].ToString();
-                               _flowMoleFraction.nButane = Convert.ToDouble(flowMoleFractionValues[11]);
+                               _flowMoleFraction.nButane = flowMoleFractionValues[11];
                                txtIsopentane.Text = flowMoleFractionValues[12].ToString();
-                               _flowMoleFraction.Isopentane = Convert.ToDouble(flowMoleFractionValues[12]);
+                               _flowMoleFraction.Isopentane = flowMoleFractionValues[12];
                                txtnPentane.Text = flowMoleFractionValues[13].ToString();
-                               _flowMoleFraction.nPentane = Convert.ToDouble(flowMoleFractionValues[13]);
+                               _flowMoleFraction.nPentane = flowMoleFractionValues[13];
                                txtnHexane.Text = flowMoleFractionValues[14].ToString();
-                               _flowMoleFraction.nHexane = Convert.ToDouble(flowMoleFractionValues[14]);
+                               _flowMoleFraction.nHexane = flowMoleFractionValues[14];
                                txtnHeptane.Text = flowMoleFractionValues[15].ToString();
-                               _flowMoleFraction.Heptane = Convert.ToDouble(flowMoleFractionValues[15]);
+                               _flowMoleFraction.Heptane = flowMoleFractionValues[15];
                                txtnOctane.Text = flowMoleFractionValues[16].ToString();
-                               _flowMoleFraction.Octane = Convert.ToDouble(flowMoleFractionValues[16]);
+                               _flowMoleFraction.Octane = flowMoleFractionValues[16];
                                txtnNonane.Text = flowMoleFractionValues[17].ToString();
-                               _flowMoleFraction.Nonane = Convert.ToDouble(flowMoleFractionValues[17]);
+                               _flowMoleFraction.Nonane = flowMoleFractionValues[17];
                                txtnDecane.Text = flowMoleFractionValues[18].ToString();
-                               _flowMoleFraction.Decane = Convert.ToDouble(flowMoleFractionValues[18]);
+                               _flowMoleFraction.Decane = flowMoleFractionValues[18];
                                txtHelium.Text = flowMoleFractionValues[19].ToString();
-                               _flowMoleFraction.Helium = Convert.ToDouble(flowMoleFractionValues[19]);
+                               _flowMoleFraction.Helium = flowMoleFractionValues[19];
                                txtArgon.Text = flowMoleFractionValues[20].ToString();
-                               _flowMoleFraction.Argon = Convert.ToDouble(flowMoleFractionValues[20]);
+                               _flowMoleFraction.Argon = flowMoleFractionValues[20];
                            }
 
                            //Pressure Labels
                            for (int i = 1; i <= PressureRowSize; i++)
                            {
-                               ReadResult data6 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("PA_" + i.ToString()); });
-                               if (data6?.GetValue() != null)
+                               ReadResult pressureResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("PA_" + i.ToString()); });
+                               if (pressureResult?.GetValue() != null)
                                {
                                    // Pressures are rounded to 3 decimals when read but shown with
                                    // 5.
-                                   PressRangeGasValues.Add(Convert.ToDouble(Convert.ToDouble(data6.GetValue()).ToString("F3")));
+                                   PressRangeGasValues.Add(Convert.ToDouble(Convert.ToDouble(pressureResult.GetValue()).ToString("F3")));
                                }
                            }
 
                            //Temperature labels
                            for (int i = 1; i <= TempColSize; i++)
                            {
-                               ReadResult data7 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("TA_" + i.ToString()); });
-                               if (data7?.GetValue() != null)
+                               ReadResult temperatureResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("TA_" + i.ToString()); });
+                               if (temperatureResult?.GetValue() != null)
                                {
-                                   TempRangeGasValues.Add(Convert.ToDouble(Convert.ToDouble(data7.GetValue()).ToString("F3")));
+                                   TempRangeGasValues.Add(Convert.ToDouble(Convert.ToDouble(temperatureResult.GetValue()).ToString("F3")));
                                }
                            }
 
@@ -799,8 +799,8 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                            {
                                for (int j = 1; j <= TempColSize; j++)
                                {
-                                   ReadResult data8 = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("Z" + i.ToString() + j.ToString()); });
-                                   if (data8?.GetValue() != null)
+                                   ReadResult factorResult = readResponse.Find(delegate (ReadResult R) { return R.Name.Equals("Z" + i.ToString() + j.ToString()); });
+                                   if (factorResult?.GetValue() != null)
                                    {
                                        // Factors are appended pressure row first, temperature
                                        // column second, so row r and column c sit at index (r-1)*7
@@ -808,7 +808,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                                        // is skipped, which shifts every later value forward. Read
                                        // values are rounded to 3 decimals here, while a fresh
                                        // calculation keeps 4.
-                                       CompZValues.Add(Convert.ToDouble(Convert.ToDouble(data8.GetValue()).ToString("F3")));
+                                       CompZValues.Add(Convert.ToDouble(Convert.ToDouble(factorResult.GetValue()).ToString("F3")));
                                    }
                                }
                            }
@@ -849,7 +849,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             double n = 0;
             double value = 0;
 
-            foreach (System.Windows.Controls.TextBox item in tbs)
+            foreach (System.Windows.Controls.TextBox item in moleFractionTextBoxes)
             {
                
                 if (double.TryParse(item.Text, out n))
@@ -917,7 +917,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             }
         }
 
-        private void CreateTable(uint _gasMode)
+        private void CreateTable(uint gasMode)
         {
             try
             {
@@ -939,7 +939,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                     temp[2].Add(item);
                 }
 
-                switch (_gasMode)
+                switch (gasMode)
                 {
                     case 1:
 
@@ -1039,12 +1039,12 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             {
                 if (e.PropertyName.Contains(c) && e.Column is DataGridBoundColumn)
                 {
-                    DataGridBoundColumn c2 = e.Column as DataGridBoundColumn;
+                    DataGridBoundColumn boundColumn = e.Column as DataGridBoundColumn;
                     // WPF binding paths treat '.', '[' and ']' as syntax, so a column name like
                     // "T1 [degC]" would be parsed as a path. Wrapping the whole name in brackets
                     // binds through the row's indexer by column name instead. A name containing
                     // several of these characters gets the same binding set more than once.
-                    c2.Binding = new Binding("[" + e.PropertyName + "]");
+                    boundColumn.Binding = new Binding("[" + e.PropertyName + "]");
                 }
             }
         }
@@ -1063,8 +1063,8 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             {
                 if (e.PropertyName.Contains(c) && e.Column is DataGridBoundColumn)
                 {
-                    DataGridBoundColumn c2 = e.Column as DataGridBoundColumn;
-                    c2.Binding = new Binding("[" + e.PropertyName + "]");
+                    DataGridBoundColumn boundColumn = e.Column as DataGridBoundColumn;
+                    boundColumn.Binding = new Binding("[" + e.PropertyName + "]");
                 }
             }
         }
@@ -1143,8 +1143,8 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 var writeParam = new DpiList<WriteSpecifier>();
                 DataValue writeValue;
                 // The key (1 or 2) is written, not the list index.
-                int _selectedItem = ((KeyValuePair<int, string>)cmbBxGasCalcModeSelection.SelectedValue).Key;
-                writeValue = new IntValue(_selectedItem);
+                int selectedMode = ((KeyValuePair<int, string>)cmbBxGasCalcModeSelection.SelectedValue).Key;
+                writeValue = new IntValue(selectedMode);
                 writeParam.Add(new WriteSpecifier("GasComputeType", writeValue));
 
 
@@ -1432,11 +1432,11 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 // Pressure outer and temperature inner gives the same row-major order as the Z
                 // names, so index k maps to the names the send methods build. n receives the
                 // factor, rounded to 4 decimals; value is not used here.
-                foreach (var item in PressRangeGasValues)
+                foreach (var pressure in PressRangeGasValues)
                 {
-                    foreach (var item0 in TempRangeGasValues)
+                    foreach (var temperature in TempRangeGasValues)
                     {
-                        result = MVCalculation.AGA3Calc(item, PressUnit, item0, TempUnit, properties.ToArray(), ref n, ref value);
+                        result = MVCalculation.AGA3Calc(pressure, PressUnit, temperature, TempUnit, properties.ToArray(), ref n, ref value);
                         if (result > 0)
                         {
                             _Log.Error(string.Format("DensityAGAOperation::BeginAGACalculation: Response code is {0}", result));
@@ -1540,7 +1540,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 // from percent, so 1.5 becomes 0.015.
                 float GrossHeatingVal = float.Parse(txtCalorificVal.Text);
                 float CarbonDioxide = float.Parse(txtSGERG88Carbon.Text) / 100f;
-                float Hydrogen = (float)float.Parse(txtSGERG88Hydrogen.Text) / 100f;
+                float Hydrogen = float.Parse(txtSGERG88Hydrogen.Text) / 100f;
 
                 //Calulate RefCond using index of drop down list box
                 int RefCond = 0;
@@ -1568,20 +1568,20 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 // are taken as device units.
                 double StdDensity = StandardDensityValue;
 
-                int areaPressUnit = PUnitValue;
-                int areaTempUnit = TUnitValue;
-                int areadensUnit = DensityUnitValue;
+                int pressUnit = PUnitValue;
+                int tempUnit = TUnitValue;
+                int densityUnit = DensityUnitValue;
                 int result = 0;
 
 
                 CalculatePressureTemperatureRange();
 
                 // Same row-major order as the AGA8 path, so the factors line up with Z11..Z97.
-                foreach (var item in PressRangeGasValues)
+                foreach (var pressure in PressRangeGasValues)
                 {
-                    foreach (var item0 in TempRangeGasValues)
+                    foreach (var temperature in TempRangeGasValues)
                     {
-                        result = MVCalculation.GERG88Calc(item, areaPressUnit, item0, areaTempUnit, RefCond, StdDensity, areadensUnit, GrossHeatingVal, 0, CarbonDioxide, Hydrogen, ref n, ref value);
+                        result = MVCalculation.GERG88Calc(pressure, pressUnit, temperature, tempUnit, RefCond, StdDensity, densityUnit, GrossHeatingVal, 0, CarbonDioxide, Hydrogen, ref n, ref value);
                         if (result > 0)
                         {
                             _Log.Error(string.Format("DensityGERGOperation::BeginGERGCalculation: Response code is {0}", result));
@@ -1644,18 +1644,18 @@ namespace FSx4xx_MV_Calculations_UIP.Control
 
                 int i = 0;
                 int j = 0;
-                double grp = 0;
-                double grt = 0;
+                double pressurePoint = 0;
+                double temperaturePoint = 0;
 
 
                 //Create the pressure and temperature ranges between the lower and upper values
                 for (i = 1; i < PressureRowSize; i++)
                 {
-                    grp = pressureMin + pdiff * i;
+                    pressurePoint = pressureMin + pdiff * i;
                     // Each computed point is rounded to 4 decimals through a text round trip, so
                     // the last point equals pressureMax only to that precision. The inserted
                     // minimum is not rounded.
-                    PressRangeGasValues.Add((Convert.ToDouble(grp.ToString("F4"))));
+                    PressRangeGasValues.Add((Convert.ToDouble(pressurePoint.ToString("F4"))));
 
                     for (j = 1; j < TempColSize; j++)
                     {
@@ -1663,8 +1663,8 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                         // pressure pass only. Later passes skip them, which keeps the list at 7.
                         if (i == 1)
                         {
-                            grt = tempMin + tdiff * j;
-                            TempRangeGasValues.Add((Convert.ToDouble(grt.ToString("F4"))));
+                            temperaturePoint = tempMin + tdiff * j;
+                            TempRangeGasValues.Add((Convert.ToDouble(temperaturePoint.ToString("F4"))));
                         }
                     }
                 }
@@ -1833,9 +1833,8 @@ namespace FSx4xx_MV_Calculations_UIP.Control
             }));
         }
 
-        private void txtMethane_TextChanged(object sender, EventArgs e)
+        private void MoleFractionTextBox_TextChanged(object sender, EventArgs e)
         {
-            // Shared by all 21 boxes in tbs, despite its name.
             assistant.TextChanged();
         }
 
@@ -1850,7 +1849,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 double n;
                 double value=0;
 
-                foreach (System.Windows.Controls.TextBox item in tbs)
+                foreach (System.Windows.Controls.TextBox item in moleFractionTextBoxes)
                 {
                     if (double.TryParse(item.Text, out n))
                     {
@@ -1901,11 +1900,11 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                     flowMoleFractionValues.Clear();
                 }
                 double n;
-                foreach (System.Windows.Controls.TextBox item in tbs)
+                foreach (System.Windows.Controls.TextBox item in moleFractionTextBoxes)
                 {
                     if (double.TryParse(item.Text, out n))
                     {
-                        // Unparsable text counts as 0, so the list always holds 21 entries, in tbs
+                        // Unparsable text counts as 0, so the list always holds 21 entries, in moleFractionTextBoxes
                         // order and in percent.
                         flowMoleFractionValues.Add(Convert.ToDouble(item.Text));
                     }
@@ -2144,7 +2143,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 {
                     for (int i = 1; i <= PressRangeGasValues.Count; i++)
                     {
-                        writeValue = new DoubleValue(Convert.ToDouble(PressRangeGasValues[i - 1]));
+                        writeValue = new DoubleValue(PressRangeGasValues[i - 1]);
                         writeParam.Add(new WriteSpecifier(("PA_" + i.ToString()), writeValue));
                     }
                 }
@@ -2153,7 +2152,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 {
                     for (int i = 1; i <= TempRangeGasValues.Count; i++)
                     {
-                        writeValue = new DoubleValue(Convert.ToDouble(TempRangeGasValues[i - 1]));
+                        writeValue = new DoubleValue(TempRangeGasValues[i - 1]);
                         writeParam.Add(new WriteSpecifier(("TA_" + i.ToString()), writeValue));
                     }
                 }
@@ -2166,7 +2165,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                     // values were read and calculated in.
                     for (int j = 1, i = 1, k = 0; k < CompZValues.Count; k++)
                     {
-                        writeValue = new DoubleValue(Convert.ToDouble(CompZValues[k]));
+                        writeValue = new DoubleValue(CompZValues[k]);
                         writeParam.Add(new WriteSpecifier(("Z" + j.ToString() + i.ToString()), writeValue));
                         i++;
                         if (i == 8)
@@ -2291,7 +2290,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
 
                 // GasRef is also written here when the selected index differs from the value held
                 // since the read.
-                if (_flowMoleFraction.RefCondnVal != Convert.ToInt32(cmbRefCondn.SelectedIndex))
+                if (_flowMoleFraction.RefCondnVal != cmbRefCondn.SelectedIndex)
                 {
                     writeValue = new IntValue(cmbRefCondn.SelectedIndex);
                     writeParam.Add(new WriteSpecifier("GasRef", writeValue));
@@ -2304,7 +2303,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 {
                     for (int i = 1; i <= PressRangeGasValues.Count; i++)
                     {
-                        writeValue = new DoubleValue(Convert.ToDouble(PressRangeGasValues[i - 1]));
+                        writeValue = new DoubleValue(PressRangeGasValues[i - 1]);
                         writeParam.Add(new WriteSpecifier(("PA_" + i.ToString()), writeValue));
                     }
                 }
@@ -2313,7 +2312,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 {
                     for (int i = 1; i <= TempRangeGasValues.Count; i++)
                     {
-                        writeValue = new DoubleValue(Convert.ToDouble(TempRangeGasValues[i - 1]));
+                        writeValue = new DoubleValue(TempRangeGasValues[i - 1]);
                         writeParam.Add(new WriteSpecifier(("TA_" + i.ToString()), writeValue));
                     }
                 }
@@ -2321,7 +2320,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 {
                     for (int j = 1, i = 1, k = 0; k < CompZValues.Count; k++)
                     {
-                        writeValue = new DoubleValue(Convert.ToDouble(CompZValues[k]));
+                        writeValue = new DoubleValue(CompZValues[k]);
                         writeParam.Add(new WriteSpecifier(("Z" + j.ToString() + i.ToString()), writeValue));
                         i++;
                         if (i == 8)
