@@ -132,14 +132,14 @@ namespace uFdiUIP.HART
                 // The command type must have a public constructor taking (IDataSource,
                 // HartCommandDefinition, this configuration, logger) in this order. Otherwise
                 // CreateInstance throws, and the exception is caught below.
-                object to = Activator.CreateInstance(cmdType, new object[] { _DataSource, cmdDefinition, this, _Log });
-                if (to == null || !(to is HartCommand))
+                object instance = Activator.CreateInstance(cmdType, new object[] { _DataSource, cmdDefinition, this, _Log });
+                if (instance == null || !(instance is HartCommand))
                 {
                     _Log.Error(string.Format("HartCommandConfiguration::GetCommand:Created command instance of command {0} is not a HartCommmand", commandName), LogType.FILE);
                     return null;
                 }
 
-                cmdInstance = to as HartCommand;
+                cmdInstance = instance as HartCommand;
                 // A command whose Initialize reports false is discarded, and the caller gets null.
                 bool isSuccess = cmdInstance.Initialize();
                 if (!isSuccess)
@@ -166,10 +166,10 @@ namespace uFdiUIP.HART
                 return null;
             }
 
-            // The number is matched by its ToString text. For example, "3" finds command 3 but
+            // The number is matched by its text. For example, "3" finds command 3 but
             // "03" does not. When several definitions share a number, the first one enumerated is
             // used.
-            HartCommandDefinition cmdDefinition = _CommandTagCollection?.Values?.Where(D => D.Number.ToString().Equals(commandNumber)).FirstOrDefault();
+            HartCommandDefinition cmdDefinition = _CommandTagCollection?.Values?.Where(D => D.Number.Equals(commandNumber)).FirstOrDefault();
             if (cmdDefinition == null)
             {
                 _Log.Error(string.Format("HartCommandConfiguration::GetCommandByNumber:Failed to get Command instance, Command Number {0} is not defined", commandNumber), LogType.FILE);
@@ -195,14 +195,14 @@ namespace uFdiUIP.HART
             //Creating the command instance with the arguments data source object, hartcmd defintion, this configuration and the logger
             try
             {
-                object to = Activator.CreateInstance(cmdType, new object[] { _DataSource, cmdDefinition, this, _Log });
-                if (to == null || !(to is HartCommand))
+                object instance = Activator.CreateInstance(cmdType, new object[] { _DataSource, cmdDefinition, this, _Log });
+                if (instance == null || !(instance is HartCommand))
                 {
                     _Log.Error(string.Format("HartCommandConfiguration::GetCommand:Created command instance of command {0} is not a HartCommmand", commandNumber), LogType.FILE);
                     return null;
                 }
 
-                cmdInstance = to as HartCommand;
+                cmdInstance = instance as HartCommand;
                 bool isSuccess = cmdInstance.Initialize();
                 if (!isSuccess)
                 {
@@ -365,7 +365,7 @@ namespace uFdiUIP.HART
                 if (!string.IsNullOrEmpty(paramDefinition.Priority))
                 {
                     int prio = 0;
-                    if (int.TryParse(paramDefinition.Priority.ToString(), out prio))
+                    if (int.TryParse(paramDefinition.Priority, out prio))
                         reqParameter.Priority = prio;
                 }
 
@@ -421,7 +421,7 @@ namespace uFdiUIP.HART
                 {
                     continue;
                 }
-                HartParameter reqParameter = new HartParameter(paramDefinition.Name, vDefinition.DataType, vDefinition.Length, _Log)
+                HartParameter parameter = new HartParameter(paramDefinition.Name, vDefinition.DataType, vDefinition.Length, _Log)
                 {
                     Bitmask = paramDefinition.Bitmask,
                     ShiftLeft = paramDefinition.ShiftLeft,
@@ -435,11 +435,11 @@ namespace uFdiUIP.HART
                 if (!string.IsNullOrEmpty(paramDefinition.Priority))
                 {
                     int prio = 0;
-                    if (int.TryParse(paramDefinition.Priority.ToString(), out prio))
-                        reqParameter.Priority = prio;
+                    if (int.TryParse(paramDefinition.Priority, out prio))
+                        parameter.Priority = prio;
                 }
 
-                replyParameter.Add(reqParameter);
+                replyParameter.Add(parameter);
             }
 
             return replyParameter;
@@ -635,14 +635,14 @@ namespace uFdiUIP.HART
                 {
                     foreach (var keyValue in _PriorityMap)
                     {
-                        IConfigurationElement hartCmdDef = keyValue.Value;
-                        if (hartCmdDef == null)
+                        IConfigurationElement paramDefinition = keyValue.Value;
+                        if (paramDefinition == null)
                         {
                             continue;
                         }
 
-                        ((IDisposable)hartCmdDef).Dispose();
-                        hartCmdDef = null;
+                        paramDefinition.Dispose();
+                        paramDefinition = null;
                     }
 
                     _PriorityMap.Clear();

@@ -187,9 +187,6 @@ namespace uFdiUIP.HART
                         DpiList<Parameter> responses;
                         string complInfo = string.Empty;
                         string errorCode = string.Empty;
-                        // Unpack returns the error code before the completion info. Write names
-                        // its two locals the other way round but passes them on in the same
-                        // order, so both paths report alike.
                         StatusCode returnStatusCode = command.Unpack(webServiceResponse, out responses, out errorCode, out complInfo);
                         if (returnStatusCode != StatusCodes.Good)
                         {
@@ -322,14 +319,12 @@ namespace uFdiUIP.HART
                         HartTransactionResponse transResponse = webServiceResponse as HartTransactionResponse;
 
                         DpiList<Parameter> responses;
-                        string complInfo = string.Empty;
                         string errorCode = string.Empty;
-                        // The last two out arguments are in the order completion info, then error
-                        // code; the next call passes them on in that same order.
-                        StatusCode returnStatusCode = command.Unpack(webServiceResponse, out responses, out complInfo, out errorCode);
+                        string complInfo = string.Empty;
+                        StatusCode returnStatusCode = command.Unpack(webServiceResponse, out responses, out errorCode, out complInfo);
                         if(returnStatusCode != StatusCodes.Good)
                         {
-                            UpdateWriteResultsWithStatus(Utility.GetStatusCode(StatusCodes.BadCommunicationError), complInfo, errorCode, ref writeResults, itemList);
+                            UpdateWriteResultsWithStatus(Utility.GetStatusCode(StatusCodes.BadCommunicationError), errorCode, complInfo, ref writeResults, itemList);
                             continue;
                         }
 

@@ -183,7 +183,7 @@ namespace uFdiUIP.Service
         /// </summary>
         /// <param name="fdiNotificationData">Fdi notification data.</param>
         /// <returns>Dpi notification data.</returns>
-        internal static DpiList<NotificationData> ToFdiNotificationData(this FdiList<ChangeNotificationData> fdiNotificationData)
+        internal static DpiList<NotificationData> ToDpiNotificationData(this FdiList<ChangeNotificationData> fdiNotificationData)
         {
             DpiList<NotificationData> dpiNotificationData = null;
 
@@ -258,8 +258,7 @@ namespace uFdiUIP.Service
                 case Fdi.DataTypes.DataType.ULong:
                     return new DataValues.ULongValue((ulong)dataValue.Value);
                 case Fdi.DataTypes.DataType.DateTime:
-                    var dateTimeValue = (DateTime)dataValue.Value;
-                    return new DataValues.DateTimeValue(dateTimeValue);
+                    return new DataValues.DateTimeValue((DateTime)dataValue.Value);
                 case Fdi.DataTypes.DataType.TimeSpan:
                     return new DataValues.TimeSpanValue((TimeSpan)dataValue.Value);
                 case Fdi.DataTypes.DataType.String:
@@ -339,8 +338,7 @@ namespace uFdiUIP.Service
                 case DataType.ULong:
                     return new Fdi.DataTypes.ULongValue((ulong)dataValue.Value);
                 case DataType.DateTime:
-                    var dateTimeValue = (DateTime)dataValue.Value;
-                    return new Fdi.DataTypes.DateTimeValue(dateTimeValue);
+                    return new Fdi.DataTypes.DateTimeValue((DateTime)dataValue.Value);
                 case DataType.TimeSpan:
                     return new Fdi.DataTypes.TimeSpanValue((TimeSpan)dataValue.Value);
                 case DataType.String:
