@@ -178,11 +178,11 @@ namespace UIP.Data
                 bool success = Double.TryParse(Value.ToString(), out doublenewvalue);
                 if (success && Definition.DataType != "String")
                 {
-                    double temp = Convert.ToDouble(Value);
+                    double numericValue = Convert.ToDouble(Value);
 
-                    if (temp >= 100000)
+                    if (numericValue >= 100000)
                     {
-                        return (temp.ToString("e9")).Trim('\0');
+                        return (numericValue.ToString("e9")).Trim('\0');
                     }
                     return Value.ToString().Trim('\0');
                 }
@@ -402,8 +402,7 @@ namespace UIP.Data
 
         public virtual Item GetItemToRead()
         {
-            Item itemToRead = new Item(new ItemIdentifier(this.Definition.Name));
-            return itemToRead;
+            return new Item(new ItemIdentifier(this.Definition.Name));
         }
 
         #region IDataErrorInfo Members

@@ -34,8 +34,8 @@ namespace UIP.Data
                 {
                     var tempDate = Convert.ToDateTime(Value);
 
-                    var sp = tempDate.Date;
-                    return sp.ToString();
+                    var datePart = tempDate.Date;
+                    return datePart.ToString();
                 }
 
                 var span = TimeSpan.FromSeconds(Convert.ToDouble(Value));

@@ -451,10 +451,7 @@ namespace UIP.Data
 
         public override Item GetItemToRead()
         {
-            Item item = null;
-            item = new Item(new ItemIdentifier(Name));
-
-            return item;
+            return new Item(new ItemIdentifier(Name));
         }
 
         #endregion
@@ -476,10 +473,10 @@ namespace UIP.Data
                         // decimal point. Float results are then turned back into text in the
                         // current culture.
                         var cultureinfo = new CultureInfo(@"en-US");
-                        var var = GetAssociatedDataItemDefinition();
+                        var associatedDefinition = GetAssociatedDataItemDefinition();
 
-                        object myObject = itemDefinition.Value;
-                        switch (var.DataType)
+                        object itemValue = itemDefinition.Value;
+                        switch (associatedDefinition.DataType)
                         {
                             case @"Bool":
                                 {
@@ -488,7 +485,7 @@ namespace UIP.Data
                                     // Bool definition values are integer text. "0" becomes false
                                     // and any other integer becomes true, so the string form is
                                     // "True" or "False".
-                                    myObject = Convert.ToBoolean(Convert.ToInt16(itemDefinition.Value));
+                                    itemValue = Convert.ToBoolean(Convert.ToInt16(itemDefinition.Value));
                                     break;
                                 }
                             case @"Int32":
@@ -502,26 +499,26 @@ namespace UIP.Data
                                     // Integer types are normalised through Int64, so "007" is
                                     // stored as "7". This keeps the string comparisons with device
                                     // values aligned.
-                                    myObject = Convert.ToInt64(Convert.ToString(itemDefinition.Value, cultureinfo), cultureinfo).ToString();
+                                    itemValue = Convert.ToInt64(Convert.ToString(itemDefinition.Value, cultureinfo), cultureinfo).ToString();
                                     break;
                                 }
                             case @"String":
                                 {
-                                    myObject = Convert.ToString(itemDefinition.Value);
+                                    itemValue = Convert.ToString(itemDefinition.Value);
                                     break;
                                 }
                             case @"Float":
                                 {
                                     if (string.IsNullOrEmpty(itemDefinition.Value))
                                         break;
-                                    myObject = Convert.ToSingle(Convert.ToString(itemDefinition.Value, cultureinfo), cultureinfo).ToString();
+                                    itemValue = Convert.ToSingle(Convert.ToString(itemDefinition.Value, cultureinfo), cultureinfo).ToString();
                                     break;
                                 }
                             // Unlisted data types store an int rather than a string.
                             default:
                                 {
                                     if (!string.IsNullOrEmpty(itemDefinition.Value))
-                                        myObject = Convert.ToInt32(itemDefinition.Value);
+                                        itemValue = Convert.ToInt32(itemDefinition.Value);
                                     break;
                                 }
                         }
@@ -539,7 +536,7 @@ namespace UIP.Data
 
                         label += _ResourceProvider.GetString(itemDefinition.Label);
 
-                        var enumItem = new EnumItem(itemDefinition.Name, myObject, label);
+                        var enumItem = new EnumItem(itemDefinition.Name, itemValue, label);
                         enumItem.EnumItemDefinition = itemDefinition;
                         AddEnumItem(enumItem);
                     }
@@ -557,7 +554,7 @@ namespace UIP.Data
                 // OrderBy buffers the whole list before it yields, so removing and re-adding
                 // during the loop is allowed. Each item moves to the end in ascending Text order,
                 // which leaves the list sorted.
-                var collection = Enumeration.OrderBy(variable => variable.Text);
+                var collection = Enumeration.OrderBy(item => item.Text);
                 foreach (var enumItem in collection)
                 {
                     Enumeration.Remove(enumItem);

@@ -176,8 +176,7 @@ namespace UIP.Data
                         // without reading any variable.
                         if (unitDefinition is FixedUnitVariableDefinition)
                         {
-                            String content = this.Device.ResourceProvider.GetString(unitDefinition.Value);
-                            return content;
+                            return this.Device.ResourceProvider.GetString(unitDefinition.Value);
                         }
                         else
                         {
@@ -203,8 +202,7 @@ namespace UIP.Data
                                         IVariable special = this.Device.GetOrCreateVariable(unitDefinition.SpecialUnit);
                                         if (special.Value != null)
                                         {
-                                            String value = special.Value.ToString();
-                                            return value;
+                                            return special.Value.ToString();
                                         }
                                     }
                                     else
@@ -212,8 +210,7 @@ namespace UIP.Data
                                         // The text key depends on both this variable's name and
                                         // the unit code, and is then localized.
                                         String LocalizerKey = Device.FDADeviceConfiguration.GetUnitText(this.Name, UnitCode);
-                                        String LocalizedText = Device.ResourceProvider.GetString(LocalizerKey);
-                                        return LocalizedText;
+                                        return Device.ResourceProvider.GetString(LocalizerKey);
                                     }
                                 }
 
@@ -338,8 +335,7 @@ namespace UIP.Data
                 VariableDefinition unitDefinition = this.Device.GetVariableDefinition(this.Definition.Unit);
                 if (unitDefinition != null)
                 {
-                    String content = this.Device.ResourceProvider.GetString(unitDefinition.Description);
-                    return content;
+                    return this.Device.ResourceProvider.GetString(unitDefinition.Description);
                 }
 
                 return string.Empty;
@@ -354,7 +350,7 @@ namespace UIP.Data
         /// </summary>
         private int GetUnitCode()
         {
-            int _unit = -1;
+            int unitCode = -1;
             
             if (!string.IsNullOrEmpty(this.Definition.Unit))
             {
@@ -369,7 +365,7 @@ namespace UIP.Data
                         {
                             if (unit.Value != null)
                             {
-                                _unit = Convert.ToInt32(unit.Value);
+                                unitCode = Convert.ToInt32(unit.Value);
                             }
 
 
@@ -381,7 +377,7 @@ namespace UIP.Data
 
             }
 
-            return _unit;
+            return unitCode;
         }
       
         public event ValueChangedDelegate ValueChanged;

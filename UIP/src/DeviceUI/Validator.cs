@@ -61,8 +61,8 @@ namespace UIP.DeviceUI
 
             if (value != null)
             {
-                int minValue, maxValue;
-                if (int.TryParse(value.ToString(), out minValue))
+                int parsedValue, maxValue;
+                if (int.TryParse(value.ToString(), out parsedValue))
                 {
                     // The value is widened to long before it is compared, so limits beyond the int
                     // range still compare correctly. For example, 40 against min 0 and max 100
@@ -238,9 +238,9 @@ namespace UIP.DeviceUI
 
             if (value != null)
             {
-                float minValue, maxValue;
+                float parsedValue, maxValue;
 
-                if (float.TryParse(value.ToString(), out minValue))
+                if (float.TryParse(value.ToString(), out parsedValue))
                 {
                     isValid = ValueComparer.IsValueWithInRange<float>(Convert.ToSingle(value), _RangeValidatorDefn.minValue, _RangeValidatorDefn.maxValue);
                 }
@@ -399,7 +399,7 @@ namespace UIP.DeviceUI
                 {
                     // If the configuration has no such section, this is null and the foreach below
                     // throws.
-                    _DynamicRangeSection = _Device.FDADeviceConfiguration.GetSection(_DynamicRangeSectionName) as Section;
+                    _DynamicRangeSection = _Device.FDADeviceConfiguration.GetSection(_DynamicRangeSectionName);
 
                     foreach (UIP.Common.DynamicRangeDefinition rangeDefn in _DynamicRangeSection.Children)
                     {
@@ -542,9 +542,9 @@ namespace UIP.DeviceUI
 
                             if (matchedRangeDef != null)
                             {
-                                float minValue, maxValue;
+                                float parsedValue, maxValue;
 
-                                if (float.TryParse(value.ToString(), out minValue))
+                                if (float.TryParse(value.ToString(), out parsedValue))
                                 {
                                     isValid = ValueComparer.IsValueWithInRange<float>(Convert.ToSingle(value), matchedRangeDef.minValue, matchedRangeDef.maxValue);
                                 }

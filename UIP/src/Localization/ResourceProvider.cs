@@ -322,14 +322,14 @@ namespace UIP.Localization
             text = HtmlTidy(text);
             StringReader sr = new StringReader(text);
             string line;
-            string temp = string.Empty;
+            string trimmedText = string.Empty;
             while ((line = sr.ReadLine()) != null)
             {
-                if (temp != string.Empty)
-                    temp += "\r\n"; //put back carriage return and line feed
-                temp += line.Trim();
+                if (trimmedText != string.Empty)
+                    trimmedText += "\r\n"; //put back carriage return and line feed
+                trimmedText += line.Trim();
             }
-            text = temp;
+            text = trimmedText;
             // Tags become empty text or bullets here. The lines "Intro", "<ul>", "<li>A</li>",
             // "</ul>" end up as "Intro\r\n\r\n•  A" after the final Trim.
             foreach (KeyValuePair<string, string> pair in _ReplaceMap)

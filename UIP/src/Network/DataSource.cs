@@ -521,10 +521,10 @@ namespace UIP.Network
         /// <summary>
         /// Empty or null input completes synchronously, exactly as ReadAsync does.
         /// </summary>
-        public IAsyncResult WriteAsync(UIP.Common.OperationContext context, ItemValueCollection itemsToWrite, DeviceWriteCallback deviceReadcallback)
+        public IAsyncResult WriteAsync(UIP.Common.OperationContext context, ItemValueCollection itemsToWrite, DeviceWriteCallback deviceWriteCallback)
         {
             DeviceReadWriteAsyncResult result = new DeviceReadWriteAsyncResult();
-            WriteRequest request = new WriteRequest() { Context = context, ItemsToWrite = itemsToWrite, Callback = deviceReadcallback, AsyncResult = result };
+            WriteRequest request = new WriteRequest() { Context = context, ItemsToWrite = itemsToWrite, Callback = deviceWriteCallback, AsyncResult = result };
 
             if (itemsToWrite == null)
             {
@@ -547,11 +547,11 @@ namespace UIP.Network
             return result;
         }
 
-        public IAsyncResult WriteAsync(UIP.Common.OperationContext context, ItemValue itemToWrite, DeviceWriteCallback deviceReadcallback)
+        public IAsyncResult WriteAsync(UIP.Common.OperationContext context, ItemValue itemToWrite, DeviceWriteCallback deviceWriteCallback)
         {
             ItemValueCollection itemsToWrite = new ItemValueCollection();
             itemsToWrite.Add(itemToWrite);
-            return WriteAsync(context, itemsToWrite, deviceReadcallback);
+            return WriteAsync(context, itemsToWrite, deviceWriteCallback);
         }
 
         /// <summary>

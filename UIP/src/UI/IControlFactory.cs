@@ -10,14 +10,14 @@ namespace UIP.UI
     /// </summary>
     public interface IControlFactory
     {
-        IWidget CreateWidget(IUIPContainer uipContainer,IDevice device, IContainerControl UIPContainer, ControlDefinition controlDefinition);
+        IWidget CreateWidget(IUIPContainer uipContainer,IDevice device, IContainerControl containerControl, ControlDefinition controlDefinition);
 
-        IControl CreateControl(IWidgetController widget, IContainerControl UIPContainer, ControlDefinition controlDefinition);
+        IControl CreateControl(IWidgetController widget, IContainerControl containerControl, ControlDefinition controlDefinition);
 
         /// <summary>
         /// Takes an existing control and wires it to a widget, container and definition.
         /// </summary>
-        IControl InitializeControl(IControl uiElement, IWidgetController widget, IContainerControl UIPContainer, ControlDefinition controlDefinition);
+        IControl InitializeControl(IControl uiElement, IWidgetController widget, IContainerControl containerControl, ControlDefinition controlDefinition);
 
         /// <summary>
         /// Supplies tab order values for controls as they are created.

@@ -161,11 +161,11 @@ namespace UIP.UI
 
         void EnableControl(IControl control);
 
-        void DisableControl(IControl group);
+        void DisableControl(IControl control);
 
-        void ShowControl(IControl group);
+        void ShowControl(IControl control);
 
-        void HideControl(IControl group);
+        void HideControl(IControl control);
 
         void UpdateItemValue(UIP.Data.ItemValueResult valueResult, UIP.Common.DiagnosticInfo diagnosticInfo);
 

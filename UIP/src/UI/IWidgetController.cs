@@ -238,9 +238,9 @@ namespace UIP.UI
         void EnableGroup(string groupName);
         void DisableGroup(string groupName);
         void EnableControl(IControl control);
-        void DisableControl(IControl group);
-        void ShowControl(IControl group);
-        void HideControl(IControl group);
+        void DisableControl(IControl control);
+        void ShowControl(IControl control);
+        void HideControl(IControl control);
 
         /// <summary>
         /// Updates the item value result in the widget.

@@ -27,10 +27,10 @@ namespace UIP.UI
 
             if (disposable)
             {
-                var owDisposable = GetEnumerator();
-                while (owDisposable.MoveNext())
+                var items = GetEnumerator();
+                while (items.MoveNext())
                 {
-                    var item = owDisposable.Current;
+                    var item = items.Current;
                     if (item != null)
                     {
                         item.Dispose();

@@ -91,9 +91,9 @@ namespace UIP.UI
         /// reads and subscriptions carry that ID, which CancelRequests cancels by. With this
         /// constructor Frame stays null, so the message helpers show nothing.
         /// </summary>
-        public WidgetController(IDevice context)
+        public WidgetController(IDevice device)
         {
-            Device = context;
+            Device = device;
 
             _OperationCollection = new OperationCollection();
             _BindableItemCollection = new DataItemCollection();
@@ -741,9 +741,9 @@ namespace UIP.UI
                 // loses its hot flag and, when a device value is known, is reset to it, so hidden
                 // values are not written. ShowLayout restores nothing, and only the layout's
                 // immediate child definitions are visited.
-                foreach (ElementDefinition value in ctrl.Definition.Children)
+                foreach (ElementDefinition childDefinition in ctrl.Definition.Children)
                 {
-                    DataItem dataItem = GetItem(value.Name);
+                    DataItem dataItem = GetItem(childDefinition.Name);
                     if (dataItem != null)
                     {
                         dataItem.IsHot = false;
@@ -828,9 +828,9 @@ namespace UIP.UI
             // Only the items that GetHotItems returns are reverted. Invalid edits, and hot items
             // from sources other than Screen that are not device items, keep their values and hot
             // flags.
-            ItemValueCollection itemValue = GetHotItems();
+            ItemValueCollection hotItems = GetHotItems();
             ItemCollection undoItemCollection = new ItemCollection();
-            foreach (ItemValue item in itemValue)
+            foreach (ItemValue item in hotItems)
             {
                 undoItemCollection.Add(new Item(item.Name));
                 // Hot flags are cleared before the read, so later subscription updates, which skip
@@ -2002,27 +2002,25 @@ namespace UIP.UI
             // Every item in the collection is written, hot or not, because GetWritableItems
             // applies no filter.
             UIP.Data.ItemValueCollection valueCollection = GetWritableItems(bindableItemCollection);
-            FDAStatusCode statusCode = WriteItems(valueCollection);
-            return statusCode;
+            return WriteItems(valueCollection);
         }
 
         public FDAStatusCode WriteSync(DataItemCollection bindableItemCollection)
         {
             // This is the same synchronous write as WriteItems(DataItemCollection).
-            FDAStatusCode statusCode = WriteItems(bindableItemCollection);
-            return statusCode;
+            return WriteItems(bindableItemCollection);
         }
 
-        public FDAStatusCode WriteAsync(UIP.Data.ItemValueCollection dataItemCollection)
+        public FDAStatusCode WriteAsync(UIP.Data.ItemValueCollection valueCollection)
         {
-            if (dataItemCollection.Count == 0)
+            if (valueCollection.Count == 0)
             {
                 return FDAStatusCode.Good;
             }
 
             //invoke mediator
-            OnBeforeWrite(dataItemCollection);
-            Device.WriteAsync(new OperationContext(), dataItemCollection, writeResponse =>
+            OnBeforeWrite(valueCollection);
+            Device.WriteAsync(new OperationContext(), valueCollection, writeResponse =>
             {
                 if (writeResponse != null)
                 {
@@ -2050,8 +2048,7 @@ namespace UIP.UI
         public FDAStatusCode WriteAsync(DataItemCollection bindableItemCollection)
         {
             UIP.Data.ItemValueCollection valueCollection = GetWritableItems(bindableItemCollection);
-            FDAStatusCode statusCode = WriteAsync(valueCollection);
-            return statusCode;
+            return WriteAsync(valueCollection);
         }
 
 
@@ -2295,7 +2292,7 @@ namespace UIP.UI
             OnBeforeRead(itemsToRead);
             // The request uses priority 1 and this controller's session ID, and CancelRequests
             // cancels by that ID. Only the latest request is kept in _RefreshAsyncResult.
-            _RefreshAsyncResult = Device.ReadAsync(new OperationContext { Priority = 1, SessionID = _SessionID }, itemsToRead, response =>
+            _RefreshAsyncResult = Device.ReadAsync(new OperationContext { Priority = (int)DiagnosticPriority.Normal, SessionID = _SessionID }, itemsToRead, response =>
             {
                 try
                 {
@@ -2466,19 +2463,19 @@ namespace UIP.UI
                             foreach (var dependedItem in dataItem.GetRelatedDataItems())
                             {
 
-                                List<DataItem> previousDataItems = null;
+                                List<DataItem> bindableItems = null;
 
                                 if (RelatedItemToBindableItemMap.ContainsKey(dependedItem.Name))
                                 {
-                                    previousDataItems = RelatedItemToBindableItemMap[dependedItem.Name];
+                                    bindableItems = RelatedItemToBindableItemMap[dependedItem.Name];
                                 }
                                 else
                                 {
-                                    previousDataItems = new List<DataItem>();
-                                    RelatedItemToBindableItemMap[dependedItem.Name] = previousDataItems;
+                                    bindableItems = new List<DataItem>();
+                                    RelatedItemToBindableItemMap[dependedItem.Name] = bindableItems;
                                 }
 
-                                previousDataItems.Add(dataItem);
+                                bindableItems.Add(dataItem);
                             }
                         }
 
@@ -4630,11 +4627,11 @@ namespace UIP.UI
             if (IsItemExists(itemName))
             {
                 DataItem dataItem = GetItem(itemName);
-                T Value = ConvertTo<T>(dataItem.Value);
+                T itemValue = ConvertTo<T>(dataItem.Value);
                 // Both bounds are inclusive. With bounds 1 and 5, item values 1 and 5 are in range
                 // and 6 is not. When the lower bound is above the upper one, no value is in range.
                 // A null item value is tested as 0.
-                if ((upperRange.CompareTo(Value) >= 0) && (lowerRange.CompareTo(Value) <= 0))
+                if ((upperRange.CompareTo(itemValue) >= 0) && (lowerRange.CompareTo(itemValue) <= 0))
                 {
                     return true;
                 }
@@ -4908,14 +4905,12 @@ namespace UIP.UI
 
         public bool HandleErrorWarningMessages(WriteResponse writeResponse)
         {
-            bool retVal = HandleErrorWarningMessages(writeResponse.Status, writeResponse.ResultCollection);
-            return retVal;
+            return HandleErrorWarningMessages(writeResponse.Status, writeResponse.ResultCollection);
         }
 
         public bool HandleErrorWarningMessages(ResultItemsEventArgs eventArgs)
         {
-            bool retVal = HandleErrorWarningMessages(eventArgs.StatusCode, eventArgs.ItemResultCollection);
-            return retVal;                   
+            return HandleErrorWarningMessages(eventArgs.StatusCode, eventArgs.ItemResultCollection);
         }
 
         private bool HandleErrorWarningMessages(FDAStatusCode writeStatus, ItemResultCollection resultCollection)

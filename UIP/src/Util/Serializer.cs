@@ -27,9 +27,9 @@ namespace UIP.Util
             {
                 string text = null;
                 MemoryStream serializationStream = new MemoryStream();
-                XmlSerializer x = new XmlSerializer(typeof(T));
+                XmlSerializer serializer = new XmlSerializer(typeof(T));
                 XmlTextWriter textWriter = new XmlTextWriter(serializationStream, Encoding.UTF8);
-                x.Serialize(textWriter, objectToSerialize);
+                serializer.Serialize(textWriter, objectToSerialize);
                 serializationStream = (MemoryStream)textWriter.BaseStream;
                 // Decoded as UTF-8 to match the encoding the writer was created with.
                 text = Encoding.UTF8.GetString(serializationStream.ToArray());
