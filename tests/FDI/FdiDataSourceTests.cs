@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 using Fdi.DeviceAccess;
 using Fdi.StandIn;
 using UIP.Common;
@@ -167,7 +166,9 @@ namespace UIP.Tests.FDI
             {
                 FDAStatusCode status = null;
                 ItemValueResult[] values;
-                Assert.True(Task.Run(() => status = fdi.Read(out values, "ChooseComputeType")).Wait(5000));
+                Thread read = new Thread(() => status = fdi.Read(out values, "ChooseComputeType")) { IsBackground = true };
+                read.Start();
+                Assert.True(read.Join(5000));
                 Assert.True(FDAStatusCode.IsError(status));
             }
         }
