@@ -81,6 +81,25 @@ namespace UIP.Network
             set { lock (_RequestQueueLock) { _RequestQueue = value; } }
         }
 
+        /// <summary>
+        /// Queues the request by its context's priority and keeps its heap handle, so
+        /// CancelRequests can delete it.
+        /// </summary>
+        private void Enqueue(Request request)
+        {
+            IPriorityQueueHandle<Prio<Request>> handle = null;
+            Prio<Request> prioRequest = new Prio<Request>(request, request.Context.Priority);
+            lock (_RequestQueueLock) { if (RequestQueue.Add(ref handle, prioRequest)) prioRequest.Handle = handle; }
+        }
+
+        /// <summary>
+        /// Takes the first request under the queue lock, or null when the queue is empty or gone.
+        /// </summary>
+        private Prio<Request> DeleteMinRequest()
+        {
+            lock (_RequestQueueLock) return (RequestQueue != null && RequestQueue.Count > 0) ? RequestQueue.DeleteMin() : null;
+        }
+
         public int ReadDelay { get; set; }
 
         public int WriteDelay { get; set; }
@@ -325,8 +344,7 @@ namespace UIP.Network
             // it is running can still finish.
             while (RequestQueue.Count > 0)
             {
-                Prio<Request> prioRequest;
-                lock (_RequestQueueLock) prioRequest = RequestQueue.Count > 0 ? RequestQueue.DeleteMin() : null;
+                Prio<Request> prioRequest = DeleteMinRequest();
                 if (prioRequest != null && prioRequest.data != null)
                 {
                     //Cancel previous requests.
@@ -355,8 +373,7 @@ namespace UIP.Network
                     // This null check matters because DisposeRequestQueue sets the queue to null.
                     if (RequestQueue != null && RequestQueue.Count > 0)
                     {
-                        Prio<Request> prioRequest;
-                        lock (_RequestQueueLock) prioRequest = (RequestQueue != null && RequestQueue.Count > 0) ? RequestQueue.DeleteMin() : null;
+                        Prio<Request> prioRequest = DeleteMinRequest();
                         if (prioRequest == null) continue;
                         CurrentRequest = prioRequest.data;
                         if (CurrentRequest == null) continue;
@@ -444,10 +461,8 @@ namespace UIP.Network
                 return result;
             }
 
-            IPriorityQueueHandle<Prio<Request>> handle = null;
             // Priority comes from the context, and lower values are dequeued first.
-            Prio<Request> prioRequest = new Prio<Request>(request, request.Context.Priority);
-            lock (_RequestQueueLock) { if (RequestQueue.Add(ref handle, prioRequest)) prioRequest.Handle = handle; }
+            Enqueue(request);
             return result;
         }
 
@@ -541,9 +556,7 @@ namespace UIP.Network
             }
 
 
-            IPriorityQueueHandle<Prio<Request>> handle = null;
-            Prio<Request> prioRequest = new Prio<Request>(request, request.Context.Priority);
-            lock (_RequestQueueLock) { if (RequestQueue.Add(ref handle, prioRequest)) prioRequest.Handle = handle; }
+            Enqueue(request);
             return result;
         }
 
@@ -662,8 +675,7 @@ namespace UIP.Network
             {
                 while (RequestQueue.Count > 0)
                 {
-                    Prio<Request> prioRequest;
-                    lock (_RequestQueueLock) prioRequest = RequestQueue.Count > 0 ? RequestQueue.DeleteMin() : null;
+                    Prio<Request> prioRequest = DeleteMinRequest();
                     if (prioRequest != null && prioRequest.data != null)
                     {
                         prioRequest.data.Dispose();
