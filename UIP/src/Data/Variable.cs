@@ -267,20 +267,11 @@ namespace UIP.Data
         {
             if (disposable)
             {
-                if (this.Definition != null)
-                {
-                    this.Definition = null;
-                }
+                this.Definition = null;
 
-                if (this.Enumeration != null)
-                {
-                    this.Enumeration = null;
-                }
+                this.Enumeration = null;
 
-                if (this.Unit != null)
-                {
-                    this.Unit = null;
-                }
+                this.Unit = null;
 
                 if (this.RefreshVariables != null)
                 {
@@ -288,10 +279,7 @@ namespace UIP.Data
                     this.RefreshVariables = null;
                 }
 
-                if (this.Formatter != null)
-                {
-                    this.Formatter = null;
-                }
+                this.Formatter = null;
             }
         }
         #endregion
