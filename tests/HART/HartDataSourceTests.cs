@@ -158,18 +158,42 @@ namespace UIP.Tests.HART
             Assert.Null(read[1].GetValue());
         }
 
+        /// <summary>
+        /// A read command that carries GasRef with this priority.
+        /// </summary>
+        private static XElement Preferred(int number, string priority)
+        {
+            return XElement.Parse(string.Format("<Command name='ReadGasRef{0}' number='{0}' operation='Read' type='HartCommand'><Transaction name='T0'><Reply name='Reply'><Param name='GasRef' position='0' priority='{1}'/></Reply></Transaction></Command>", number, priority));
+        }
+
         [Fact]
         public void PreferredCommandServesOnlyItsOwnItem()
         {
             // A command ahead of the others that carries GasRef with a priority is GasRef's.
-            string preferred = Configuration(D => D.Descendants("commandSection").Single().AddFirst(XElement.Parse(
-                "<Command name='ReadGasRefPreferred' number='171' operation='Read' type='HartCommand'><Transaction name='T0'><Reply name='Reply'><Param name='GasRef' position='0' priority='1'/></Reply></Transaction></Command>")));
+            string preferred = Configuration(D => D.Descendants("commandSection").Single().AddFirst(Preferred(171, "1")));
 
             DpiList<ReadResult> results = Open(preferred).Read(Items("GasRef", "GasComputeType"));
 
             Assert.All(results, R => Assert.Equal(StatusCode.Good, R.StatusCode));
             Assert.Single(_Device.GetTransfers(171));
             Assert.Single(_Device.GetTransfers(161));
+
+            // Of two preferred commands, the lower number wins: 2 before 10.
+            string twoPreferred = Configuration(D => D.Descendants("commandSection").Single().AddFirst(Preferred(172, "10"), Preferred(173, "2")));
+
+            Open(twoPreferred).Read(Items("GasRef"));
+
+            Assert.Empty(_Device.GetTransfers(172));
+            Assert.Single(_Device.GetTransfers(173));
+        }
+
+        [Fact]
+        public void AStatusGroupEntryThatIsNoResponseCodeIsSkipped()
+        {
+            string noted = Configuration(D => D.Descendants("Command").First(C => (string)C.Attribute("number") == "161").Add(XElement.Parse(
+                "<Transaction name='Codes'><Transaction name='Note'/></Transaction>")));
+
+            Assert.Equal(StatusCode.Good, Open(noted).Read(Items("GasRef"))[0].StatusCode);
         }
     }
 }

@@ -75,9 +75,8 @@ namespace uFdiUIP.HART
 
                     foreach (IConfigurationElement status in commandStatus.Children)
                     {
-                        // A direct cast throws InvalidCastException for a non-ErrorDefinition
-                        // child, so the null check below never skips a wrong type.
-                        ErrorDefinition errDefinition = (ErrorDefinition)status;
+                        // A child that is not an ErrorDefinition is skipped.
+                        ErrorDefinition errDefinition = status as ErrorDefinition;
                         if (errDefinition == null)
                         {
                             continue;
@@ -576,9 +575,9 @@ namespace uFdiUIP.HART
                 return string.Empty;
             }
 
-            // Priorities are compared as strings, not numbers. For example, "10" sorts before "2",
-            // and "1" sorts before "10". The lowest string wins.
-            IOrderedEnumerable<IConfigurationElement> valueList = _PriorityMap.Values.OrderBy(P => (P as HartParamDefinition).Priority);
+            // Priorities are compared as numbers, as the parameters read them: "2" comes before
+            // "10", and a text that is no number counts as 0. The lowest number wins.
+            IOrderedEnumerable<IConfigurationElement> valueList = _PriorityMap.Values.OrderBy(P => int.TryParse((P as HartParamDefinition).Priority, out int prio) ? prio : 0);
             if(valueList == null || valueList.ToList().Count() == 0)
             {
                 return string.Empty;
