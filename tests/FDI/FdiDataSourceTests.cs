@@ -217,5 +217,70 @@ namespace UIP.Tests.FDI
                 Assert.Equal(FDAStatusCodes.BadNotWritable, results["NoSuchItem"].StatusCode.Code);
             }
         }
+
+        [Fact]
+        public void AFailedTransactionIsNotHiddenByALaterOne()
+        {
+            StandInDeviceAccess device = new StandInDeviceAccess();
+            // The first transfer is the write of T0, which carries flowPressGasTable_0.
+            using (FdiStack fdi = new FdiStack(new FailingDevice(device) { FailTransfers = 1 }))
+            {
+                ItemResult[] results = new ItemResult[2];
+                DiagnosticInfo[] diagnostics = new DiagnosticInfo[2];
+                FDAStatusCode status = fdi.DataSource.WriteRawData(new OperationContext(),
+                    Values(("flowPressGasTable_0", 4.5f), ("flowTempGasTable_0", 15.5f)), ref results, ref diagnostics);
+
+                // T1 still wrote flowTempGasTable_0, after the index and mode bytes.
+                Assert.True(FDAStatusCode.IsError(status));
+                Assert.Equal(new byte[] { 0x41, 0x78, 0, 0 }, device.GetTransfers(150).Last().Request.Skip(2));
+            }
+        }
+
+        /// <summary>
+        /// Writes ChooseComputeType through the device model on a thread of its own, so that a
+        /// write that never answers fails the test instead of hanging it.
+        /// </summary>
+        private static FDAStatusCode WriteComputeType(FailingDevice device)
+        {
+            FDAStatusCode status = null;
+            using (FdiStack fdi = new FdiStack(device))
+            {
+                Thread write = new Thread(() =>
+                {
+                    ItemResult[] results = new ItemResult[1];
+                    DiagnosticInfo[] diagnostics = new DiagnosticInfo[1];
+                    status = fdi.DataSource.Write(new OperationContext(), Values(("ChooseComputeType", 3.5f)), ref results, ref diagnostics);
+                }) { IsBackground = true };
+                write.Start();
+                Assert.True(write.Join(5000));
+            }
+            return status;
+        }
+
+        [Fact]
+        public void EveryWriteAndTransferReleasesTheLockAndAnswers()
+        {
+            StandInDeviceAccess device = new StandInDeviceAccess();
+            FailingDevice failing = new FailingDevice(device);
+            using (FdiStack fdi = new FdiStack(failing))
+            {
+                ItemResult[] results = new ItemResult[1];
+                DiagnosticInfo[] diagnostics = new DiagnosticInfo[1];
+                fdi.DataSource.WriteRawData(new OperationContext(), Values(("flowPressGasTable_0", 4.5f)), ref results, ref diagnostics);
+                Assert.Equal(0, failing.LocksHeld);
+            }
+
+            failing.FailWrite = true;
+            Assert.True(FDAStatusCode.IsError(WriteComputeType(failing)));
+            Assert.Equal(0, failing.LocksHeld);
+
+            failing.FailWrite = false;
+            failing.FailRelease = true;
+            Assert.True(FDAStatusCode.IsGood(WriteComputeType(failing)));
+            Assert.Equal(3.5f, device.GetValue(ComputeTypePath).Value);
+
+            failing.RefuseLock = true;
+            Assert.True(FDAStatusCode.IsError(WriteComputeType(failing)));
+        }
     }
 }

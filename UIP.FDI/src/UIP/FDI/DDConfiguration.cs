@@ -198,9 +198,9 @@ namespace UIP.FDI
                     {
                         foreach (IConfigurationElement item in element.Children)
                         {
-                            // The direct cast throws for a child that is not an ErrorDefinition,
-                            // and a repeated error code throws from Add on the status dictionary.
-                            ErrorDefinition err = (ErrorDefinition)item; if (err != null) { hcd.CommandStatus.Add(err.Code, err); }
+                            // A child that is not an ErrorDefinition is skipped, and a repeated
+                            // error code throws from Add on the status dictionary.
+                            ErrorDefinition err = item as ErrorDefinition; if (err != null) { hcd.CommandStatus.Add(err.Code, err); }
                         }                    
                     }
                 }

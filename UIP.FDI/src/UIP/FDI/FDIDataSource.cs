@@ -526,10 +526,10 @@ namespace UIP.FDI
                     {
                         if (itemKey != null)
                         {
-                            itemsForCmnd.Add(new UIP.Data.ItemValue(itemKey));
+                            itemsForCmnd.Add(itemsToWrite[itemKey]);
                         }
                     }
-                    cmndReturnStatus = cmnd.Write(context, itemsToWrite, out itemResults, out diagnosticsGrabbed);
+                    cmndReturnStatus = cmnd.Write(context, itemsForCmnd, out itemResults, out diagnosticsGrabbed);
                     if (FDAStatusCode.IsError(cmndReturnStatus))
                     {
                         writeError = cmndReturnStatus;

@@ -18,8 +18,8 @@ namespace UIP.FDI
         }
 
         /// <summary>
-        /// The lock is taken before the write and released after it, and the callback fires only
-        /// after the release completes when the write succeeds.
+        /// The lock is taken before the write and released after it, whether or not the write
+        /// succeeds, and the callback fires only after the release completes.
         /// </summary>
         public void StartWrite(FdiList<WriteSpecifier> writeSpecifiers, Action<WriteResponse> writeResponseCallback)
         {
@@ -31,32 +31,42 @@ namespace UIP.FDI
             {
                 _DeviceAccess.AccessControl.BeginInitLock(lockNodeSpecifier, "", (arInitLock) =>
                {
-                   // An exception thrown here is not caught by the outer try, because this code
-                   // runs later inside the callback.
-                   _DeviceAccess.AccessControl.EndInitLock(arInitLock);
-                   _DeviceAccess.DeviceModel.BeginWrite(writeSpecifiers, false, (arWrite) =>
-                    {
-                        try
+                   try
+                   {
+                       _DeviceAccess.AccessControl.EndInitLock(arInitLock);
+                       _DeviceAccess.DeviceModel.BeginWrite(writeSpecifiers, false, (arWrite) =>
                         {
-                            writeResponse.WriteResults = _DeviceAccess.DeviceModel.EndWrite(arWrite);
-                            // When EndWrite throws, this release is skipped and the lock stays
-                            // held.
+                            try
+                            {
+                                writeResponse.WriteResults = _DeviceAccess.DeviceModel.EndWrite(arWrite);
+                            }
+                            catch (Exception ex)
+                            {
+                                writeResponse.Exception = ex;
+                                Log.Debug("StartWrite :: Exception occurred while writing. ", writeResponse.Exception);
+                            }
                             _DeviceAccess.AccessControl.BeginExitLock(lockNodeSpecifier, (arExitLock) =>
                             {
-                                _DeviceAccess.AccessControl.EndExitLock(arExitLock);
-                                // WriteResults is set only on the success path, so on failure only
-                                // Exception holds a value.
+                                // A failed release is logged; the caller still gets the write's
+                                // outcome: WriteResults on success, Exception on failure.
+                                try
+                                {
+                                    _DeviceAccess.AccessControl.EndExitLock(arExitLock);
+                                }
+                                catch (Exception ex)
+                                {
+                                    Log.Debug("StartWrite :: Exception occurred while releasing the lock. ", ex);
+                                }
                                 writeResponseCallback(writeResponse);
                             }, "BeginExitLock");
-                        }
-                        catch (Exception ex)
-                        {
-                            writeResponse.Exception = ex;
-                            writeResponseCallback(writeResponse);
-                            Log.Debug("StartWrite :: Exception occurred while writing. ", writeResponse.Exception);
-                        }
 
-                    }, "BeginWrite");
+                        }, "BeginWrite");
+                   }
+                   catch (Exception ex)
+                   {
+                       writeResponse.Exception = ex;
+                       writeResponseCallback(writeResponse);
+                   }
                }, "BeginInitLock");
             }
             catch (Exception ex)
@@ -68,12 +78,14 @@ namespace UIP.FDI
 
         /// <summary>
         /// Sends a raw HART command inside an access lock and a direct-access session, and reports
-        /// the reply text or the first error.
+        /// the reply text or the first error. Once the lock is granted, it is released before the
+        /// callback on every path.
         /// </summary>
         public void StartTransfer(HartFrame hartFrame, Action<TransferResponse> transferResponseCallback)
         {
             TransferResponse transferResponse = new TransferResponse();
             NodeSpecifier lockNodeSpecifier = new NodeSpecifier(String.Empty, true);
+            Action<TransferResponse> callerCallback = transferResponseCallback;
             // The request bytes become unbroken hex, for example bytes 0x01 and 0xAB become
             // "01AB". A null Data throws here, before any lock is taken.
             string sendData = String.Format("<sendData xmlns=\"http://HCF/2012/FDI/PROFILE/HART\" COMMAND=\"{0}\" REQUEST=\"{1}\"></sendData>", hartFrame.Command, BitConverter.ToString(hartFrame.Data).Replace("-", string.Empty));
@@ -84,6 +96,20 @@ namespace UIP.FDI
                    try
                    {
                        _DeviceAccess.AccessControl.EndInitLock(arInitLock);
+                       // From here on, every callback below goes through the release of the lock;
+                       // a failed release is logged and the reply or error is still reported.
+                       transferResponseCallback = (response) => _DeviceAccess.AccessControl.BeginExitLock(lockNodeSpecifier, (arExitLock) =>
+                       {
+                           try
+                           {
+                               _DeviceAccess.AccessControl.EndExitLock(arExitLock);
+                           }
+                           catch (Exception ex)
+                           {
+                               Log.Debug("StartTransfer :: Exception occurred while releasing the lock. ", ex);
+                           }
+                           callerCallback(response);
+                       }, "BeginExitLock");
                        // Direct access is opened only after the lock has been granted, and each
                        // stage starts from the callback of the one before.
                        _DeviceAccess.DirectAccess.BeginInitDirectAccess("", (arInitDirectAccess) =>

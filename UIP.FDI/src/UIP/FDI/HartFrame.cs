@@ -337,9 +337,9 @@ namespace UIP.FDI
 
         public void Clear()
         {
-            // With PreampleCount at 0, a Pack after Clear writes no preamble bytes. The device
-            // identity fields and MasterType are kept.
-            _PreampleCount = 0;
+            // PreampleCount goes back to its default, so a Pack after Clear still writes the
+            // preamble bytes. The device identity fields and MasterType are kept.
+            _PreampleCount = _PREAMBLECOUNT;
 
             _Delimiter = 0;
 

@@ -101,8 +101,9 @@ namespace UIP.FDI
                         }
 
                         // Check whether the Response Parameters consist of the requested parameter.
+                        // An item that an earlier transaction answered keeps that answer.
                         IParameter replyParameter = Responses.Where(P => P.Name == item.Name).FirstOrDefault();
-                        if (replyParameter != null)
+                        if (replyParameter != null && !values.Contains(replyParameter.Name))
                         {
                             // On an error status the item is still reported, with a null value, so
                             // the caller sees which items failed.

@@ -25,6 +25,7 @@ namespace UIP.FDI
         {
             _Context = context;
             FDAStatusCode result = FDAStatusCode.Good;
+            FDAStatusCode failure = null;
             results = new ItemResultCollection();
             diagnosticInfo = new DiagnosticInfoCollection();
 
@@ -76,14 +77,26 @@ namespace UIP.FDI
 
                             Requests = requestParameter;
 
-                            // execute the transaction
+                            // execute the transaction; the items it writes carry its failure,
+                            // and the first failure is the one returned
                             result = ExecuteCommand();
+                            if (FDAStatusCode.IsError(result))
+                            {
+                                failure = failure ?? result;
+                                foreach (ItemResult itemResult in results)
+                                {
+                                    if (requestParameter.Any(P => P.Name == itemResult.Name))
+                                    {
+                                        itemResult.StatusCode = result;
+                                    }
+                                }
+                            }
                         }
                     }
                 }
             }
 
-            return result;
+            return failure ?? result;
         }
 
         private bool IsValidTransaction(ItemValueCollection itemsToWrite, RequestParameterCollection requestParameter, out ItemCollection itemsToRead)
