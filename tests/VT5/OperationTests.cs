@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Fdi.StandIn;
+using UIP.Tests.FDI;
 using UIP.UI;
 using UIP.VT5;
 using UIP.VT5.Common;
@@ -165,6 +166,26 @@ namespace UIP.Tests.VT5
                 table.ExecuteOperation("SendToDevice");
 
                 Assert.Equal(BigEndianFloats(table, "flowMoleFractions_0", "flowMoleFractions_1"), app.DeviceAccess.GetTransfers(150).Last().Request.Take(8));
+            }
+        }
+
+        [Fact]
+        public void AFailedTableWriteStopsTheSendAndKeepsItEnabled()
+        {
+            FailingDevice device = null;
+            using (Vt5App app = new Vt5App(hostAccess: D => device = new FailingDevice(D)))
+            {
+                Helper._CloseMeRequestCallback = () => { };
+                WidgetController table = OpenTable(app);
+                Set(table, "ReferenceCondition", 3);
+                Assert.True(table.ExecuteOperation("CalcAGA"));
+                // The first transfer of the send is the write of the mole fractions.
+                device.FailTransfers = 1;
+
+                table.ExecuteOperation("SendToDevice");
+
+                Assert.True(table.GetControl("SendToDevice").Enabled);
+                Assert.Null(app.DeviceAccess.GetValue(StandInDeviceAccess.ParameterPath("GasRef")));
             }
         }
 

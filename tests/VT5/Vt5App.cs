@@ -27,16 +27,19 @@ namespace UIP.Tests.VT5
         public readonly IFrame Frame = new PlainFrame();
         public readonly ApplicationViewModel Application;
 
-        public Vt5App(string packageFolder = null)
+        /// <param name="hostAccess">What the host hands the UIP over the stand-in device; the
+        /// stand-in itself when null.</param>
+        public Vt5App(string packageFolder = null, Func<StandInDeviceAccess, IDeviceAccess> hostAccess = null)
         {
+            IDeviceAccess deviceAccess = hostAccess == null ? DeviceAccess : hostAccess(DeviceAccess);
             AssemblyPackageInformation package = new AssemblyPackageInformation("UIP.VT5", "1.0.0.0", "null", packageFolder ?? AppContext.BaseDirectory);
             FDIDeviceIdentity identity = new FDIDeviceIdentity() { DeviceTypeCode = -1, VendorCode = -1, DeviceType = "HART", SoftwareRevision = -1 };
-            Application = new ApplicationViewModel(DeviceAccess, Frame, identity, package, 1033);
+            Application = new ApplicationViewModel(deviceAccess, Frame, identity, package, 1033);
             Application.Container.RegisterInstanceWithLifetimeManager<IFDIApplication>(Application);
-            Application.Container.RegisterInstanceWithLifetimeManager<IDeviceAccess>(DeviceAccess);
+            Application.Container.RegisterInstanceWithLifetimeManager<IDeviceAccess>(deviceAccess);
             Application.Container.RegisterInstanceWithLifetimeManager<IFrame>(Frame);
             Application.LoadResourceFile();
-            Application.Channel = new FDIChannelMaster(DeviceAccess, true);
+            Application.Channel = new FDIChannelMaster(deviceAccess, true);
         }
 
         public IDevice Device

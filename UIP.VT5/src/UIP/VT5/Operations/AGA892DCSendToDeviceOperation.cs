@@ -125,13 +125,22 @@ namespace UIP.VT5.Operations
                     _WriteItems.Add(new ItemValue(){Name = "flowComprFactGasTable_" + col + "_" + row, Value = _Helper.GetFloatItemValue("flowComprFactGasTable_" + col + "_" + row)});
                 }
             }
-            // The batched items go in one raw write; its per-item results are not checked here.
-            Device.WriteRawData(new OperationContext(), _WriteItems, out itemResult, out diagInfo);
+            // The batched items go in one raw write; its status carries any item that failed, and
+            // a failure stops the send as a failed single write does.
+            callResult = Device.WriteRawData(new OperationContext(), _WriteItems, out itemResult, out diagInfo);
+
+            if (FDAStatusCode.IsError(callResult))
+            {
+                string errormessage = string.Format("Failed to write the gas table parameters. \nError message = {0}. \nError code = {1}.\nClose UIP and retry", callResult.Message, (uint)callResult.Code);
+                Controller.ShowErrorMessage(errormessage);
+                Helper._CloseMeRequestCallback();
+                Log.Error(string.Format("AGA892DCSendToDeviceOperation::BeginAGA892DCSendToDevice: Failed to write to a parameter.\nError message = {0}. \nError code = {1}.", callResult.Message, (uint)callResult.Code));
+                return false;
+            }
 
             Log.Info("The Parameter ReferenceCondition's value is sent to the device");
 
-            // The reference condition is written after the batch and is the only later write whose
-            // failure stops the method.
+            // The reference condition is written after the batch.
             callResult = Device.Write("ReferenceCondition", _Helper.GetIntItemValue("ReferenceCondition"));
 
             if(FDAStatusCode.IsError(callResult))
