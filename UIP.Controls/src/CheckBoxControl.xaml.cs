@@ -69,8 +69,8 @@ namespace UIP.Controls
             }
             Device.ResourceProvider.LanguageChanged += OnLanguageChanged;
 
-            // Runs before DataContext is assigned, so a null or false user value is set to true
-            // before the binding can pick it up.
+            // Runs before DataContext is assigned, so a null user value is set to true before the
+            // binding can pick it up.
             SetDefultValue();
             //set the data context to use dataitem updates
             this.DataContext = DataItem;
@@ -78,16 +78,15 @@ namespace UIP.Controls
         
         private void SetDefultValue()
         {
-            // A null or false user value is forced to true, so a stored false does not survive
-            // Initialize.
-            if ((DataItem!= null &&  DataItem.UserValue == null) || (DataItem != null && DataItem.UserValue.Equals(false)))
+            // Only a null user value is set to true, so a stored false survives Initialize.
+            if (DataItem!= null &&  DataItem.UserValue == null)
             {
                 DataItem.SetValue(true);
             }
         }
 
         /// <summary>
-        /// Unlike SetDefultValue, only a null user value is replaced, so an explicit false chosen
+        /// As in SetDefultValue, only a null user value is replaced, so an explicit false chosen
         /// by the user is kept on focus loss.
         /// </summary>
         private void SetDefultUserValue()

@@ -18,8 +18,8 @@ namespace UIP.Controls
         }
 
         /// <summary>
-        /// Only Line, Wave and Plain create a definition here. ControlType must be one of them
-        /// before this call, or there is no definition to name.
+        /// Line, Wave and Plain create a label definition; TextUnit creates a text-with-unit
+        /// definition.
         /// </summary>
         public override ControlDefinition CreateControlDefinition()
         {
@@ -34,6 +34,9 @@ namespace UIP.Controls
                     break;
                 case ControlStyle.Plain:
                     controlDefinition = new LabelDefinition();
+                    break;
+                case ControlStyle.TextUnit:
+                    controlDefinition = new TextUnitDefinition();
                     break;
             }
 
