@@ -124,7 +124,9 @@ namespace UIP.Controls
                 }
             }
 
-            // subscribe
+            // subscribe; removed first, as in Control.Initialize, so that a second Initialize
+            // (an IncludeIf feature change) leaves one handler for Dispose to remove
+            Device.ResourceProvider.LanguageChanged -= OnCultureChanged;
             Device.ResourceProvider.LanguageChanged += OnCultureChanged;
         }
 
