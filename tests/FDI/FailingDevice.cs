@@ -104,7 +104,11 @@ namespace UIP.Tests.FDI
 
         public string EndTransfer(IAsyncResult asyncResult)
         {
-            Fail(FailTransfers > 0 && FailTransfers-- > 0, "transfer");
+            if (FailTransfers > 0)
+            {
+                FailTransfers--;
+                Fail(true, "transfer");
+            }
             return _Device.EndTransfer(asyncResult);
         }
 

@@ -45,20 +45,9 @@ namespace UIP.FDI
                                 writeResponse.Exception = ex;
                                 Log.Debug("StartWrite :: Exception occurred while writing. ", writeResponse.Exception);
                             }
-                            _DeviceAccess.AccessControl.BeginExitLock(lockNodeSpecifier, (arExitLock) =>
-                            {
-                                // A failed release is logged; the caller still gets the write's
-                                // outcome: WriteResults on success, Exception on failure.
-                                try
-                                {
-                                    _DeviceAccess.AccessControl.EndExitLock(arExitLock);
-                                }
-                                catch (Exception ex)
-                                {
-                                    Log.Debug("StartWrite :: Exception occurred while releasing the lock. ", ex);
-                                }
-                                writeResponseCallback(writeResponse);
-                            }, "BeginExitLock");
+                            // The caller gets the write's outcome: WriteResults on success,
+                            // Exception on failure.
+                            ExitLock(lockNodeSpecifier, "StartWrite", () => writeResponseCallback(writeResponse));
 
                         }, "BeginWrite");
                    }
@@ -74,6 +63,26 @@ namespace UIP.FDI
                 writeResponse.Exception = ex;
                 writeResponseCallback(writeResponse);
             }
+        }
+
+        /// <summary>
+        /// Releases the access lock, then runs next. A failed release is logged, and next still
+        /// runs.
+        /// </summary>
+        private void ExitLock(NodeSpecifier lockNodeSpecifier, string caller, Action next)
+        {
+            _DeviceAccess.AccessControl.BeginExitLock(lockNodeSpecifier, (arExitLock) =>
+            {
+                try
+                {
+                    _DeviceAccess.AccessControl.EndExitLock(arExitLock);
+                }
+                catch (Exception ex)
+                {
+                    Log.Debug(caller + " :: Exception occurred while releasing the lock. ", ex);
+                }
+                next();
+            }, "BeginExitLock");
         }
 
         /// <summary>
@@ -96,20 +105,9 @@ namespace UIP.FDI
                    try
                    {
                        _DeviceAccess.AccessControl.EndInitLock(arInitLock);
-                       // From here on, every callback below goes through the release of the lock;
-                       // a failed release is logged and the reply or error is still reported.
-                       transferResponseCallback = (response) => _DeviceAccess.AccessControl.BeginExitLock(lockNodeSpecifier, (arExitLock) =>
-                       {
-                           try
-                           {
-                               _DeviceAccess.AccessControl.EndExitLock(arExitLock);
-                           }
-                           catch (Exception ex)
-                           {
-                               Log.Debug("StartTransfer :: Exception occurred while releasing the lock. ", ex);
-                           }
-                           callerCallback(response);
-                       }, "BeginExitLock");
+                       // From here on, every callback below goes through the release of the lock,
+                       // and the reply or error is still reported.
+                       transferResponseCallback = (response) => ExitLock(lockNodeSpecifier, "StartTransfer", () => callerCallback(response));
                        // Direct access is opened only after the lock has been granted, and each
                        // stage starts from the callback of the one before.
                        _DeviceAccess.DirectAccess.BeginInitDirectAccess("", (arInitDirectAccess) =>
