@@ -82,13 +82,7 @@ namespace UIP.VT5.Operations
 
             if (FDAStatusCode.IsError(callResult))
             {
-                string errormessage = string.Format("Failed to write {0} parameter. \nError message = {1}. \nError code = {2}.\nClose UIP and retry", "ChooseComputeType", callResult.Message, (uint)callResult.Code);
-                Controller.ShowErrorMessage(errormessage);
-                // A failed single write asks the host to close the UIP, matching the "Close UIP
-                // and retry" text.
-                Helper._CloseMeRequestCallback();
-                Log.Error(string.Format("AGA892DCSendToDeviceOperation::BeginAGA892DCSendToDevice: Failed to write to a parameter.\nError message = {0}. \nError code = {1}.", callResult.Message, (uint)callResult.Code));
-                return false;
+                return WriteFailed("ChooseComputeType", callResult);
             }
             Log.Info("The Parameter ChooseComputeType's value is successfully written to the device");
             _Helper.ClearConfigHotItems("ChooseComputeType");
@@ -131,11 +125,7 @@ namespace UIP.VT5.Operations
 
             if (FDAStatusCode.IsError(callResult))
             {
-                string errormessage = string.Format("Failed to write the gas table parameters. \nError message = {0}. \nError code = {1}.\nClose UIP and retry", callResult.Message, (uint)callResult.Code);
-                Controller.ShowErrorMessage(errormessage);
-                Helper._CloseMeRequestCallback();
-                Log.Error(string.Format("AGA892DCSendToDeviceOperation::BeginAGA892DCSendToDevice: Failed to write to a parameter.\nError message = {0}. \nError code = {1}.", callResult.Message, (uint)callResult.Code));
-                return false;
+                return WriteFailed("gas table", callResult);
             }
 
             Log.Info("The Parameter ReferenceCondition's value is sent to the device");
@@ -143,13 +133,9 @@ namespace UIP.VT5.Operations
             // The reference condition is written after the batch.
             callResult = Device.Write("ReferenceCondition", _Helper.GetIntItemValue("ReferenceCondition"));
 
-            if(FDAStatusCode.IsError(callResult))
+            if (FDAStatusCode.IsError(callResult))
             {
-                string errormessage = string.Format("Failed to write {0} parameter. \nError message = {1}. \nError code = {2}.\nClose UIP and retry", "ReferenceCondition", callResult.Message, (uint)callResult.Code);
-                Controller.ShowErrorMessage(errormessage);
-                Helper._CloseMeRequestCallback();
-                Log.Error(string.Format("AGA892DCSendToDeviceOperation::BeginAGA892DCSendToDevice: Failed to write to a parameter.\nError message = {0}. \nError code = {1}.", callResult.Message, (uint)callResult.Code));
-                return false;
+                return WriteFailed("ReferenceCondition", callResult);
             }
 
             // Hot items are cleared and the batch emptied only on full success; a failed run keeps
@@ -157,6 +143,19 @@ namespace UIP.VT5.Operations
             _Helper._Controller.ClearAllHotItems();
             _WriteItems.Clear();
             return true;
+        }
+
+        /// <summary>
+        /// Shows the failed write, asks the host to close the UIP, matching the "Close UIP and
+        /// retry" text, and gives false for the send to return.
+        /// </summary>
+        private bool WriteFailed(string parameter, FDAStatusCode callResult)
+        {
+            string errormessage = string.Format("Failed to write {0} parameter. \nError message = {1}. \nError code = {2}.\nClose UIP and retry", parameter, callResult.Message, (uint)callResult.Code);
+            Controller.ShowErrorMessage(errormessage);
+            Helper._CloseMeRequestCallback();
+            Log.Error(string.Format("AGA892DCSendToDeviceOperation::BeginAGA892DCSendToDevice: Failed to write to a parameter.\nError message = {0}. \nError code = {1}.", callResult.Message, (uint)callResult.Code));
+            return false;
         }
 
         protected override void Dispose(bool disposable)
