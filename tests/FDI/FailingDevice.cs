@@ -6,8 +6,9 @@ using Fdi.StandIn;
 namespace UIP.Tests.FDI
 {
     /// <summary>
-    /// Device access over the stand-in device that counts the access locks it holds and fails
-    /// what a test asks: the lock, its release, a device-model write, or the next transfers.
+    /// Device access over the stand-in device that counts the access locks and direct-access
+    /// sessions it holds and fails what a test asks: the lock, its release, a device-model write,
+    /// or the transfers after the ones it passes.
     /// </summary>
     internal sealed class FailingDevice : IDeviceAccess, IAccessControl, IDeviceModel, IDirectAccess
     {
@@ -20,11 +21,15 @@ namespace UIP.Tests.FDI
 
         public int LocksHeld { get; private set; }
 
+        public int SessionsOpen { get; private set; }
+
         public bool RefuseLock { get; set; }
 
         public bool FailRelease { get; set; }
 
         public bool FailWrite { get; set; }
+
+        public int PassTransfers { get; set; }
 
         public int FailTransfers { get; set; }
 
@@ -95,6 +100,7 @@ namespace UIP.Tests.FDI
         public void EndInitDirectAccess(IAsyncResult asyncResult)
         {
             _Device.EndInitDirectAccess(asyncResult);
+            SessionsOpen++;
         }
 
         public IAsyncResult BeginTransfer(string sendData, AsyncCallback callback, object state)
@@ -104,7 +110,11 @@ namespace UIP.Tests.FDI
 
         public string EndTransfer(IAsyncResult asyncResult)
         {
-            if (FailTransfers > 0)
+            if (PassTransfers > 0)
+            {
+                PassTransfers--;
+            }
+            else if (FailTransfers > 0)
             {
                 FailTransfers--;
                 Fail(true, "transfer");
@@ -120,6 +130,7 @@ namespace UIP.Tests.FDI
         public void EndExitDirectAccess(IAsyncResult asyncResult)
         {
             _Device.EndExitDirectAccess(asyncResult);
+            SessionsOpen--;
         }
     }
 }

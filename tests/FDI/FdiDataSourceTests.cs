@@ -205,6 +205,44 @@ namespace UIP.Tests.FDI
         }
 
         [Fact]
+        public void AFailureInACollectionReadIsNotHiddenByALaterGoodItem()
+        {
+            StandInDeviceAccess device = new StandInDeviceAccess();
+            device.SetValue(ComputeTypePath, new FloatValue(2f));
+            // The second transfer is ReadTableCell's T1, which only answers again what T0 answered.
+            FailingDevice failing = new FailingDevice(device) { PassTransfers = 1, FailTransfers = 1 };
+            using (FdiStack fdi = new FdiStack(failing))
+            {
+                ItemValueResultCollection values;
+                DiagnosticInfoCollection diagnostics;
+                // Through the device model: reference_condition was never set.
+                ItemCollection items = new ItemCollection();
+                items.AddItems("ReferenceCondition", "ChooseComputeType");
+                Assert.True(FDAStatusCode.IsError(fdi.DataSource.Read(new OperationContext(), items, out values, out diagnostics)));
+
+                // Through a HART command whose last transaction failed.
+                items = new ItemCollection();
+                items.AddItems("TableIndex", "flowTempGasTable_0");
+                Assert.True(FDAStatusCode.IsError(fdi.DataSource.Read(new OperationContext(), items, out values, out diagnostics)));
+            }
+        }
+
+        [Fact]
+        public void AValueThatDoesNotParseAsItsTypeIsNotWritten()
+        {
+            using (FdiStack fdi = new FdiStack())
+            {
+                fdi.Device.SetValue(ComputeTypePath, new FloatValue(2f));
+                ItemResult[] results = new ItemResult[1];
+                DiagnosticInfo[] diagnostics = new DiagnosticInfo[1];
+                FDAStatusCode status = fdi.DataSource.Write(new OperationContext(), Values(("ChooseComputeType", "two")), ref results, ref diagnostics);
+
+                Assert.True(FDAStatusCode.IsError(status));
+                Assert.Equal(2f, fdi.Device.GetValue(ComputeTypePath).Value);
+            }
+        }
+
+        [Fact]
         public void AnItemTheWriteDidNotSendIsNotReportedWritten()
         {
             using (FdiStack fdi = new FdiStack())
@@ -223,16 +261,19 @@ namespace UIP.Tests.FDI
         {
             StandInDeviceAccess device = new StandInDeviceAccess();
             // The first transfer is the write of T0, which carries flowPressGasTable_0.
-            using (FdiStack fdi = new FdiStack(new FailingDevice(device) { FailTransfers = 1 }))
+            FailingDevice failing = new FailingDevice(device) { FailTransfers = 1 };
+            using (FdiStack fdi = new FdiStack(failing))
             {
                 ItemResult[] results = new ItemResult[2];
                 DiagnosticInfo[] diagnostics = new DiagnosticInfo[2];
                 FDAStatusCode status = fdi.DataSource.WriteRawData(new OperationContext(),
                     Values(("flowPressGasTable_0", 4.5f), ("flowTempGasTable_0", 15.5f)), ref results, ref diagnostics);
 
-                // T1 still wrote flowTempGasTable_0, after the index and mode bytes.
+                // T1 still wrote flowTempGasTable_0, after the index and mode bytes, and the
+                // failed transfer closed its session.
                 Assert.True(FDAStatusCode.IsError(status));
                 Assert.Equal(new byte[] { 0x41, 0x78, 0, 0 }, device.GetTransfers(150).Last().Request.Skip(2));
+                Assert.Equal(0, failing.SessionsOpen);
             }
         }
 

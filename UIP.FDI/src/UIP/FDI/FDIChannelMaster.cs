@@ -158,11 +158,24 @@ namespace UIP.FDI
             FDIAsyncQueryResult queryResult = new FDIAsyncQueryResult();
 
             FdiList<WriteSpecifier> writeList = new FdiList<WriteSpecifier>();
-            foreach (ClientSideItem item in clientGroup.ItemCollection)
+            try
             {
-                DataValue value = TypeCastDataType(item);
-                string nodeId = string.Format("/{0}/{1}", "ParameterSet", item.ItemPath);
-                writeList.Add(new WriteSpecifier(new NodeSpecifier(nodeId, _IsUseOnline), value));
+                foreach (ClientSideItem item in clientGroup.ItemCollection)
+                {
+                    DataValue value = TypeCastDataType(item);
+                    string nodeId = string.Format("/{0}/{1}", "ParameterSet", item.ItemPath);
+                    writeList.Add(new WriteSpecifier(new NodeSpecifier(nodeId, _IsUseOnline), value));
+                }
+            }
+            catch (Exception ex)
+            {
+                // A value that does not convert to its configured type fails the write, and
+                // nothing is sent.
+                status.Message = ex.Message;
+                queryResult.Response.StatusCode = status;
+                queryResult.IsCompleted = true;
+                Log.Error("WriteItems: a value does not convert to its configured type. " + ex.Message);
+                return queryResult;
             }
 
             FDIWriteHelper helper = new FDIWriteHelper(_DeviceAccess);
@@ -223,52 +236,52 @@ namespace UIP.FDI
             {
                 if (item.DataType.ToLower().Equals("date"))
                 {
-                    // Convert.ToDateTime throws on text it cannot parse, unlike the TryParse
-                    // branches below.
+                    // Convert.ToDateTime throws on text it cannot parse, as the Parse branches
+                    // below do.
                     data = new DateTimeValue(Convert.ToDateTime(item.Value.ToString()));
                 }
                 else if (item.DataType.ToLower().Equals("time"))
                 {
                     TimeSpan value;
-                    // A failed TryParse leaves the default value, so bad input is written as zero,
-                    // false or an empty time span rather than being rejected.
-                    TimeSpan.TryParse(item.Value.ToString(), out value);
+                    // Text that does not parse as the configured type throws, and WriteItems fails
+                    // the write instead of sending zero, false or an empty time span.
+                    value = TimeSpan.Parse(item.Value.ToString());
                     data = new TimeSpanValue(value);
                 }
                 else if (item.DataType.ToLower().Equals("float"))
                 {
                     float value;
-                    float.TryParse(item.Value.ToString(), out value);
+                    value = float.Parse(item.Value.ToString());
                     data = new FloatValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("int"))
                 {
                     int value;
-                    int.TryParse(item.Value.ToString(), out value);
+                    value = int.Parse(item.Value.ToString());
                     data = new IntValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("uint"))
                 {
                     uint value;
-                    uint.TryParse(item.Value.ToString(), out value);
+                    value = uint.Parse(item.Value.ToString());
                     data = new UIntValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("ulong"))
                 {
                     ulong value;
-                    ulong.TryParse(item.Value.ToString(), out value);
+                    value = ulong.Parse(item.Value.ToString());
                     data = new ULongValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("long"))
                 {
                     long value;
-                    long.TryParse(item.Value.ToString(), out value);
+                    value = long.Parse(item.Value.ToString());
                     data = new LongValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("bool"))
                 {
                     bool value;
-                    bool.TryParse(item.Value.ToString(), out value);
+                    value = bool.Parse(item.Value.ToString());
                     data = new BooleanValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("string"))
@@ -279,7 +292,7 @@ namespace UIP.FDI
             else
             {
                 uint value;
-                uint.TryParse(item.Value.ToString(), out value);
+                value = uint.Parse(item.Value.ToString());
                 data = new UIntValue(value);
             }
             return data;

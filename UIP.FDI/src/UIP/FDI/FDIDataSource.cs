@@ -239,6 +239,7 @@ namespace UIP.FDI
                     {
                         if (!UIP.Common.FDAStatusCode.IsGood(readValue.StatusCode))
                         {
+                            readError = readValue.StatusCode;
                             Log.Error(string.Format("Error while reading the item {0}", readValue.Name));
                         }
                         if (values.Contains(readValue.Name))
@@ -246,7 +247,6 @@ namespace UIP.FDI
                             noOfReadValues++;
                             values[readValue.Name].Value = readValue.Value;
                         }
-                        readError = readValue.StatusCode;
                     }
                 }
             }
@@ -326,6 +326,7 @@ namespace UIP.FDI
                             {
                                 if (!UIP.Common.FDAStatusCode.IsGood(readValue.StatusCode))
                                 {
+                                    readError = readValue.StatusCode;
                                     Log.Error(string.Format("Error while reading the item {0}", readValue.Name));
                                 }
                                 if (values.Contains(readValue.Name))
@@ -333,7 +334,6 @@ namespace UIP.FDI
                                     noOfReadValues++;
                                     values[readValue.Name].Value = readValue.Value;
                                 }
-                                readError = readValue.StatusCode;
                             }
                         }
                     }

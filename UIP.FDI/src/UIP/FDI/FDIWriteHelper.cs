@@ -124,33 +124,33 @@ namespace UIP.FDI
                                            // The reply is stored before the session is closed, so
                                            // it survives even if the exit fails.
                                            transferResponse.TransferData = _DeviceAccess.DirectAccess.EndTransfer(arTransfer);
-                                           try
-                                           {
-                                               // If closing the session fails, the callback still
-                                               // runs, carrying both the reply data and the
-                                               // exception.
-                                               _DeviceAccess.DirectAccess.BeginExitDirectAccess(false, (arExitDirectAccess) =>
-                                               {
-                                                   try
-                                                   {
-                                                       _DeviceAccess.DirectAccess.EndExitDirectAccess(arExitDirectAccess);
-                                                   }
-                                                   catch (Exception ex)
-                                                   {
-                                                       transferResponse.Exception = ex;
-                                                   }
-                                                   transferResponseCallback(transferResponse);
-                                               }, "BeginExitDirectAccess");
-                                           }
-                                           catch (Exception ex)
-                                           {
-                                               transferResponse.Exception = ex;
-                                               transferResponseCallback(transferResponse);
-                                           }
                                        }
                                        catch (Exception ex)
                                        {
+                                           // A failed transfer still closes the session below.
                                            transferResponse.Exception = ex;
+                                       }
+                                       try
+                                       {
+                                           // If closing the session fails, the callback still
+                                           // runs, carrying the reply data and the first
+                                           // exception.
+                                           _DeviceAccess.DirectAccess.BeginExitDirectAccess(false, (arExitDirectAccess) =>
+                                           {
+                                               try
+                                               {
+                                                   _DeviceAccess.DirectAccess.EndExitDirectAccess(arExitDirectAccess);
+                                               }
+                                               catch (Exception ex)
+                                               {
+                                                   transferResponse.Exception = transferResponse.Exception ?? ex;
+                                               }
+                                               transferResponseCallback(transferResponse);
+                                           }, "BeginExitDirectAccess");
+                                       }
+                                       catch (Exception ex)
+                                       {
+                                           transferResponse.Exception = transferResponse.Exception ?? ex;
                                            transferResponseCallback(transferResponse);
                                        }
                                    }
