@@ -105,6 +105,21 @@ namespace UIP.Tests.VT5
         }
 
         [Fact]
+        public void AReadTheDataSourceRefusesIsReportedBad()
+        {
+            using (Vt5App app = new Vt5App())
+            {
+                Assert.True(app.Start());
+                ItemValueResultCollection results;
+                DiagnosticInfoCollection diagnostics;
+                // The data source throws on a read of no items.
+                FDAStatusCode status = app.Device.Read(new OperationContext(), new ItemCollection(), out results, out diagnostics);
+
+                Assert.True(FDAStatusCode.IsError(status));
+            }
+        }
+
+        [Fact]
         public void CloseReleasesTheChannelAndTheContainer()
         {
             Vt5App app = new Vt5App();

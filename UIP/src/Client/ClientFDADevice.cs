@@ -886,7 +886,7 @@ namespace UIP.Client
 			diagnosticInfoCollection = new DiagnosticInfoCollection();
 			// When _DataSource.Read throws, these arrays keep their original length with all-null
 			// entries. The loops below then skip the null results and add null diagnostics. Status
-			// stays Good in that case.
+			// is Bad in that case.
 			ItemValueResult[] results = new ItemValueResult[itemsToRead.Count];
 			DiagnosticInfo[] diagnosticInfoArray = new DiagnosticInfo[itemsToRead.Count];
 			try
@@ -895,6 +895,7 @@ namespace UIP.Client
 			}
 			catch (Exception readException)
 			{
+				status = FDAStatusCode.Bad;
 				Log.Error("Error _DataSource.Read " + itemsToRead.ToString(), readException);
 			}
 
