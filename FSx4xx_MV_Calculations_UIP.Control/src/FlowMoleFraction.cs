@@ -1,7 +1,7 @@
 namespace PanelData
 {
     /// <summary>
-    /// The gas settings as last read from the device: the 21 mole fractions in percent, the
+    /// The gas settings as last read from or sent to the device: the 21 mole fractions in percent, the
     /// calorific value, the reference condition (GasRef) and the calculation mode
     /// (GasComputeType). The send methods write only what differs from these.
     /// </summary>

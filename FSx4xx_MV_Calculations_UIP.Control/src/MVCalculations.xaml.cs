@@ -1968,9 +1968,9 @@ namespace FSx4xx_MV_Calculations_UIP.Control
 
                 double doubleval = string.IsNullOrEmpty(txtMethane.Text) ? 0 : Convert.ToDouble(txtMethane.Text);
                 // Each fraction is written only when it differs from the value held in
-                // _flowMoleFraction since the device read. An empty box counts as 0, and
-                // non-numeric text throws into the catch. The parameter indexes follow the device
-                // numbering used when reading.
+                // _flowMoleFraction since the device read or the last successful send. An empty
+                // box counts as 0, and non-numeric text throws into the catch. The parameter
+                // indexes follow the device numbering used when reading.
                 if (_flowMoleFraction.Methane != doubleval)
                 {
                     writeValue = new DoubleValue(doubleval);
@@ -2238,6 +2238,28 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                             }
                             else
                             {
+                                // The device now holds the sent fractions, so the next send compares against them.
+                                _flowMoleFraction.Methane = string.IsNullOrEmpty(txtMethane.Text) ? 0 : Convert.ToDouble(txtMethane.Text);
+                                _flowMoleFraction.Nitrogen = string.IsNullOrEmpty(txtNitrogen.Text) ? 0 : Convert.ToDouble(txtNitrogen.Text);
+                                _flowMoleFraction.CarbonDioxide = string.IsNullOrEmpty(txtCarbonDioxide.Text) ? 0 : Convert.ToDouble(txtCarbonDioxide.Text);
+                                _flowMoleFraction.Ethane = string.IsNullOrEmpty(txtEthane.Text) ? 0 : Convert.ToDouble(txtEthane.Text);
+                                _flowMoleFraction.Propane = string.IsNullOrEmpty(txtPropane.Text) ? 0 : Convert.ToDouble(txtPropane.Text);
+                                _flowMoleFraction.Water = string.IsNullOrEmpty(txtWater.Text) ? 0 : Convert.ToDouble(txtWater.Text);
+                                _flowMoleFraction.HydrogenSulfide = string.IsNullOrEmpty(txtHydrogenSulfide.Text) ? 0 : Convert.ToDouble(txtHydrogenSulfide.Text);
+                                _flowMoleFraction.Hydrogen = string.IsNullOrEmpty(txtHydrogen.Text) ? 0 : Convert.ToDouble(txtHydrogen.Text);
+                                _flowMoleFraction.CarbonMonoxide = string.IsNullOrEmpty(txtCarbonMonoxide.Text) ? 0 : Convert.ToDouble(txtCarbonMonoxide.Text);
+                                _flowMoleFraction.Oxygen = string.IsNullOrEmpty(txtOxygen.Text) ? 0 : Convert.ToDouble(txtOxygen.Text);
+                                _flowMoleFraction.Isobutane = string.IsNullOrEmpty(txtIsobutane.Text) ? 0 : Convert.ToDouble(txtIsobutane.Text);
+                                _flowMoleFraction.nButane = string.IsNullOrEmpty(txtnButane.Text) ? 0 : Convert.ToDouble(txtnButane.Text);
+                                _flowMoleFraction.Isopentane = string.IsNullOrEmpty(txtIsopentane.Text) ? 0 : Convert.ToDouble(txtIsopentane.Text);
+                                _flowMoleFraction.nPentane = string.IsNullOrEmpty(txtnPentane.Text) ? 0 : Convert.ToDouble(txtnPentane.Text);
+                                _flowMoleFraction.nHexane = string.IsNullOrEmpty(txtnHexane.Text) ? 0 : Convert.ToDouble(txtnHexane.Text);
+                                _flowMoleFraction.Heptane = string.IsNullOrEmpty(txtnHeptane.Text) ? 0 : Convert.ToDouble(txtnHeptane.Text);
+                                _flowMoleFraction.Octane = string.IsNullOrEmpty(txtnOctane.Text) ? 0 : Convert.ToDouble(txtnOctane.Text);
+                                _flowMoleFraction.Nonane = string.IsNullOrEmpty(txtnNonane.Text) ? 0 : Convert.ToDouble(txtnNonane.Text);
+                                _flowMoleFraction.Decane = string.IsNullOrEmpty(txtnDecane.Text) ? 0 : Convert.ToDouble(txtnDecane.Text);
+                                _flowMoleFraction.Helium = string.IsNullOrEmpty(txtHelium.Text) ? 0 : Convert.ToDouble(txtHelium.Text);
+                                _flowMoleFraction.Argon = string.IsNullOrEmpty(txtArgon.Text) ? 0 : Convert.ToDouble(txtArgon.Text);
                                 //Display notification for success
                                 DisplayNotificationMessage("", "res_WritngAGAToDevCompletes", "Success");
                                 UnLoadProgressbar();
@@ -2289,7 +2311,7 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                 }
 
                 // GasRef is also written here when the selected index differs from the value held
-                // since the read.
+                // since the read or the last successful send.
                 if (_flowMoleFraction.RefCondnVal != cmbRefCondn.SelectedIndex)
                 {
                     writeValue = new IntValue(cmbRefCondn.SelectedIndex);
@@ -2382,6 +2404,11 @@ namespace FSx4xx_MV_Calculations_UIP.Control
                           }
                           else
                           {
+                              // The device now holds the sent values, so the next send compares against them.
+                              _flowMoleFraction.CarbonDioxide = string.IsNullOrEmpty(txtSGERG88Carbon.Text) ? 0 : Convert.ToDouble(txtSGERG88Carbon.Text);
+                              _flowMoleFraction.Hydrogen = string.IsNullOrEmpty(txtSGERG88Hydrogen.Text) ? 0 : Convert.ToDouble(txtSGERG88Hydrogen.Text);
+                              _flowMoleFraction.CaloricficVal = string.IsNullOrEmpty(txtCalorificVal.Text) ? 36.64 : Convert.ToDouble(txtCalorificVal.Text);
+                              _flowMoleFraction.RefCondnVal = cmbRefCondn.SelectedIndex;
                               //Display notification for success
                               DisplayNotificationMessage("", "res_WritngGERGToDevCompletes", "Success");
                               UnLoadProgressbar();
