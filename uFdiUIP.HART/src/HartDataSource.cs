@@ -339,8 +339,7 @@ namespace uFdiUIP.HART
                         // echoed back by the device.
                         UpdateCacheValues(new DpiList<WriteSpecifier>(writeRequest.WriteSpecifiers.Where(W => null != W && itemList.Contains(W.Name))));
 
-                        // Device status is read from the response Status without a null check, so
-                        // a reply without status throws here.
+                        // Device status is cached only from a reply that carries a status.
                         UpdateWriteResults(StatusCodes.Good, transResponse, ref writeResults, itemList);
                     }
                 }
@@ -615,8 +614,7 @@ namespace uFdiUIP.HART
 
         /// <summary>
         /// Sets the status, and the value scaled as read, of each result whose item is found in the
-        /// responses by name. Device status is cached from the response, which must carry a Status
-        /// or this throws after the loop.
+        /// responses by name. Device status is cached from the response when it carries a Status.
         /// </summary>
         private void UpdateReadResults(StatusCode statusCode, HartTransactionResponse transResponse, DpiList<Parameter> responses, ref DpiList<ReadResult> readResults)
         {
@@ -645,7 +643,10 @@ namespace uFdiUIP.HART
 
                 readResult.Value = DataValue.GetDataValue(DPIUtility.GetDataType(response.DataType), responseValue);
             }
-            base.SetCacheParameter(DEVICE_STATUS, new IntValue(transResponse.Status.DeviceStatus));
+            if (null != transResponse && null != transResponse.Status)
+            {
+                base.SetCacheParameter(DEVICE_STATUS, new IntValue(transResponse.Status.DeviceStatus));
+            }
         }
 
         private void UpdateWriteResults(StatusCode statusCode, HartTransactionResponse transResponse, ref DpiList<WriteResult> writeResults, List<string> itemList)
@@ -670,7 +671,10 @@ namespace uFdiUIP.HART
                 }
             }
 
-            base.SetCacheParameter(DEVICE_STATUS, new IntValue(transResponse.Status.DeviceStatus));
+            if (null != transResponse && null != transResponse.Status)
+            {
+                base.SetCacheParameter(DEVICE_STATUS, new IntValue(transResponse.Status.DeviceStatus));
+            }
         }
 
         private Dictionary<string, List<string>> GetReadCommandMap(DpiList<ReadSpecifier> readSpecifiers)
