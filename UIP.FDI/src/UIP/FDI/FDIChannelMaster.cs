@@ -242,46 +242,39 @@ namespace UIP.FDI
                 }
                 else if (item.DataType.ToLower().Equals("time"))
                 {
-                    TimeSpan value;
                     // Text that does not parse as the configured type throws, and WriteItems fails
                     // the write instead of sending zero, false or an empty time span.
-                    value = TimeSpan.Parse(item.Value.ToString());
+                    TimeSpan value = TimeSpan.Parse(item.Value.ToString());
                     data = new TimeSpanValue(value);
                 }
                 else if (item.DataType.ToLower().Equals("float"))
                 {
-                    float value;
-                    value = float.Parse(item.Value.ToString());
+                    float value = float.Parse(item.Value.ToString());
                     data = new FloatValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("int"))
                 {
-                    int value;
-                    value = int.Parse(item.Value.ToString());
+                    int value = int.Parse(item.Value.ToString());
                     data = new IntValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("uint"))
                 {
-                    uint value;
-                    value = uint.Parse(item.Value.ToString());
+                    uint value = uint.Parse(item.Value.ToString());
                     data = new UIntValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("ulong"))
                 {
-                    ulong value;
-                    value = ulong.Parse(item.Value.ToString());
+                    ulong value = ulong.Parse(item.Value.ToString());
                     data = new ULongValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("long"))
                 {
-                    long value;
-                    value = long.Parse(item.Value.ToString());
+                    long value = long.Parse(item.Value.ToString());
                     data = new LongValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("bool"))
                 {
-                    bool value;
-                    value = bool.Parse(item.Value.ToString());
+                    bool value = bool.Parse(item.Value.ToString());
                     data = new BooleanValue(value);
                 }
                 else if (item.DataType.ToLower().StartsWith("string"))
@@ -291,8 +284,7 @@ namespace UIP.FDI
             }
             else
             {
-                uint value;
-                value = uint.Parse(item.Value.ToString());
+                uint value = uint.Parse(item.Value.ToString());
                 data = new UIntValue(value);
             }
             return data;
